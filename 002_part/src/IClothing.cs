@@ -1,0 +1,7 @@
+/// <summary>
+/// Implemented by things that expose a ClothingInfo.
+/// </summary>
+internal interface IClothing
+{
+    ClothingInfo GetClothingInfo();
+}

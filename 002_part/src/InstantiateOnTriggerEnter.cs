@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class InstantiateOnTriggerEnter : MonoBehaviour
+{
+    /// <summary>
+    /// Sets the delay before the instantiated object is destroyed.
+    /// </summary>
+    public void SetDestroyDealy(float delay)
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PickupSpawner : MonoBehaviour
+{
+    /// <summary>
+    /// Drops pickups at this object.
+    /// </summary>
+    public void DropItems()
+    {
+    }
+}
