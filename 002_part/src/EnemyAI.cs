@@ -12,10 +12,26 @@ public class EnemyAI : MonoBehaviour
         Attacking
     }
 
+    private EnemyPathFinding enemyPathFinding;
+    private bool isStunned;
+
+    private void Awake()
+    {
+        enemyPathFinding = GetComponent<EnemyPathFinding>();
+    }
+
     public void StunEnemy(float duration)
     {
-        // Forwards the duration to StopTimeManager and changes no state on this enemy.
-        StopTimeManager.StopTimeManager.StopTime(duration);
+        // Stops this enemy's path finding for the duration; isStunned stays set until it ends.
+        enemyPathFinding.StopForTime(duration);
+        isStunned = true;
+        StartCoroutine(StunCoroutine());
+
+        IEnumerator StunCoroutine()
+        {
+            yield return new WaitForSeconds(duration);
+            isStunned = false;
+        }
     }
 
     public void ApplyWeakStatus(float duration)

@@ -4,15 +4,39 @@ using UnityEngine;
 
 public partial class Flash : MonoBehaviour
 {
+    /// <summary>
+    /// Optional: a material worn only while flashing; restoreDefaultMatTime after the flash the
+    /// sprite's own material (defaultMat) is put back. Without it the sprite's own material flashes.
+    /// </summary>
+    [SerializeField] private Material whiteFlashMat;
+    [SerializeField] private float restoreDefaultMatTime = .1f;
+    [SerializeField] private float restoreMaxTime = .1f;
+    [SerializeField] private float maxFlashAmount = 1f;
+    [SerializeField] private float basicFlashAmount = .25f;
+    [SerializeField] private float flashIntensity = 2f;
+    [SerializeField] private float flashTime = .05f;
+
+    private Material defaultMat;
+    private Material material;
+    private SpriteRenderer spriteRenderer;
+
+    private void Awake()
+    {
+        spriteRenderer = GetComponent<SpriteRenderer>();
+        defaultMat = spriteRenderer.material;
+        material = defaultMat;
+    }
+
     public float GetRestoreMaxTime()
     {
-        return 0;
+        return restoreMaxTime;
     }
 
     public IEnumerator FlashRoutine()
     {
         float currentFlashAmount = 0f;
         float restoreMaxTimer = 0f;
+        if (whiteFlashMat) material = spriteRenderer.material = whiteFlashMat;
 
         // Waits restoreMaxTime seconds before the flash starts.
         while (restoreMaxTimer < restoreMaxTime)
@@ -39,5 +63,8 @@ public partial class Flash : MonoBehaviour
             yield return new WaitForSeconds(flashTime);
 
         }
+
+        yield return new WaitForSeconds(restoreDefaultMatTime);
+        material = spriteRenderer.material = defaultMat;
     }
 }

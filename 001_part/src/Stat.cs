@@ -1,0 +1,7 @@
+/// <summary>
+/// Names of the player stats that Player.Stats holds.
+/// </summary>
+public enum Stat
+{
+    StaminaModifier
+}

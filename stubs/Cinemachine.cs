@@ -1,0 +1,88 @@
+// Stand-in for the Cinemachine camera package (version 2 names, namespace Cinemachine). Covers what
+// the game calls: CinemachineVirtualCamera.Follow (CameraController points it at the player) and
+// CinemachineImpulseSource.GenerateImpulse (ScreenShakeManager). No camera is moved and no shake
+// is simulated; the components keep what they are told, and the impulse source records each
+// impulse so the host can show a shake.
+// Also declares the namespaces the game imports but uses nothing from (Terresquall,
+// Unity.Profiling, UnityEngine.Audio): a using of a namespace that does not exist fails the
+// build, and a namespace exists only if it holds a type, so each holds one internal placeholder.
+
+using System;
+using UnityEngine;
+
+namespace Cinemachine
+{
+    /// <summary>
+    /// A virtual camera. Keeps the transform it follows; the host can place the main camera on it.
+    /// </summary>
+    public class CinemachineVirtualCamera : MonoBehaviour
+    {
+        Transform followField;
+
+        /// <summary>The transform the camera keeps in view (null: none).</summary>
+        public Transform Follow
+        {
+            get => followField;
+            set => followField = value;
+        }
+    }
+
+    /// <summary>
+    /// Sends a camera shake. Its impulse is the configured velocity, a short push downward by
+    /// default. Each impulse is recorded (stand-in only: <see cref="ImpulseCount"/>,
+    /// <see cref="LastImpulse"/>).
+    /// </summary>
+    public class CinemachineImpulseSource : MonoBehaviour
+    {
+        Vector3 defaultVelocity = new Vector3(0f, -1f, 0f);
+        [NonSerialized] int impulseCount;
+        [NonSerialized] Vector3 lastImpulse;
+
+        /// <summary>The impulse sent by <see cref="GenerateImpulse()"/>; the host may set it on a prefab.</summary>
+        public Vector3 DefaultVelocity
+        {
+            get => defaultVelocity;
+            set => defaultVelocity = value;
+        }
+
+        /// <summary>Sends one impulse of the configured velocity.</summary>
+        public void GenerateImpulse()
+        {
+            lastImpulse = defaultVelocity;
+            impulseCount++;
+        }
+
+        /// <summary>Stand-in only: how many impulses this source has sent.</summary>
+        public int ImpulseCount => impulseCount;
+
+        /// <summary>Stand-in only: the velocity of the last impulse sent (zero before the first).</summary>
+        public Vector3 LastImpulse => lastImpulse;
+    }
+}
+
+namespace Terresquall
+{
+    // PlayerHealth and PlayerXPManager import this namespace (a third-party asset) but use nothing
+    // from it; this type only makes the namespace exist.
+    internal static class NamespacePlaceholder
+    {
+    }
+}
+
+namespace Unity.Profiling
+{
+    // Berserk and SecondChance import this namespace but use nothing from it; this type only makes
+    // the namespace exist.
+    internal static class NamespacePlaceholder
+    {
+    }
+}
+
+namespace UnityEngine.Audio
+{
+    // TestUtils imports this namespace but uses nothing from it; this type only makes the
+    // namespace exist.
+    internal static class NamespacePlaceholder
+    {
+    }
+}

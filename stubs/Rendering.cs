@@ -1,0 +1,404 @@
+// Stand-in for Unity's rendering, animation and audio types that the game calls: Sprite, Shader,
+// Material, Renderer (SpriteRenderer, TrailRenderer), ParticleSystem, Animator and
+// AnimatorStateInfo, AnimationCurve and Keyframe, AudioSource and AudioClip, Gizmos, and Cursor
+// with CursorLockMode. No renderer, animation system or mixer is rebuilt: nothing is drawn, moved
+// by an animation or heard. Each type keeps the state the code (and the host) reads back.
+// Members marked "stand-in only" are not in Unity; the host uses them to show what happened.
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// A picture. There is no art here: the host makes blank placeholder sprites with
+    /// <c>new Sprite { name = ... }</c> (Unity makes sprites from textures; there are none).
+    /// </summary>
+    public class Sprite : Object
+    {
+    }
+
+    /// <summary>A shader, known by name only.</summary>
+    public class Shader : Object
+    {
+        static readonly Dictionary<string, Shader> byName = new Dictionary<string, Shader>();
+
+        Shader(string name) { this.name = name; }
+
+        /// <summary>
+        /// The shader with this name; the same object for the same name. There are no shader files
+        /// to look in, so every name is found.
+        /// </summary>
+        public static Shader Find(string name)
+        {
+            if (name is null) throw new ArgumentNullException(nameof(name));
+            lock (byName)
+            {
+                if (!byName.TryGetValue(name, out Shader shader))
+                {
+                    shader = new Shader(name);
+                    byName[name] = shader;
+                }
+                return shader;
+            }
+        }
+    }
+
+    /// <summary>A material: a shader with a colour and named float properties.</summary>
+    public class Material : Object
+    {
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+
+        public Material(Shader shader)
+        {
+            this.shader = shader;
+        }
+
+        /// <summary>The shader it was made with.</summary>
+        public Shader shader { get; }
+
+        /// <summary>The main colour (white for a new material).</summary>
+        public Color color { get; set; } = Color.white;
+
+        /// <summary>Stores a float property (e.g. "_FlashAmount"); GetFloat reads it back.</summary>
+        public void SetFloat(string name, float value)
+        {
+            if (name is null) throw new ArgumentNullException(nameof(name));
+            floats[name] = value;
+        }
+
+        /// <summary>The value last set for the property, or 0 if none was set.</summary>
+        public float GetFloat(string name)
+        {
+            if (name is null) throw new ArgumentNullException(nameof(name));
+            return floats.TryGetValue(name, out float value) ? value : 0f;
+        }
+    }
+
+    /// <summary>
+    /// Base of the components that draw. As in Unity it is a Component with its own
+    /// <see cref="enabled"/> switch (no messages are sent when it changes).
+    /// </summary>
+    public class Renderer : Component
+    {
+        bool enabledField = true;
+        Material materialField;
+
+        /// <summary>Whether it would be drawn. The host's screen lists only enabled renderers.</summary>
+        public bool enabled
+        {
+            get => enabledField;
+            set => enabledField = value;
+        }
+
+        /// <summary>
+        /// The material it draws with. The one assigned is kept and returned as it is (no
+        /// per-renderer copy is made). A renderer that was never given one starts with a material
+        /// on the "Sprites/Default" shader.
+        /// </summary>
+        public Material material
+        {
+            get => materialField ??= new Material(Shader.Find("Sprites/Default"));
+            set => materialField = value;
+        }
+
+        /// <summary>
+        /// The world-space box it covers. There is no art, so every renderer covers one world unit
+        /// square, scaled by its transform and its parents' (rotation is not taken into account),
+        /// centred on the transform's position, with no depth.
+        /// </summary>
+        public Bounds bounds
+        {
+            get
+            {
+                float sx = 1f, sy = 1f;
+                for (Transform t = transform; t != null; t = t.parent)
+                {
+                    Vector3 s = t.localScale;
+                    sx *= s.x;
+                    sy *= s.y;
+                }
+                return new Bounds(transform.position, new Vector3(Math.Abs(sx), Math.Abs(sy), 0f));
+            }
+        }
+    }
+
+    /// <summary>Draws a sprite. Keeps the sprite, its tint and whether it is mirrored.</summary>
+    public class SpriteRenderer : Renderer
+    {
+        Sprite spriteField;
+        Color colorField = Color.white;
+        bool flipXField;
+
+        /// <summary>The sprite drawn; the host's screen lists objects that have one.</summary>
+        public Sprite sprite
+        {
+            get => spriteField;
+            set => spriteField = value;
+        }
+
+        /// <summary>The tint (white by default); alpha is opacity.</summary>
+        public Color color
+        {
+            get => colorField;
+            set => colorField = value;
+        }
+
+        /// <summary>Whether the sprite is mirrored left-right (the player and enemies face left).</summary>
+        public bool flipX
+        {
+            get => flipXField;
+            set => flipXField = value;
+        }
+    }
+
+    /// <summary>Leaves a trail behind a moving object. Keeps whether it is laying one down.</summary>
+    public class TrailRenderer : Renderer
+    {
+        bool emittingField = true;
+
+        /// <summary>Whether new trail is being laid (true for a new trail, as in Unity).</summary>
+        public bool emitting
+        {
+            get => emittingField;
+            set => emittingField = value;
+        }
+    }
+
+    /// <summary>
+    /// A particle effect. No particles are made; the effect is alive for <see cref="duration"/>
+    /// seconds of game time after it appears (it plays on its own when created, as effects in the
+    /// game do), then <see cref="IsAlive"/> turns false, which is what SelfDestroy waits for.
+    /// In Unity this is a plain Component; here it is a MonoBehaviour so that the frame loop's
+    /// Update advances its clock (scaled time: it stands still while the game is paused).
+    /// </summary>
+    public class ParticleSystem : MonoBehaviour
+    {
+        float durationField = 1f;
+        [NonSerialized] float elapsed;
+
+        /// <summary>
+        /// How long the effect lasts, in seconds (emission and the particles' lifetime together).
+        /// The host sets it on each effect prefab; 1 second by default.
+        /// </summary>
+        public float duration
+        {
+            get => durationField;
+            set => durationField = value;
+        }
+
+        /// <summary>True while the effect still has particles to show.</summary>
+        public bool IsAlive() => elapsed < durationField;
+
+        void Update()
+        {
+            elapsed += Time.deltaTime;
+        }
+    }
+
+    /// <summary>What an Animator reports about the state it is in.</summary>
+    public struct AnimatorStateInfo
+    {
+        internal AnimatorStateInfo(int fullPathHash, float normalizedTime)
+        {
+            this.fullPathHash = fullPathHash;
+            this.normalizedTime = normalizedTime;
+        }
+
+        /// <summary>Hash of the state (0 until a state is played: there is no controller with a default state).</summary>
+        public int fullPathHash { get; }
+
+        /// <summary>Where in the state it was started, as a fraction of the state's length.</summary>
+        public float normalizedTime { get; }
+    }
+
+    /// <summary>
+    /// Plays animations. There are no animation clips or state machine here, so nothing moves and
+    /// no animation events fire; the Animator keeps the parameters, triggers and state it is
+    /// given. Triggers stay set (no transition consumes them). One layer.
+    /// </summary>
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<int, float> floats = new Dictionary<int, float>();
+        readonly HashSet<int> triggers = new HashSet<int>();
+        [NonSerialized] int stateHash;
+        [NonSerialized] float stateNormalizedTime;
+
+        /// <summary>
+        /// A hash of a parameter or state name: the same name always gives the same number, in
+        /// every run (32-bit FNV-1a over the name's UTF-16 code units).
+        /// </summary>
+        public static int StringToHash(string name)
+        {
+            unchecked
+            {
+                uint hash = 2166136261;
+                foreach (char c in name ?? "")
+                {
+                    hash ^= (byte)c;
+                    hash *= 16777619;
+                    hash ^= (byte)(c >> 8);
+                    hash *= 16777619;
+                }
+                return (int)hash;
+            }
+        }
+
+        public void SetTrigger(string name) => SetTrigger(StringToHash(name));
+        public void SetTrigger(int id) => triggers.Add(id);
+
+        public void SetFloat(string name, float value) => floats[StringToHash(name)] = value;
+
+        /// <summary>The float parameter last set under this name, or 0.</summary>
+        public float GetFloat(string name) => floats.TryGetValue(StringToHash(name), out float v) ? v : 0f;
+
+        /// <summary>
+        /// Whether the trigger with this name has been set (no bool parameters are set by the game;
+        /// as in Unity, reading a trigger as a bool tells whether it is set).
+        /// </summary>
+        public bool GetBool(string name) => GetBool(StringToHash(name));
+        public bool GetBool(int id) => triggers.Contains(id);
+
+        /// <summary>
+        /// Switches to the state with this hash, started at the given fraction of its length.
+        /// There is one layer, so <paramref name="layer"/> (-1: any) does not matter.
+        /// </summary>
+        public void Play(int stateNameHash, int layer, float normalizedTime)
+        {
+            stateHash = stateNameHash;
+            stateNormalizedTime = normalizedTime;
+        }
+
+        /// <summary>The state last played (one layer: the index does not matter).</summary>
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
+            new AnimatorStateInfo(stateHash, stateNormalizedTime);
+    }
+
+    /// <summary>One point of an AnimationCurve: the value at a time.</summary>
+    public struct Keyframe
+    {
+        public Keyframe(float time, float value)
+        {
+            this.time = time;
+            this.value = value;
+        }
+
+        public float time { get; set; }
+        public float value { get; set; }
+    }
+
+    /// <summary>
+    /// A value that changes over time, given by keys. Between two keys the value is interpolated
+    /// in a straight line (Unity eases with tangents; there are none here). Before the first key
+    /// it is the first key's value, after the last the last's; with no keys it is 0.
+    /// The host builds the damage pop-up's curves with the constructor.
+    /// </summary>
+    public class AnimationCurve
+    {
+        Keyframe[] keysField = Array.Empty<Keyframe>();
+
+        public AnimationCurve(params Keyframe[] keys)
+        {
+            this.keys = keys;
+        }
+
+        /// <summary>A copy of the keys, in time order. Setting stores a sorted copy.</summary>
+        public Keyframe[] keys
+        {
+            get => (Keyframe[])keysField.Clone();
+            set
+            {
+                // OrderBy is a stable sort: keys with equal times stay in the order given.
+                keysField = (value ?? Array.Empty<Keyframe>()).OrderBy(k => k.time).ToArray();
+            }
+        }
+
+        public float Evaluate(float time)
+        {
+            Keyframe[] k = keysField;
+            if (k.Length == 0) return 0f;
+            if (time <= k[0].time) return k[0].value;
+            if (time >= k[k.Length - 1].time) return k[k.Length - 1].value;
+            int i = 1;
+            while (k[i].time < time) i++;
+            Keyframe a = k[i - 1], b = k[i];
+            float span = b.time - a.time;
+            if (span <= 0f) return b.value;
+            return a.value + (b.value - a.value) * ((time - a.time) / span);
+        }
+    }
+
+    /// <summary>
+    /// A sound. There is no audio here: the host makes blank placeholder clips with
+    /// <c>new AudioClip { name = ... }</c>.
+    /// </summary>
+    public class AudioClip : Object
+    {
+    }
+
+    /// <summary>
+    /// Plays sounds. Nothing is heard; each one-shot is recorded so the host can show it.
+    /// </summary>
+    public class AudioSource : Behaviour
+    {
+        [NonSerialized] AudioClip lastOneShot;
+        [NonSerialized] int oneShotCount;
+
+        /// <summary>Plays the clip once, over whatever is playing. A null clip plays nothing.</summary>
+        public void PlayOneShot(AudioClip clip)
+        {
+            if (clip is null)
+            {
+                Debug.LogWarning("PlayOneShot was called with a null AudioClip.");
+                return;
+            }
+            lastOneShot = clip;
+            oneShotCount++;
+        }
+
+        /// <summary>Stand-in only: the clip of the last PlayOneShot, or null.</summary>
+        public AudioClip LastOneShot => lastOneShot;
+
+        /// <summary>Stand-in only: how many one-shots this source has played.</summary>
+        public int OneShotCount => oneShotCount;
+    }
+
+    /// <summary>
+    /// Editor-only debug drawing in the scene view. There is no editor here, so the drawing calls
+    /// do nothing (Unity does not draw them in a player either); the colour is kept.
+    /// </summary>
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+
+        public static void DrawWireSphere(Vector3 center, float radius)
+        {
+            // No scene view to draw in.
+        }
+
+        public static void DrawRay(Vector3 from, Vector3 direction)
+        {
+            // No scene view to draw in.
+        }
+    }
+
+    /// <summary>How the system pointer is held to the game window.</summary>
+    public enum CursorLockMode
+    {
+        /// <summary>Free to move anywhere.</summary>
+        None,
+        /// <summary>Kept inside the game window.</summary>
+        Confined,
+    }
+
+    /// <summary>
+    /// The system pointer. There is no window here; the settings are kept (the game hides it and
+    /// draws its own cursor image).
+    /// </summary>
+    public static class Cursor
+    {
+        public static bool visible { get; set; } = true;
+        public static CursorLockMode lockState { get; set; } = CursorLockMode.None;
+    }
+}

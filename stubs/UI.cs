@@ -1,0 +1,103 @@
+// Stand-in for Unity's UI package (UnityEngine.UI) and for UnityEngine.Canvas. Covers what the
+// game calls: Image (sprite, color, rectTransform), Slider (minValue, maxValue, value kept within
+// them), and the components the game only adds by type (Button, CanvasScaler, GraphicRaycaster,
+// Canvas). Nothing is drawn and no layout is computed; the components keep the state that the
+// code and the host read back.
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// The root of a UI hierarchy. The game only names it in <c>typeof(Canvas)</c> when it builds
+    /// a canvas object; it has no members here.
+    /// </summary>
+    public class Canvas : Behaviour
+    {
+    }
+}
+
+namespace UnityEngine.UI
+{
+    /// <summary>A UI picture: the sprite shown and its tint.</summary>
+    public class Image : MonoBehaviour
+    {
+        Sprite spriteField;
+        Color colorField = Color.white;
+
+        /// <summary>The picture shown; null shows a plain rectangle in the tint.</summary>
+        public Sprite sprite
+        {
+            get => spriteField;
+            set => spriteField = value;
+        }
+
+        /// <summary>The tint; white (the default) leaves the sprite as it is. Alpha is opacity.</summary>
+        public Color color
+        {
+            get => colorField;
+            set => colorField = value;
+        }
+
+        /// <summary>
+        /// The object's RectTransform. UI objects get one when the host builds them; on an object
+        /// that only has a plain Transform this is null.
+        /// </summary>
+        public RectTransform rectTransform => transform as RectTransform;
+    }
+
+    /// <summary>
+    /// A bar with a value between minValue and maxValue (defaults 0 and 1). The value is kept
+    /// within the range: setting it outside stores the nearer end, and moving an end past the
+    /// value pulls the value with it.
+    /// </summary>
+    public class Slider : MonoBehaviour
+    {
+        float minValueField;
+        float maxValueField = 1f;
+        float valueField;
+
+        public float minValue
+        {
+            get => minValueField;
+            set { minValueField = value; valueField = Clamp(valueField); }
+        }
+
+        public float maxValue
+        {
+            get => maxValueField;
+            set { maxValueField = value; valueField = Clamp(valueField); }
+        }
+
+        public float value
+        {
+            get => valueField;
+            set => valueField = Clamp(value);
+        }
+
+        float Clamp(float v)
+        {
+            // With the ends crossed (min above max) the range runs from the lower to the higher.
+            float low = System.Math.Min(minValueField, maxValueField);
+            float high = System.Math.Max(minValueField, maxValueField);
+            if (float.IsNaN(v)) return low;
+            return v < low ? low : v > high ? high : v;
+        }
+    }
+
+    /// <summary>
+    /// A clickable UI element. The game adds it by type only and no script subscribes to a click;
+    /// the host's <c>click</c> command calls the target method itself.
+    /// </summary>
+    public class Button : MonoBehaviour
+    {
+    }
+
+    /// <summary>Scales a canvas to the screen. Added by type only; nothing is scaled here.</summary>
+    public class CanvasScaler : MonoBehaviour
+    {
+    }
+
+    /// <summary>Finds UI elements under the pointer. Added by type only; the host delivers pointer events.</summary>
+    public class GraphicRaycaster : MonoBehaviour
+    {
+    }
+}
