@@ -1,5 +1,6 @@
-// The "tests" mode: a scene holding the game's SimpleTestRunner and its output text, run frame by
-// frame until the runner prints its closing line.
+// The "tests" mode: the game's first scene with SimpleTestRunner and its output text added (the
+// suites build their objects beside the game's managers), run frame by frame until the runner
+// prints its closing line.
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -13,8 +14,11 @@ public static class InGameTests
     public static int Run(TextWriter output, float maxSeconds = 600)
     {
         Engine.Reset();
-        Engine.Scenes["Tests"] = () =>
+        GameScenes.Register();
+        Action town = Engine.Scenes[GameScenes.Town];
+        Engine.Scenes[GameScenes.Town] = () =>
         {
+            town();
             var text = new GameObject("OutputText", typeof(RectTransform)).AddComponent<TextMeshProUGUI>();
             new GameObject("SimpleTestRunner").AddComponent<SimpleTestRunner>().outputText = text;
         };
@@ -27,7 +31,7 @@ public static class InGameTests
         Application.logMessageReceived += onLog;
         try
         {
-            SceneManager.LoadScene("Tests");
+            SceneManager.LoadScene(GameScenes.Town);
             for (int frame = 0; failed < 0 && frame < maxSeconds * 60; frame++) Engine.Step();
         }
         finally { Application.logMessageReceived -= onLog; }

@@ -24,10 +24,25 @@ public class Session
     public void Start()
     {
         Engine.Reset();
+        ResetStatics();
         GameScenes.Register();
         Application.quitting += () => Quit = true;
         SceneManager.LoadScene(GameScenes.Town);
         Engine.Step(FrameTime);
+    }
+
+    /// <summary>A new run of the player: the game's static fields start over, as in a new process.</summary>
+    static void ResetStatics()
+    {
+        foreach (Type t in typeof(SimpleTestRunner).Assembly.GetTypes())
+        {
+            if (t.IsGenericTypeDefinition || t.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute))) continue;
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
+            t.TypeInitializer?.Invoke(null, null);
+            if (t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(Singleton<>))
+                b.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        }
     }
 
     public void Wait(float seconds)
@@ -53,7 +68,7 @@ public class Session
                     for (int i = 0; i < Math.Abs(notches); i++) Keys.AddScroll(Math.Sign(notches));
                     Engine.Step(FrameTime);
                     break;
-                case "click": Click(words[1], words[2]); Engine.Step(FrameTime); break;
+                case "click": Click(words[1], words[2], words.Length > 3 ? words[3] : null); Engine.Step(FrameTime); break;
                 case "wait": Wait(Number(words[1])); break;
                 case "screen": output.Write(Screen()); break;
                 case "quit": Quit = true; break;
@@ -73,16 +88,23 @@ public class Session
         UnityEngine.Input.mousePosition = cam ? cam.WorldToScreenPoint(world) : world;
     }
 
-    /// <summary>What a UI Button does: calls the public method on the named active object's component.</summary>
-    void Click(string objectName, string method)
+    /// <summary>
+    /// What a UI Button does: calls the public method (with at most one argument) on the named
+    /// object's component, or SetActive on the object itself (a button that opens a page).
+    /// </summary>
+    void Click(string objectName, string method, string argument)
     {
-        GameObject go = GameObject.Find(objectName);
+        GameObject go = GameObject.Find(objectName)
+            ?? Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => o.name == objectName && method == "SetActive");
         if (go is null) { output.WriteLine($"click: no active object named {objectName}"); return; }
+        if (method == "SetActive") { go.SetActive(argument != "false"); return; }
         foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
         {
-            MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes);
+            MethodInfo m = mb.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (argument is null ? 0 : 1));
             if (m is null) continue;
-            try { m.Invoke(mb, null); }
+            object[] args = argument is null ? null : new[] { Convert.ChangeType(argument, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+            try { m.Invoke(mb, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             return;
         }
@@ -94,12 +116,16 @@ public class Session
     {
         var s = new StringWriter();
         s.WriteLine($"-- {SceneManager.GetActiveScene().name}, {Time.time:F1}s, timeScale {Time.timeScale:0.##}");
-        foreach (TMP_Text t in UnityEngine.Object.FindObjectsOfType<TMP_Text>())
-            if (t.enabled && !string.IsNullOrEmpty(t.text)) s.WriteLine($"text {t.name}: {t.text.Replace("\n", " / ")}");
+        TMP_Text[] texts = UnityEngine.Object.FindObjectsOfType<TMP_Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)).ToArray();
+        foreach (TMP_Text t in texts)
+        {
+            string name = texts.Count(o => o.name == t.name) > 1 ? $"{t.transform.parent?.name}/{t.name}" : t.name;
+            s.WriteLine($"text {name}: {t.text.Replace("\n", " / ")}");
+        }
         foreach (Slider sl in UnityEngine.Object.FindObjectsOfType<Slider>())
             s.WriteLine($"slider {sl.name}: {sl.value:0.#}/{sl.maxValue:0.#}");
         foreach (Image i in UnityEngine.Object.FindObjectsOfType<Image>())
-            if (i.enabled && i.color.a > 0) s.WriteLine($"image {i.name}{(i.color.a < 1 ? $" (alpha {i.color.a:0.##})" : "")}");
+            if (i.enabled && i.color.a > 0) s.WriteLine($"image {i.transform.parent?.name}/{i.name}{(i.color.a < 1 ? $" (alpha {i.color.a:0.##})" : "")}");
         foreach (SpriteRenderer r in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>())
             if (r.enabled && r.color.a > 0)
             {

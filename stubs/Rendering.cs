@@ -218,12 +218,55 @@ namespace UnityEngine
     /// no animation events fire; the Animator keeps the parameters, triggers and state it is
     /// given. Triggers stay set (no transition consumes them). One layer.
     /// </summary>
-    public class Animator : Behaviour
+    /// <summary>
+    /// What the stand-in keeps of an animator controller: for a trigger name, the clip it plays as
+    /// a list of animation events (a method name at a time in seconds). The clip named "" is the
+    /// entry state, played when the animator starts. The host builds these as the editor would.
+    /// </summary>
+    public class RuntimeAnimatorController : Object
     {
+        internal readonly Dictionary<int, (float time, string method)[]> clips = new Dictionary<int, (float, string)[]>();
+        public RuntimeAnimatorController Clip(string trigger, params (float time, string method)[] events)
+        {
+            clips[trigger == "" ? 0 : Animator.StringToHash(trigger)] = events;
+            return this;
+        }
+    }
+
+    /// <summary>
+    /// Draws nothing; keeps its parameters, and plays the controller's clips only to call their
+    /// animation events on this object's scripts at their times (scaled time).
+    /// </summary>
+    public class Animator : MonoBehaviour
+    {
+        public RuntimeAnimatorController runtimeAnimatorController;
         readonly Dictionary<int, float> floats = new Dictionary<int, float>();
         readonly HashSet<int> triggers = new HashSet<int>();
         [NonSerialized] int stateHash;
         [NonSerialized] float stateNormalizedTime;
+        [NonSerialized] (float time, string method)[] playing;
+        [NonSerialized] float clipTime;
+        [NonSerialized] int nextEvent;
+
+        void Start() => PlayClip(0);
+
+        void PlayClip(int id)
+        {
+            if (runtimeAnimatorController is null || !runtimeAnimatorController.clips.TryGetValue(id, out var clip)) return;
+            playing = clip;
+            clipTime = 0;
+            nextEvent = 0;
+        }
+
+        void Update()
+        {
+            if (playing is null) return;
+            clipTime += Time.deltaTime;
+            var clip = playing;
+            while (playing == clip && nextEvent < clip.Length && clip[nextEvent].time <= clipTime)
+                Engine.SendToObject(gameObject, clip[nextEvent++].method, null);
+            if (playing == clip && nextEvent >= clip.Length) playing = null;
+        }
 
         /// <summary>
         /// A hash of a parameter or state name: the same name always gives the same number, in
@@ -246,7 +289,11 @@ namespace UnityEngine
         }
 
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
-        public void SetTrigger(int id) => triggers.Add(id);
+        public void SetTrigger(int id)
+        {
+            triggers.Add(id);
+            PlayClip(id);
+        }
 
         public void SetFloat(string name, float value) => floats[StringToHash(name)] = value;
 

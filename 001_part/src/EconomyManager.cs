@@ -9,7 +9,10 @@ public class EconomyManager : Singleton<EconomyManager>
 {
     [SerializeField] private TMP_Text goldText;
 
-    public int CurrentGold { get; private set; } = 0;
+    // Backed by a field named currentGold: the shop tests set and read the gold through it.
+    private int currentGold = 0;
+
+    public int CurrentGold { get => currentGold; private set => currentGold = value; }
 
     public void SetGold(int amount)
     {

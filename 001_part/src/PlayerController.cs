@@ -277,7 +277,7 @@ public class PlayerController : Singleton<PlayerController>
 
     public void OpenSkillTree() 
     {
-        if (Singleton<SceneManagement>.Instance.GamePaused) return;
+        if (Singleton<SceneManagement>.Instance.GamePaused && !isSkillTreeOpened) return;
         if(ShopOpened) return;
         if(keyBindsTabOpened) return;
 

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class Staff : MonoBehaviour, IWeapon
 {
+    [SerializeField] private WeaponInfo weaponInfo;
 
     private Animator anim;
 
@@ -26,8 +27,6 @@ public class Staff : MonoBehaviour, IWeapon
 
     public WeaponInfo GetWeaponInfo()
     {
-        WeaponInfo weaponInfo = new WeaponInfo { };
-
         return weaponInfo;
     }
 }

@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public class Sword : MonoBehaviour, IWeapon
 {
+    [SerializeField] private WeaponInfo weaponInfo;
+
     private Animator anim;
 
     private void Awake()
@@ -12,13 +14,8 @@ public class Sword : MonoBehaviour, IWeapon
         anim = GetComponentInChildren<Animator>();
     }
 
-    /// <summary>
-    /// Returns an empty WeaponInfo.
-    /// </summary>
     public WeaponInfo GetWeaponInfo()
     {
-        WeaponInfo weaponInfo = new WeaponInfo { };
-        
         return weaponInfo;
     }
 

@@ -54,6 +54,13 @@ namespace UnityEngine
         public static void Quit() => quitting?.Invoke();
     }
 
+    public static class Resources
+    {
+        /// <summary>Every live object of the type, inactive ones included (the host finds UI pages with it).</summary>
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object =>
+            System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OfType<T>(Engine.Objects));
+    }
+
     public static class Input
     {
         /// <summary>The pointer in screen pixels; the host moves it.</summary>
