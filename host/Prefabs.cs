@@ -33,28 +33,10 @@ public static partial class GameScenes
         Sprite(torch.weaponPrefab);
         Set(torch.weaponPrefab.GetComponent<TorchEquippable>(), "weaponInfo", torch);
 
-        sword.weaponPrefab = Prefab("Sword", typeof(Sword));
-        Sprite(sword.weaponPrefab);
-        sword.weaponPrefab.AddComponent<Animator>();
-        Set(sword.weaponPrefab.GetComponent<Sword>(), "weaponInfo", sword);
-
-        bow.weaponPrefab = Prefab("Bow", typeof(Bow));
-        Sprite(bow.weaponPrefab);
-        bow.weaponPrefab.AddComponent<Animator>();
-        Transform arrowSpawn = Obj("ArrowSpawnPoint", bow.weaponPrefab.transform).transform;
-        arrowSpawn.localPosition = new Vector3(0.6f, 0);
-        Set(bow.weaponPrefab.GetComponent<Bow>(), "weaponInfo", bow);
-        Set(bow.weaponPrefab.GetComponent<Bow>(), "arrowSpawnPoint", arrowSpawn);
-
-        staff.weaponPrefab = Prefab("Staff", typeof(Staff));
-        Sprite(staff.weaponPrefab);
-        staff.weaponPrefab.AddComponent<Animator>();
-        Set(staff.weaponPrefab.GetComponent<Staff>(), "weaponInfo", staff);
-
-        daggers.weaponPrefab = Prefab("Daggers", typeof(Daggers));
-        Sprite(daggers.weaponPrefab);
-        daggers.weaponPrefab.AddComponent<Animator>();
-        Set(daggers.weaponPrefab.GetComponent<Daggers>(), "weaponInfo", daggers);
+        MakeWeaponPrefabs();
+        MakePickupPrefabs();
+        MakeEnemyPrefabs();
+        MakeSkillPrefabs();
     }
 
     static void BuildSkills(Transform root, TMP_Text[] cooldownTexts)
@@ -70,6 +52,7 @@ public static partial class GameScenes
             foreach (Type t in byKey[key]) Set(skills.AddComponent(t), "cooldownText", cooldownTexts[key]);
         skills.AddComponent<SecondChance>();
         skills.AddComponent<Berserk>();
+        SetSkillFields(skills);
     }
 
     // ---- the combat area ----
@@ -86,5 +69,8 @@ public static partial class GameScenes
         var tile = ScriptableObject.CreateInstance<Tile>();
         for (int x = 8; x < 12; x++)
             for (int y = -2; y < 2; y++) water.SetTile(new Vector3Int(x, y, 0), tile);
+        PlaceEnemies();
+        PlaceScenery(Area);
+        PlaceFeedback(Area);
     }
 }
