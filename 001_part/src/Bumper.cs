@@ -45,6 +45,20 @@ public class Bumper : MonoBehaviour, IEnemy
         isWeakened = false;
     }
 
+    /// <summary>
+    /// Contact damage: touching the player hurts it (halved while weakened) with knockback, and
+    /// the player's deflection hurts this enemy.
+    /// </summary>
+    private void OnCollisionEnter2D(Collision2D other)
+    {
+        PlayerHealth playerHealth = other.gameObject.GetComponent<PlayerHealth>();
+        if (playerHealth)
+        {
+            playerHealth.TakeDamage(GetDamage(), true, transform);
+            playerHealth.DeflectDamage(GetComponent<EnemyHealth>(), GetDamage());
+        }
+    }
+
     public void Attack()
     {
     }
