@@ -2,12 +2,14 @@
 // Unity — it loads the first scene, delivers keys, mouse and UI button clicks, runs frames and shows
 // the screen as text.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Keys = UnityEngine.InputSystem.InputSystem;
@@ -17,6 +19,7 @@ public class Session
     public const float FrameTime = 1f / 60f;
     readonly TextWriter output;
     public bool Quit { get; private set; }
+    List<MonoBehaviour> underPointer = new();
 
     public Session(TextWriter output) { this.output = output; }
 
@@ -31,17 +34,18 @@ public class Session
         Engine.Step(FrameTime);
     }
 
-    /// <summary>A new run of the player: the game's static fields start over, as in a new process.</summary>
+    /// <summary>
+    /// A new run of the player: the game's static flags (value-typed statics) start over, as in a
+    /// new process. Static lists and singleton slots need nothing: Engine.Reset destroyed the old
+    /// run's objects, whose OnDestroy took them out, and a destroyed object counts as null.
+    /// </summary>
     static void ResetStatics()
     {
         foreach (Type t in typeof(SimpleTestRunner).Assembly.GetTypes())
         {
-            if (t.IsGenericTypeDefinition || t.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute))) continue;
+            if (t.IsGenericTypeDefinition) continue;
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
-            t.TypeInitializer?.Invoke(null, null);
-            if (t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(Singleton<>))
-                b.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                if (!f.IsLiteral && !f.IsInitOnly && f.FieldType.IsValueType) f.SetValue(null, Activator.CreateInstance(f.FieldType));
         }
     }
 
@@ -62,7 +66,7 @@ public class Session
                 case "press": Keys.SetKey(words[1], true); Keys.SetKey(words[1], false); Engine.Step(FrameTime); break;
                 case "hold": Keys.SetKey(words[1], true); Engine.Step(FrameTime); break;
                 case "release": Keys.SetKey(words[1], false); Engine.Step(FrameTime); break;
-                case "mouse": PointAt(new Vector3(Number(words[1]), Number(words[2]))); Engine.Step(FrameTime); break;
+                case "mouse": PointAt(new Vector3(Number(words[1]), Number(words[2]))); SendPointerEvents(); Engine.Step(FrameTime); break;
                 case "scroll":
                     int notches = (int)Number(words[1]);
                     for (int i = 0; i < Math.Abs(notches); i++) Keys.AddScroll(Math.Sign(notches));
@@ -89,6 +93,33 @@ public class Session
     }
 
     /// <summary>
+    /// What the event system does as the pointer moves: a UI object is under the pointer when the
+    /// pointer's screen position lies within its RectTransform's rect (sizeDelta, centred on its
+    /// position). Its components get OnPointerEnter as the pointer comes onto it and OnPointerExit
+    /// as it leaves. With no EventSystem in the scene nothing is sent.
+    /// </summary>
+    void SendPointerEvents()
+    {
+        if (EventSystem.current == null) return;
+        var data = new PointerEventData(EventSystem.current);
+        Vector3 p = UnityEngine.Input.mousePosition;
+        List<MonoBehaviour> under = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
+            .Where(mb => mb is IPointerEnterHandler or IPointerExitHandler && mb.transform is RectTransform r
+                && Math.Abs(p.x - r.position.x) <= r.sizeDelta.x / 2 && Math.Abs(p.y - r.position.y) <= r.sizeDelta.y / 2).ToList();
+        foreach (MonoBehaviour mb in underPointer.Except(under))
+            if (mb != null && mb is IPointerExitHandler exit) Handle(() => exit.OnPointerExit(data));
+        foreach (MonoBehaviour mb in under.Except(underPointer))
+            if (mb is IPointerEnterHandler enter) Handle(() => enter.OnPointerEnter(data));
+        underPointer = under;
+    }
+
+    static void Handle(Action handler)
+    {
+        try { handler(); }
+        catch (Exception e) { Debug.LogException(e); }
+    }
+
+    /// <summary>
     /// What a UI Button does: calls the public method (with at most one argument) on the named
     /// object's component, or SetActive on the object itself (a button that opens a page).
     /// </summary>
@@ -111,7 +142,7 @@ public class Session
         output.WriteLine($"click: {objectName} has no public method {method}");
     }
 
-    /// <summary>The screen as text: each active UI text, slider and image, then each visible sprite.</summary>
+    /// <summary>The screen as text: each active UI text, slider and image, each visible sprite, then the camera (and its shake).</summary>
     public static string Screen()
     {
         var s = new StringWriter();
@@ -132,6 +163,11 @@ public class Session
                 Vector3 p = r.transform.position;
                 s.WriteLine($"sprite {r.name} at ({p.x:0.##}, {p.y:0.##}){(r.color.a < 1 ? $" alpha {r.color.a:0.##}" : "")}");
             }
+        if (Camera.main is Camera cam)
+        {
+            bool shaking = UnityEngine.Object.FindObjectsOfType<Cinemachine.CinemachineImpulseSource>().Any(i => i.Shaking);
+            s.WriteLine($"camera at ({cam.transform.position.x:0.##}, {cam.transform.position.y:0.##}){(shaking ? ", shaking" : "")}");
+        }
         return s.ToString();
     }
 }

@@ -1,8 +1,8 @@
 // Stand-in for the Cinemachine camera package (version 2 names, namespace Cinemachine). Covers what
 // the game calls: CinemachineVirtualCamera.Follow (CameraController points it at the player) and
-// CinemachineImpulseSource.GenerateImpulse (ScreenShakeManager). No camera is moved and no shake
-// is simulated; the components keep what they are told, and the impulse source records each
-// impulse so the host can show a shake.
+// CinemachineImpulseSource.GenerateImpulse (ScreenShakeManager). The virtual camera moves the
+// main camera onto its Follow target each LateUpdate, as Cinemachine's brain does (no damping);
+// no shake is simulated: the impulse source records each impulse so the host can show a shake.
 // Also declares the namespaces the game imports but uses nothing from (Terresquall,
 // Unity.Profiling, UnityEngine.Audio): a using of a namespace that does not exist fails the
 // build, and a namespace exists only if it holds a type, so each holds one internal placeholder.
@@ -13,7 +13,8 @@ using UnityEngine;
 namespace Cinemachine
 {
     /// <summary>
-    /// A virtual camera. Keeps the transform it follows; the host can place the main camera on it.
+    /// A virtual camera. After each frame's updates it puts the main camera over the transform it
+    /// follows (x and y; the camera keeps its depth).
     /// </summary>
     public class CinemachineVirtualCamera : MonoBehaviour
     {
@@ -24,6 +25,14 @@ namespace Cinemachine
         {
             get => followField;
             set => followField = value;
+        }
+
+        void LateUpdate()
+        {
+            Camera cam = Camera.main;
+            if (followField == null || cam == null) return;
+            Vector3 target = followField.position;
+            cam.transform.position = new Vector3(target.x, target.y, cam.transform.position.z);
         }
     }
 
@@ -37,6 +46,10 @@ namespace Cinemachine
         Vector3 defaultVelocity = new Vector3(0f, -1f, 0f);
         [NonSerialized] int impulseCount;
         [NonSerialized] Vector3 lastImpulse;
+        [NonSerialized] float lastImpulseTime;
+
+        /// <summary>How long an impulse shakes the camera, in seconds (Cinemachine's default).</summary>
+        public const float Duration = 0.2f;
 
         /// <summary>The impulse sent by <see cref="GenerateImpulse()"/>; the host may set it on a prefab.</summary>
         public Vector3 DefaultVelocity
@@ -49,6 +62,7 @@ namespace Cinemachine
         public void GenerateImpulse()
         {
             lastImpulse = defaultVelocity;
+            lastImpulseTime = Time.time;
             impulseCount++;
         }
 
@@ -57,6 +71,9 @@ namespace Cinemachine
 
         /// <summary>Stand-in only: the velocity of the last impulse sent (zero before the first).</summary>
         public Vector3 LastImpulse => lastImpulse;
+
+        /// <summary>Stand-in only: whether the last impulse is still shaking (for <see cref="Duration"/>).</summary>
+        public bool Shaking => impulseCount > 0 && Time.time - lastImpulseTime < Duration;
     }
 }
 

@@ -34,7 +34,7 @@ public class BleedingStatusEffectSource : MonoBehaviour
         if (Random.Range(0f, 100f) <= chance)
         {
             enemyHealth.ShowMarkForDuration("Bleeding", bleedDuration);
-            enemyHealth.BurningStatusEffect(bleedDuration, damageAmount, damagePrequency);
+            enemyHealth.BleedingStatusEffect(bleedDuration, damageAmount, damagePrequency);
         }
     }
 

@@ -164,6 +164,8 @@ public class SaveSystem : Singleton<SaveSystem>
     // Coroutine control flags
     private bool saveInProgress = false;
 
+    private PlayerControls playerControls;
+
     /// <summary>
     /// Awake only records whether a file exists. The actual load waits for DelayedStartRoutine,
     /// because the managers it writes into may not be ready yet.
@@ -172,6 +174,7 @@ public class SaveSystem : Singleton<SaveSystem>
     {
         base.Awake();
         savePath = Path.Combine(Application.persistentDataPath, "savedata.json");
+        playerControls = new PlayerControls();
         
         // Check if save file exists but don't load yet
         if (!hasLoadedSaveThisSession && File.Exists(savePath))
@@ -180,8 +183,15 @@ public class SaveSystem : Singleton<SaveSystem>
         }
     }
 
+    private void OnEnable()
+    {
+        playerControls.Enable();
+    }
+
     void Start()
     {
+        playerControls.Saving.SaveGame.performed += _ => SaveGame();
+        playerControls.Saving.LoadGame.performed += _ => LoadGame();
         // Start the delayed auto save/load routine instead of doing it immediately
         StartCoroutine(DelayedStartRoutine());
     }

@@ -80,7 +80,7 @@ public class Shopkeeper : MonoBehaviour
         // Provera da li je referenca null (što može da se desi nakon povratka u glavnu scenu)
         if (shopkeeperText == null)
         {
-            shopkeeperText = GameObject.Find("ShopkeeperText");
+            shopkeeperText = mainUI.transform.Find("ShopkeeperText")?.gameObject;
         }
 
         if (shopkeeperText != null)

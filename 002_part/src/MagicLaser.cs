@@ -1,7 +1,10 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Only laserGrowTime and laserWidth show in the inspector; UpdateLaserRange ignores its argument.
+/// Only laserGrowTime and laserWidth show in the inspector. The laser's trigger collider grows
+/// along its local right from 1 to laserRange over laserGrowTime, so its DamageSource hits what it
+/// reaches; then SpriteFade removes it.
 /// </summary>
 public class MagicLaser : MonoBehaviour
 {
@@ -13,5 +16,25 @@ public class MagicLaser : MonoBehaviour
 
     public void UpdateLaserRange(float laserRange)
     {
+        this.laserRange = laserRange;
+        StartCoroutine(IncreaseLaserLengthRoutine());
+    }
+
+    private IEnumerator IncreaseLaserLengthRoutine()
+    {
+        CapsuleCollider2D laserCollider = GetComponent<CapsuleCollider2D>();
+        float timePassed = 0f;
+
+        while (laserCollider.size.x < laserRange)
+        {
+            timePassed += Time.deltaTime;
+            float length = Mathf.Lerp(1f, laserRange, timePassed / laserGrowTime);
+            // The offset keeps the laser's start at its spawn point while it lengthens.
+            laserCollider.size = new Vector2(length, laserCollider.size.y);
+            laserCollider.offset = new Vector2(length / 2, laserCollider.offset.y);
+            yield return null;
+        }
+
+        StartCoroutine(GetComponent<SpriteFade>().SlowFadeRoutine());
     }
 }

@@ -3,6 +3,8 @@ using UnityEngine;
 public class Staff : MonoBehaviour, IWeapon
 {
     [SerializeField] private WeaponInfo weaponInfo;
+    [SerializeField] private GameObject magicLaser;
+    [SerializeField] private Transform magicLaserSpawnPoint;
 
     private Animator anim;
 
@@ -20,9 +22,14 @@ public class Staff : MonoBehaviour, IWeapon
         anim.SetTrigger(Animator.StringToHash("Attack"));
     }
 
+    /// <summary>
+    /// The laser takes ActiveWeapon's rotation, as the bow's arrow does, so it points where that
+    /// transform aims, and grows to the weapon's range.
+    /// </summary>
     public void SpawnStaffProjectileAnimEvent()
     {
-
+        GameObject newLaser = Instantiate(magicLaser, magicLaserSpawnPoint.position, Singleton<ActiveWeapon>.Instance.transform.rotation);
+        newLaser.GetComponent<MagicLaser>().UpdateLaserRange(weaponInfo.weaponRange);
     }
 
     public WeaponInfo GetWeaponInfo()

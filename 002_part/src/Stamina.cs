@@ -8,10 +8,44 @@ public class Stamina : Singleton<Stamina>
     public int CurrentStamina { get; private set; }
 
     [SerializeField] private UI_StaminaBar staminaBar;
+    [SerializeField] private ClothingInfo clothingInfo;
+
+    private int maxStamina;
 
     protected override void Awake()
     {
         base.Awake();
+    }
+
+    private void Start()
+    {
+        RefreshStamina();
+        StartCoroutine(RegainStaminaRoutine());
+    }
+
+    /// <summary>
+    /// Gives back one point, up to the maximum RefreshStamina set (stamina regen and stamina globes).
+    /// </summary>
+    public void RegainStamina()
+    {
+        if (CurrentStamina < maxStamina)
+        {
+            CurrentStamina++;
+            staminaBar.UpdateStaminaBar();
+        }
+    }
+
+    /// <summary>
+    /// One point every bootsStaminaRegen seconds, read anew each time so the boots upgrade takes
+    /// effect on the next point.
+    /// </summary>
+    private IEnumerator RegainStaminaRoutine()
+    {
+        while (true)
+        {
+            yield return new WaitForSeconds(clothingInfo.bootsStaminaRegen);
+            RegainStamina();
+        }
     }
 
     /// <summary>
@@ -36,7 +70,7 @@ public class Stamina : Singleton<Stamina>
     {
         // If the stat is an integer, the division truncates before the ceiling, so a stat of 5
         // adds 2, not 3.
-        int maxStamina = 10 + Mathf.CeilToInt(Player.Instance.Stats.GetStat(Stat.StaminaModifier) / 2);
+        maxStamina = 10 + Mathf.CeilToInt(Player.Instance.Stats.GetStat(Stat.StaminaModifier) / 2);
         for (int equipmentIndex = 0; equipmentIndex < UI_Inventory.Instance.clothingItemSlotArray.Length; equipmentIndex++)
         {
             if (UI_Inventory.Instance.clothingItemSlotArray[equipmentIndex].GetItem() is ClothingEquipment clothingEquipment)

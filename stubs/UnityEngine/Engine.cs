@@ -317,6 +317,7 @@ namespace UnityEngine
             Time.BeginFrame(deltaTime);
             UnityEngine.InputSystem.InputSystem.Update();
 
+            RunStarts();
             fixedAccumulator += Time.deltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
             {
@@ -329,18 +330,24 @@ namespace UnityEngine
                 InFixedStep = false;
             }
 
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (!mb.started && mb.awoken && !mb.destroyed && mb.isActiveAndEnabled)
-                {
-                    mb.started = true;
-                    SendMessage(mb, "Start");
-                }
+            RunStarts();
             CallAll("Update");
             RunCoroutines(Coroutine.Phase.Update);
             RunInvokes();
             CallAll("LateUpdate");
             RunCoroutines(Coroutine.Phase.EndOfFrame);
             RunDestroys();
+        }
+
+        /// <summary>Start comes before a behaviour's first FixedUpdate or Update.</summary>
+        static void RunStarts()
+        {
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+                if (!mb.started && mb.awoken && !mb.destroyed && mb.isActiveAndEnabled)
+                {
+                    mb.started = true;
+                    SendMessage(mb, "Start");
+                }
         }
 
         static void CallAll(string message)
