@@ -25,6 +25,7 @@ namespace UnityEngine.Tilemaps
     public class Tilemap : Behaviour
     {
         readonly Dictionary<(int x, int y, int z), TileBase> tiles = new Dictionary<(int x, int y, int z), TileBase>();
+        public Color color = Color.white;
 
         /// <summary>The cell that holds the world point: each coordinate rounded down.</summary>
         public Vector3Int WorldToCell(Vector3 worldPosition)

@@ -63,7 +63,7 @@ public class EnemyTests
         Assert.True(slime.GetComponent<KnockBack>().GettingKnockedBack);
         Assert.True(Vector3.Distance(slime.transform.position, PlayerController.Instance.transform.position) > Vector3.Distance(before, PlayerController.Instance.transform.position) + 1);
         Assert.True(slime.GetComponent<SpriteRenderer>().material.GetFloat("_FlashAmount") > 0);
-        Assert.Contains("text DamageText: 2000", Session.Screen());
+        Assert.Contains("text DamageText: 20", Session.Screen());
     }
 
     [Fact]

@@ -33,7 +33,7 @@ public class FeedbackTests
     {
         Session s = InArea();
         GameObject.Find("Slime").GetComponent<EnemyHealth>().TakeDamage(25, false);
-        Assert.Contains("text DamageText: ", Session.Screen());
+        Assert.Contains("text DamageText: 25", Session.Screen());
         Assert.Equal(new Color(1f, 0.5f, 0f), GameObject.Find("DamageText").GetComponent<TMP_Text>().faceColor);
         s.Do("wait 1.1");
         Assert.DoesNotContain("DamageText", Session.Screen());

@@ -163,9 +163,9 @@ public class EnemyHealth : MonoBehaviour
                     break;
             }
 
-            // The shown number is damage times 100, rounded, so 0.183 shows as "18".
+            // The shown number is the damage rounded to two decimals, so 0.183 shows as "0.18".
             Singleton<DamagePopUpGenerator>.Instance.CreatePopUp(transform.position,
-                Mathf.Round(damageDealt * 100).ToString(), colorOfPopUp);
+                (Mathf.Round(damageDealt * 100) / 100).ToString(), colorOfPopUp);
             // Until DamageRecoveryRoutine resets this, every hit is ignored, including burn and
             // bleed ticks.
             canTakeDamage = false;

@@ -4,7 +4,7 @@ using UnityEngine.Tilemaps;
 
 /// <summary>
 /// Attached to scenery that fades: while the player is behind it (inside its trigger) its sprite
-/// fades to transparencyAmount, and it comes back when the player leaves.
+/// or tilemap fades to transparencyAmount, and it comes back when the player leaves.
 /// </summary>
 public class TransparentDetection : MonoBehaviour
 {
@@ -12,10 +12,12 @@ public class TransparentDetection : MonoBehaviour
     [SerializeField] private float fadeTime = 0.4f;
 
     private SpriteRenderer spriteRenderer;
+    private Tilemap tilemap;
 
     private void Awake()
     {
         spriteRenderer = GetComponent<SpriteRenderer>();
+        tilemap = GetComponent<Tilemap>();
     }
 
     private void OnTriggerEnter2D(Collider2D other)
@@ -41,11 +43,12 @@ public class TransparentDetection : MonoBehaviour
     /// </summary>
     private IEnumerator FadeRoutine(float targetAlpha)
     {
-        Color color = spriteRenderer.color;
+        Color color = spriteRenderer ? spriteRenderer.color : tilemap.color;
         while (!Mathf.Approximately(color.a, targetAlpha))
         {
             color.a = Mathf.MoveTowards(color.a, targetAlpha, (1f - transparencyAmount) * Time.deltaTime / fadeTime);
-            spriteRenderer.color = color;
+            if (spriteRenderer) spriteRenderer.color = color;
+            else tilemap.color = color;
             yield return null;
         }
     }
