@@ -5,21 +5,12 @@ using Xunit;
 
 public class EnemyTests
 {
-    /// <summary>Walks from the Town into the combat area's entrance at (0, 8).</summary>
-    static Session InArea()
-    {
-        Session s = Play.Start();
-        s.Do("hold s", "wait 2", "release s", "wait 1.5");
-        Assert.Equal("Area1", SceneManager.GetActiveScene().name);
-        return s;
-    }
-
     static void AssertPlayerHP(int hp) => Assert.Contains($"slider HPSlider: {hp}/100", Session.Screen());
 
     [Fact]
     public void TheShooterRoamsThenShootsThePlayerInRange()
     {
-        Session s = InArea();
+        Session s = Play.InArea();
         Assert.NotEqual(new Vector3(-6, 4), GameObject.Find("Shooter").transform.position);
         Assert.False(PlayerController.Instance.InCombat);
         PlayerController.Instance.transform.position = GameObject.Find("Shooter").transform.position + new Vector3(3, 0);
@@ -33,7 +24,7 @@ public class EnemyTests
     [Fact]
     public void TheSlimeHurtsOnContactAndTheGrapeLobsASplatterAtThePlayer()
     {
-        Session s = InArea();
+        Session s = Play.InArea();
         Transform player = PlayerController.Instance.transform;
         player.position = GameObject.Find("Slime").transform.position;
         s.Do("wait 0.1");
@@ -51,7 +42,7 @@ public class EnemyTests
     [Fact]
     public void AHitEnemyLosesHealthIsKnockedBackFlashesAndLeechesLife()
     {
-        Session s = InArea();
+        Session s = Play.InArea();
         PlayerHealth.Instance.TakeDamage(20, false, PlayerController.Instance.transform);
         GameObject slime = GameObject.Find("Slime");
         var health = slime.GetComponent<EnemyHealth>();
@@ -69,7 +60,7 @@ public class EnemyTests
     [Fact]
     public void AKilledEnemyGivesXpDropsAndTheGrapeLeavesASplatter()
     {
-        Session s = InArea();
+        Session s = Play.InArea();
         GameObject.Find("Slime").GetComponent<EnemyHealth>().TakeDamage(100, false);
         GameObject.Find("Grape").GetComponent<EnemyHealth>().TakeDamage(100, false);
         s.Do("wait 0.5");
@@ -84,7 +75,7 @@ public class EnemyTests
     [Fact]
     public void EachStatusEffectSourceAppliesItsEffectAndMark()
     {
-        Session s = InArea();
+        Session s = Play.InArea();
         GameObject slime = GameObject.Find("Slime"), shooter = GameObject.Find("Shooter"), grape = GameObject.Find("Grape");
         Source<BurningStatusEffectSource>(slime);
         Source<BleedingStatusEffectSource>(shooter);

@@ -6,15 +6,6 @@ using Xunit;
 
 public class FeedbackTests
 {
-    // Walks from the Town start into the exit at (0, -10) and waits out the fades in Area1.
-    static Session InArea()
-    {
-        Session s = Play.Start();
-        s.Do("hold s", "wait 1.6", "release s", "wait 2");
-        Assert.StartsWith("-- Area1", Session.Screen());
-        return s;
-    }
-
     [Fact]
     public void InfoTextShowsForTwoRealSecondsAlsoWhilePaused()
     {
@@ -31,7 +22,7 @@ public class FeedbackTests
     [Fact]
     public void HitEnemyShowsItsDamageInTheWeaponColourForOneSecond()
     {
-        Session s = InArea();
+        Session s = Play.InArea();
         GameObject.Find("Slime").GetComponent<EnemyHealth>().TakeDamage(25, false);
         Assert.Contains("text DamageText: 25", Session.Screen());
         Assert.Equal(new Color(1f, 0.5f, 0f), GameObject.Find("DamageText").GetComponent<TMP_Text>().faceColor);
@@ -81,7 +72,7 @@ public class FeedbackTests
     [Fact]
     public void HoldingShiftSlowsTimeAndDrainsManaUntilReleased()
     {
-        Session s = InArea();
+        Session s = Play.InArea();
         s.Do("hold leftShift", "wait 0.3");
         Assert.Equal(0.1f, Time.timeScale);
         Assert.Contains("text ManaNumberText: 9", Session.Screen());

@@ -1,6 +1,8 @@
 // Starts the game through the host as a player would, each test with its own save folder.
 using System;
 using System.IO;
+using UnityEngine.SceneManagement;
+using Xunit;
 
 static class Play
 {
@@ -9,6 +11,15 @@ static class Play
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "rpg-tests", Guid.NewGuid().ToString("N")));
         var session = new Session(TextWriter.Null);
         session.Start();
+        return session;
+    }
+
+    /// <summary>Starts and walks from the Town start into its exit at (0, -10): the combat area.</summary>
+    public static Session InArea()
+    {
+        Session session = Start();
+        session.Do("hold s", "wait 2", "release s", "wait 1.5");
+        Assert.Equal(GameScenes.Area, SceneManager.GetActiveScene().name);
         return session;
     }
 

@@ -15,8 +15,7 @@ public class ProgressionTests
     [Fact]
     public void KillsFillTheXpBarAndLevelUpWithASkillPoint()
     {
-        Session s = Play.Start();
-        s.Do("hold s", "wait 2", "release s", "wait 1.1");
+        Session s = Play.InArea();
         GameObject.Find("Slime").GetComponent<EnemyHealth>().TakeDamage(1000, false);
         s.Do("wait 0.5");
         Assert_Shows("text XPNumberText: 10/100");
@@ -115,9 +114,7 @@ public class ProgressionTests
     [Fact]
     public void AreaExitsLoadTheAreaAndBringThePlayerBackToTheTownEntrance()
     {
-        Session s = Play.Start();
-        s.Do("hold s", "wait 2", "release s", "wait 1.1");
-        Assert_Shows("-- Area1");
+        Session s = Play.InArea();
         Assert.Equal(new Vector3(0, 8), PlayerController.Instance.transform.position);
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "savedata.json")));
         s.Do("hold w", "wait 0.5", "release w", "wait 1.1");
@@ -178,9 +175,7 @@ public class ProgressionTests
     [Fact]
     public void DeathShowsYouDiedAndBringsThePlayerBackToTown()
     {
-        Session s = Play.Start();
-        s.Do("hold s", "wait 2", "release s", "wait 1.1");
-        Assert_Shows("-- Area1");
+        Session s = Play.InArea();
         PlayerHealth.Instance.TakeDamage(100, false, null);
         s.Do("wait 0.3");
         Assert_Shows("text HPNumberText: 20");

@@ -9,8 +9,8 @@ public class SkillTests
     /// <summary>Walks into Area1, takes weapon 1-4 and stands the Slime still at (dx, dy) from the player, under the mouse.</summary>
     static (Session, EnemyHealth) Fight(string weapon, float dx = 2, float dy = 0)
     {
-        Session s = Play.Start();
-        s.Do("hold s", "wait 2", "release s", "wait 1.5", "press " + weapon);
+        Session s = Play.InArea();
+        s.Do("press " + weapon);
         EnemyHealth slime = UnityEngine.Object.FindObjectsOfType<EnemyHealth>().First(e => e.name == "Slime");
         slime.GetComponent<EnemyAI>().enabled = false;
         slime.GetComponent<EnemyPathFinding>().StopMoving();

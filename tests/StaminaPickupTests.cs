@@ -4,17 +4,10 @@ using Xunit;
 
 public class StaminaPickupTests
 {
-    static Session ToArea()
-    {
-        Session s = Play.Start();
-        s.Do("hold s", "wait 2", "release s", "wait 1.5");
-        return s;
-    }
-
     [Fact]
     public void DashSpendsOneStaminaAndStopsAtZero()
     {
-        Session s = ToArea();
+        Session s = Play.InArea();
         Assert.Contains("image StaminaContainer/StaminaSlot4", Session.Screen());
         s.Do("press space");
         Assert.Equal(9, Stamina.Instance.CurrentStamina);
@@ -29,7 +22,7 @@ public class StaminaPickupTests
     [Fact]
     public void StaminaComesBackOnePointEveryBootsStaminaRegenSecondsUpToTheMaximum()
     {
-        Session s = ToArea();
+        Session s = Play.InArea();
         s.Do("press space", "wait 1.3", "press space");
         float[] regained = new float[2];
         for (int i = 0; i < 2; i++)
@@ -62,7 +55,7 @@ public class StaminaPickupTests
     [Fact]
     public void HittingThePotBreaksItWithDropsAndEffect()
     {
-        Session s = ToArea();
+        Session s = Play.InArea();
         s.Do("mouse -3 8", "press leftButton", "wait 0.1");
         string screen = Session.Screen();
         Assert.DoesNotContain("sprite Pot", screen);

@@ -8,14 +8,6 @@ using Xunit;
 
 public class WeaponTests
 {
-    static Session ToArea()
-    {
-        Session s = Play.Start();
-        s.Do("hold s", "wait 2", "release s", "wait 1.5");
-        Assert.Equal(GameScenes.Area, SceneManager.GetActiveScene().name);
-        return s;
-    }
-
     /// <summary>Steers toward the Slime (plus an offset) with short key presses, then points the mouse at it.</summary>
     static EnemyHealth AimAtSlime(Session s, float dx)
     {
@@ -36,7 +28,7 @@ public class WeaponTests
     [Fact]
     public void SwordSwingHurtsTheSlimeOncePerCooldown()
     {
-        Session s = ToArea();
+        Session s = Play.InArea();
         EnemyHealth slime = AimAtSlime(s, -1);
         s.Do("press leftButton");
         Assert.Equal(1, Count("SlashAnimPrefab(Clone)"));
@@ -52,7 +44,7 @@ public class WeaponTests
     [Fact]
     public void BowShootsOneArrowPerCooldownThatHurtsTheSlime()
     {
-        Session s = ToArea();
+        Session s = Play.InArea();
         s.Do("press 2");
         EnemyHealth slime = AimAtSlime(s, -2.5f);
         s.Do("press leftButton", "press leftButton");
@@ -64,7 +56,7 @@ public class WeaponTests
     [Fact]
     public void StaffLaserGrowsToTheSlimeAndHurtsIt()
     {
-        Session s = ToArea();
+        Session s = Play.InArea();
         s.Do("press 3");
         EnemyHealth slime = AimAtSlime(s, -2.2f);
         s.Do("press leftButton", "wait 0.2", "press leftButton");
@@ -76,7 +68,7 @@ public class WeaponTests
     [Fact]
     public void DaggersSlashTwiceAndHurtTheSlime()
     {
-        Session s = ToArea();
+        Session s = Play.InArea();
         s.Do("press 4");
         EnemyHealth slime = AimAtSlime(s, -1);
         s.Do("press leftButton");
