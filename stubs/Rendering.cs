@@ -82,15 +82,10 @@ namespace UnityEngine
     /// </summary>
     public class Renderer : Component
     {
-        bool enabledField = true;
         Material materialField;
 
         /// <summary>Whether it would be drawn. The host's screen lists only enabled renderers.</summary>
-        public bool enabled
-        {
-            get => enabledField;
-            set => enabledField = value;
-        }
+        public bool enabled { get; set; } = true;
 
         /// <summary>
         /// The material it draws with. The one assigned is kept and returned as it is (no
@@ -127,43 +122,21 @@ namespace UnityEngine
     /// <summary>Draws a sprite. Keeps the sprite, its tint and whether it is mirrored.</summary>
     public class SpriteRenderer : Renderer
     {
-        Sprite spriteField;
-        Color colorField = Color.white;
-        bool flipXField;
-
         /// <summary>The sprite drawn; the host's screen lists objects that have one.</summary>
-        public Sprite sprite
-        {
-            get => spriteField;
-            set => spriteField = value;
-        }
+        public Sprite sprite { get; set; }
 
         /// <summary>The tint (white by default); alpha is opacity.</summary>
-        public Color color
-        {
-            get => colorField;
-            set => colorField = value;
-        }
+        public Color color { get; set; } = Color.white;
 
         /// <summary>Whether the sprite is mirrored left-right (the player and enemies face left).</summary>
-        public bool flipX
-        {
-            get => flipXField;
-            set => flipXField = value;
-        }
+        public bool flipX { get; set; }
     }
 
     /// <summary>Leaves a trail behind a moving object. Keeps whether it is laying one down.</summary>
     public class TrailRenderer : Renderer
     {
-        bool emittingField = true;
-
         /// <summary>Whether new trail is being laid (true for a new trail, as in Unity).</summary>
-        public bool emitting
-        {
-            get => emittingField;
-            set => emittingField = value;
-        }
+        public bool emitting { get; set; } = true;
     }
 
     /// <summary>

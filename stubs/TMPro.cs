@@ -12,33 +12,17 @@ namespace TMPro
     /// </summary>
     public class TMP_Text : MonoBehaviour
     {
-        string textField = "";
-        Color colorField = Color.white;
-        Color faceColorField = Color.white;
-
         /// <summary>The string shown. A new label holds the empty string.</summary>
-        public string text
-        {
-            get => textField;
-            set => textField = value;
-        }
+        public string text { get; set; } = "";
 
         /// <summary>The vertex colour of the text (white by default); alpha is opacity.</summary>
-        public Color color
-        {
-            get => colorField;
-            set => colorField = value;
-        }
+        public Color color { get; set; } = Color.white;
 
         /// <summary>
         /// The tint of the letters' face, applied on top of <see cref="color"/> (white by default).
         /// TextMesh Pro stores it as a 32-bit colour; here it keeps the Color it is given.
         /// </summary>
-        public Color faceColor
-        {
-            get => faceColorField;
-            set => faceColorField = value;
-        }
+        public Color faceColor { get; set; } = Color.white;
     }
 
     /// <summary>The text component used on UI canvases.</summary>

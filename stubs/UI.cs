@@ -20,22 +20,11 @@ namespace UnityEngine.UI
     /// <summary>A UI picture: the sprite shown and its tint.</summary>
     public class Image : MonoBehaviour
     {
-        Sprite spriteField;
-        Color colorField = Color.white;
-
         /// <summary>The picture shown; null shows a plain rectangle in the tint.</summary>
-        public Sprite sprite
-        {
-            get => spriteField;
-            set => spriteField = value;
-        }
+        public Sprite sprite { get; set; }
 
         /// <summary>The tint; white (the default) leaves the sprite as it is. Alpha is opacity.</summary>
-        public Color color
-        {
-            get => colorField;
-            set => colorField = value;
-        }
+        public Color color { get; set; } = Color.white;
 
         /// <summary>
         /// The object's RectTransform. UI objects get one when the host builds them; on an object
