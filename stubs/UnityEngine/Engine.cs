@@ -131,8 +131,6 @@ namespace UnityEngine
             return methodCache[(type, name)] = m;
         }
 
-        internal static bool HasMessage(Object target, string name) => FindMessage(target.GetType(), name) is not null;
-
         /// <summary>Calls the named message if the object's class has it; an exception is logged.</summary>
         public static void SendMessage(Object target, string name, object arg = null)
         {
@@ -199,8 +197,6 @@ namespace UnityEngine
         }
 
         internal static void Invoke(MonoBehaviour owner, string method, float delay) => invokes.Add((owner, method, Time.time + delay));
-        internal static void CancelInvoke(MonoBehaviour owner) => invokes.RemoveAll(i => i.owner == (object)owner);
-        internal static bool IsInvoking(MonoBehaviour owner, string method) => invokes.Any(i => i.owner == (object)owner && i.method == method);
 
         static void RunInvokes()
         {
@@ -422,7 +418,6 @@ namespace UnityEngine
         public static float deltaTime => Engine.InFixedStep ? fixedDeltaTime : frameDelta;
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }

@@ -53,7 +53,6 @@ namespace UnityEngine
         internal virtual Vector2 HalfSize => new Vector2(0.5f, 0.5f);
         internal virtual bool IsCircle => false;
         public Bounds bounds => new Bounds(Center, HalfSize * 2);
-        public bool OverlapPoint(Vector2 p) => Physics2D.Overlaps(this, p, 0);
     }
 
     public class CircleCollider2D : Collider2D
@@ -102,7 +101,6 @@ namespace UnityEngine
         static readonly HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { ignored[layer1, layer2] = ignored[layer2, layer1] = ignore; }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignored[layer1, layer2];
 
         internal static void Reset()
         {
