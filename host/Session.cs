@@ -31,7 +31,9 @@ public class Session
         GameScenes.Register();
         Application.quitting += () => Quit = true;
         SceneManager.LoadScene(GameScenes.Town);
-        Engine.Step(FrameTime);
+        // The first frame is one physics step long, so the game's first FixedUpdate (the player's
+        // speed from the weapon held) has run before the first typed command.
+        Engine.Step(Time.fixedDeltaTime);
     }
 
     /// <summary>

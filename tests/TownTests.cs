@@ -45,6 +45,22 @@ public class TownTests
         s.Do("press k");
         Assert.DoesNotContain("SPAmountText", Session.Screen());
         Assert.Equal(1, Time.timeScale);
+        s.Do("press k", "click SwordSpinPage SetActive", "click Cyclone_OneManArmy Upgrade");
+        Assert.Contains("text Cyclone_OneManArmyLevel: 1/3", Session.Screen());
+    }
+
+    [Fact]
+    public void WithTheEmptySecondarySlotThePlayerStillWalks()
+    {
+        Session s = Play.Start();
+        int exceptions = 0;
+        System.Action<string, string, LogType> count = (text, stack, type) => exceptions += type == LogType.Exception ? 1 : 0;
+        Application.logMessageReceived += count;
+        s.Do("press 6", "hold d", "wait 1", "release d");
+        Application.logMessageReceived -= count;
+        Assert.Contains("image SlotEmpty/Highlight", Session.Screen());
+        Assert.InRange(PlayerController.Instance.transform.position.x, 5.5f, 6.5f);
+        Assert.Equal(0, exceptions);
     }
 
     [Fact]

@@ -341,7 +341,7 @@ public class PlayerController : Singleton<PlayerController>
     {
         if (knockBack.GettingKnockedBack || Singleton<PlayerHealth>.Instance.IsDead || IsStunned) { return; }
 
-        if (!isDashing)
+        if (!isDashing && Singleton<ActiveWeapon>.Instance.CurrentActiveWeapon != null)
         {
             weaponMoveSpeed = (Singleton<ActiveWeapon>.Instance.CurrentActiveWeapon as IWeapon).GetWeaponInfo().playerMoveSpeed;
             // bootsMovementSpeed is a fraction added on top of the weapon speed. For example, a
