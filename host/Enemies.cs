@@ -76,6 +76,10 @@ public static partial class GameScenes
     {
         GameObject enemy = Obj(name, position, null, typeof(Rigidbody2D), typeof(AudioSource), typeof(KnockBack), typeof(Flash));
         enemy.layer = EnemyLayer;
+        // Heavy, as GravitySource expects of enemies, with a top-down body's drag so a push dies away.
+        Rigidbody2D body = enemy.GetComponent<Rigidbody2D>();
+        body.mass = 100f;
+        body.drag = 10f;
         enemy.AddComponent<CapsuleCollider2D>().size = new Vector2(0.8f, 0.8f);
         Sprite(enemy);
         Set(enemy.AddComponent<EnemyPathFinding>(), "moveSpeed", moveSpeed);

@@ -100,6 +100,22 @@ public class SkillTests
     }
 
     [Fact]
+    public void VortexDrawsTheSlimeInAndAHitAfterwardsKeepsItNear()
+    {
+        var (s, slime) = Fight("3", 4);
+        slime.GetComponent<EnemyAI>().enabled = true;
+        Vector2 centre = slime.transform.position + new Vector3(1.5f, 1);
+        s.Do(FormattableString.Invariant($"mouse {centre.x} {centre.y}"), "press q", "wait 1");
+        Assert.True(Vector2.Distance(slime.transform.position, centre) < 1);
+        s.Do("wait 5", "press 1");
+        slime.transform.position = PlayerController.Instance.transform.position + new Vector3(1.2f, 0);
+        Vector2 hitAt = slime.transform.position;
+        s.Do(FormattableString.Invariant($"mouse {hitAt.x} {hitAt.y}"), "press leftButton", "wait 1");
+        Assert.True(Hurt(slime));
+        Assert.True(Vector2.Distance(slime.transform.position, hitAt) < 3);
+    }
+
+    [Fact]
     public void StormStrikesLightningAroundTheMouse()
     {
         var (s, slime) = Fight("3", 4);

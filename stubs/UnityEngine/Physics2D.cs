@@ -35,7 +35,8 @@ namespace UnityEngine
         internal void Step(float dt)
         {
             if (bodyType == RigidbodyType2D.Static) { velocity = Vector2.zero; moveTarget = null; return; }
-            Vector2 from = position, to = moveTarget ?? from + velocity * dt;
+            // A dynamic body moved by MovePosition also keeps the speed that forces gave it.
+            Vector2 from = position, to = moveTarget is Vector2 target && bodyType != RigidbodyType2D.Dynamic ? target : (moveTarget ?? from) + velocity * dt;
             moveTarget = null;
             if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) to.x = from.x;
             if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) to.y = from.y;
