@@ -96,4 +96,21 @@ public class WeaponTests
         s.Do("wait 1");
         Assert.Equal(0, Count("SlashAnimPrefab(Clone)"));
     }
+
+    [Fact]
+    public void SwordHitsFollowDamageUpgradesBoughtAfterTheFirstSwing()
+    {
+        Session s = Play.InArea();
+        s.Do("mouse 0 -20", "press leftButton", "wait 0.7");
+        EconomyManager.Instance.SetGold(100);
+        s.Do("click ShopUI SetActive", "click SwordShop SetActive", "click Damage Upgrade", "wait 0.1", "click Damage Upgrade");
+        EnemyHealth slime = AimAtSlime(s, -1);
+        s.Do("press leftButton", "wait 0.1");
+        Assert.Equal(50 - 30.25f, slime.GetCurrentHealth(), 3);
+
+        s.Do("click RefundUpgrades RefundWeaponUpgrades", "wait 0.7");
+        AimAtSlime(s, -1);
+        s.Do("press leftButton", "wait 0.1");
+        Assert.Contains("text DamageText: 25\n", Session.Screen());
+    }
 }

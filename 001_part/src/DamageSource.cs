@@ -19,10 +19,16 @@ public class DamageSource : MonoBehaviour
             nonSkillDamage = 0f;
         }
     }
+    private void OnEnable()
+    {
+        // The player's weapon colliders live the whole run and are switched on for each swing,
+        // so their damage is worked out again from the weapon held each time.
+        if (!isSkill) Start();
+    }
     private void Start()
     {
-        // Damage is fixed here from the weapon equipped at spawn. The current weapon must
-        // implement IWeapon.
+        // A skill's damage is fixed here from the weapon equipped at spawn. The current weapon
+        // must implement IWeapon.
         var weapon = Singleton<ActiveWeapon>.Instance.CurrentActiveWeapon;
         if (isSkill)
         {
