@@ -117,9 +117,13 @@ public class ProgressionTests
         Session s = Play.InArea();
         Assert.Equal(new Vector3(0, 8), PlayerController.Instance.transform.position);
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "savedata.json")));
+        PlayerHealth.Instance.TakeDamage(10, false, null);
         s.Do("hold w", "wait 0.5", "release w", "wait 1.1");
         Assert_Shows("-- Town");
         Assert.Equal(new Vector3(0, -8), PlayerController.Instance.transform.position);
+        s.Do("press 3");
+        Assert_Shows("sprite Staff(Clone)");
+        Assert_Shows("text HPNumberText: 90");
 
         PlayerController.Instance.InCombat = true;
         s.Do("hold s", "wait 0.5", "release s");

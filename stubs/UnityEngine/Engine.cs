@@ -335,16 +335,22 @@ namespace UnityEngine
             RunDestroys();
         }
 
-        /// <summary>Start comes before a behaviour's first FixedUpdate or Update.</summary>
+        /// <summary>
+        /// Start comes before a behaviour's first FixedUpdate or Update; a behaviour whose GameObject
+        /// (or a parent) was given to Destroy before that gets none, as it ends with this frame.
+        /// </summary>
         static void RunStarts()
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (!mb.started && mb.awoken && !mb.destroyed && mb.isActiveAndEnabled)
+                if (!mb.started && mb.awoken && !mb.destroyed && mb.isActiveAndEnabled && !Doomed(mb.transform))
                 {
                     mb.started = true;
                     SendMessage(mb, "Start");
                 }
         }
+
+        static bool Doomed(Transform t) =>
+            t is not null && (destroyQueue.Exists(d => d.obj == (object)t.gameObject && d.at <= Time.time) || Doomed(t.parent));
 
         static void CallAll(string message)
         {
