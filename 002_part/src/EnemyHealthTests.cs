@@ -10,7 +10,8 @@ public static class EnemyHealthTests
     {
         Debug.Log("Starting EnemyHealth tests...");
         // Sets base player damage to zero before anything reads it, so the damage in these tests
-        // does not depend on saved progress.
+        // does not depend on saved progress; the saved value is put back at the end.
+        float savedBaseDamage = PlayerPrefs.GetFloat("PlayerBaseDamage");
         PlayerPrefs.SetFloat("PlayerBaseDamage", 0);
 
         // Setup required singletons for the test
@@ -19,6 +20,7 @@ public static class EnemyHealthTests
         // Builds an enemy with status components and calls EnemyHealth.Awake directly.
         yield return TestUtils.SetupEnemyHealthTestSingletons(); // also awakes included singletons
 
+        PlayerPrefs.SetFloat("PlayerBaseDamage", savedBaseDamage);
         
         Debug.Log("EnemyHealth tests completed!");
     }

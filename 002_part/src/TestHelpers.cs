@@ -26,22 +26,23 @@ public static class TestHelpers
     }
 
     /// <summary>
-    /// Writes the instance straight into Singleton&lt;T&gt; so that Awake sees it already set.
+    /// Clears Singleton&lt;T&gt;'s slot so that Awake finds it empty and registers the instance.
     /// </summary>
     public static void SetSingletonInstance<T>(T instance) where T : Component
     {
         var singletonType = typeof(Singleton<>).MakeGenericType(typeof(T));
-        var field = singletonType.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static
+        var field = singletonType.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static
             | BindingFlags.Public | BindingFlags.Instance | BindingFlags.FlattenHierarchy);
-        field.SetValue(null, instance);
+        field.SetValue(null, null);
 
         // Activates the object before calling Awake itself.
         instance.gameObject.SetActive(true);
 
         var awakeMethod = singletonType.GetMethod("Awake", BindingFlags.NonPublic | BindingFlags.Instance
             | BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
-        // Awake finds _instance already set and destroys the GameObject with DestroyImmediate, so
-        // after this call the instance is gone.
+        // Activating an inactive object runs Awake, so the slot is cleared again; this Awake then
+        // finds it empty and sets the instance.
+        field.SetValue(null, null);
         awakeMethod.Invoke(instance, null);
     }
 }

@@ -116,9 +116,7 @@ public static class TestUtils
         render.color = Color.white;
         enemyObj.AddComponent<Canvas>();
 
-        // Collider2D is an abstract Unity type, so AddComponent of it does not give a usable
-        // collider.
-        enemyObj.AddComponent<Collider2D>();
+        enemyObj.AddComponent<CapsuleCollider2D>();
 
         var mark = new GameObject("Mark");
         enemyObj.GetComponent<EnemyAI>().mark = mark;
@@ -202,8 +200,7 @@ public static class TestUtils
 
         // Add new child with ActiveWeapon and ActiveSkill
         var slotObj = new GameObject("ActiveSlots");
-        // ActiveSlots is never parented to the player, so searches through the player's children
-        // will not find these components.
+        slotObj.transform.SetParent(playerObj.transform);
         slotObj.AddComponent<ActiveWeapon>();
         slotObj.AddComponent<ActiveSkill>();
 
@@ -315,10 +312,13 @@ public static class TestUtils
         // Only finds _instance when type is the closed Singleton<T>; a concrete subclass gives
         // null, and the next line then throws.
         var field = type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
-        field.SetValue(null, instance);
+        // The slot is cleared, not written: Awake destroys the object when it finds the slot set.
+        field.SetValue(null, null);
 
         instance.gameObject.SetActive(true);
         var awakeMethod = type.GetMethod("Awake", BindingFlags.NonPublic | BindingFlags.Instance);
+        // Activating an inactive object runs Awake, so the slot is cleared again before this one.
+        field.SetValue(null, null);
         awakeMethod.Invoke(instance, null);
     }
 
@@ -329,10 +329,11 @@ public static class TestUtils
     {
         var singletonType = typeof(Singleton<>).MakeGenericType(typeof(T));
         var field = singletonType.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
-        field.SetValue(null, instance);
+        field.SetValue(null, null);
 
         instance.gameObject.SetActive(true);
         var awakeMethod = singletonType.GetMethod("Awake", BindingFlags.NonPublic | BindingFlags.Instance);
+        field.SetValue(null, null);
         awakeMethod.Invoke(instance, null);
     }
 
@@ -350,20 +351,20 @@ public static class TestUtils
 
         FieldInfo canvasField = typeof(Singleton<UIFade>).GetField("_instance",
             BindingFlags.Static | BindingFlags.NonPublic);
-        // These three writes go to the same _instance field, so only the last value, the
-        // PauseControl, is kept.
-        canvasField.SetValue(null, canvasGroup);
+        // These three writes clear the same _instance field, so the Awake below registers the
+        // UIFade.
+        canvasField.SetValue(null, null);
         FieldInfo imageField = typeof(Singleton<UIFade>).GetField("_instance",
             BindingFlags.Static | BindingFlags.NonPublic);
-        imageField.SetValue(null, imageComponent);
+        imageField.SetValue(null, null);
         FieldInfo pauseControlField = typeof(Singleton<UIFade>).GetField("_instance",
             BindingFlags.Static | BindingFlags.NonPublic);
-        pauseControlField.SetValue(null, pauseControlComponent);
+        pauseControlField.SetValue(null, null);
 
         uiFadeObj.SetActive(true);
         MethodInfo awake1Method =
             typeof(Singleton<UIFade>).GetMethod("Awake", BindingFlags.NonPublic | BindingFlags.Instance);
-        awake1Method.Invoke(uiFadeObj, null);
+        awake1Method.Invoke(uiFadeObj.GetComponent<UIFade>(), null);
 
         // Create PlayerHealth instance
         PlayerHealth playerHealth = PlayerHealth.Instance;
@@ -374,32 +375,34 @@ public static class TestUtils
 
         FieldInfo spriteFadeField = typeof(PlayerHealth).GetField("spriteFade",
             BindingFlags.Instance | BindingFlags.NonPublic);
-        // Passing null as the target of an instance field throws.
-        spriteFadeField.SetValue(null, spriteFade);
+        spriteFadeField.SetValue(playerHealthComponent, spriteFade);
 
         var spriteRendererField = typeof(SpriteFade)
             .GetField("sprites", BindingFlags.Instance | BindingFlags.NonPublic);
         SpriteRenderer[] sprites = { spriteFade.GetComponent<SpriteRenderer>() };
         spriteRendererField.SetValue(spriteFade, sprites);
 
+        // Cleared like UIFade's, so that the Awake below registers PlayerHealth again.
+        typeof(Singleton<PlayerHealth>).GetField("_instance",
+            BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         playerHealthObj.SetActive(true);
         MethodInfo awake2Method =
             typeof(Singleton<PlayerHealth>).GetMethod("Awake", BindingFlags.NonPublic | BindingFlags.Instance);
-        awake2Method.Invoke(playerHealthObj, null);
+        awake2Method.Invoke(playerHealthComponent, null);
 
         // Create Player instance and attach PlayerHealth
         Player player = Player.Instance;
         GameObject playerObj = Player.Instance.gameObject;
         
-        // Default together with NonPublic still leaves out Instance, so the lookup comes back
-        // null.
         FieldInfo healthFieldPlayer = typeof(Player).GetField("Health",
-            BindingFlags.Default | BindingFlags.NonPublic);
-        healthFieldPlayer.SetValue(null, playerHealth);
+            BindingFlags.Instance | BindingFlags.NonPublic);
+        healthFieldPlayer.SetValue(player, playerHealth);
+        typeof(Singleton<Player>).GetField("_instance",
+            BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         playerObj.SetActive(true);
         MethodInfo awake3Method =
             typeof(Singleton<Player>).GetMethod("Awake", BindingFlags.NonPublic | BindingFlags.Instance);
-        awake3Method.Invoke(playerObj, null);
+        awake3Method.Invoke(player, null);
 
         return new GameObject[] { uiFadeObj, playerObj };
     }
