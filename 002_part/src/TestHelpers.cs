@@ -31,7 +31,7 @@ public static class TestHelpers
     public static void SetSingletonInstance<T>(T instance) where T : Component
     {
         var singletonType = typeof(Singleton<>).MakeGenericType(typeof(T));
-        var field = singletonType.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static
+        var field = singletonType.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static
             | BindingFlags.Public | BindingFlags.Instance | BindingFlags.FlattenHierarchy);
         field.SetValue(null, null);
 
