@@ -79,7 +79,7 @@ public class Daggers : MonoBehaviour, IWeapon
         Vector3 mousePos = Input.mousePosition;
         Vector3 playerScreenPoint = Camera.main.WorldToScreenPoint(PlayerController.Instance.transform.position);
 
-        float angle = Mathf.Atan2(mousePos.y, mousePos.x) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(mousePos.y - playerScreenPoint.y, Mathf.Abs(mousePos.x - playerScreenPoint.x)) * Mathf.Rad2Deg;
         if (PlayerController.Instance.FacingLeft) { angle = angle - 10;}
         // The angle is capped at 15 with no lower bound. The facing-left offset applies first,
         // e.g. 20 becomes 10.

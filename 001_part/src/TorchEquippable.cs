@@ -25,7 +25,7 @@ public class TorchEquippable : MonoBehaviour, IWeapon
         Vector3 mousePos = Input.mousePosition;
         Vector3 playerScreenPoint = Camera.main.WorldToScreenPoint(PlayerController.Instance.transform.position);
 
-        float angle = Mathf.Atan2(mousePos.y, mousePos.x) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(mousePos.y - playerScreenPoint.y, Mathf.Abs(mousePos.x - playerScreenPoint.x)) * Mathf.Rad2Deg;
 
         if (PlayerController.Instance.FacingLeft) { angle -= 10; }
         // The angle is capped at 30 after the facing-left offset, e.g. 35 becomes 25.
