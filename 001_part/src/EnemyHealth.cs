@@ -76,6 +76,8 @@ public class EnemyHealth : MonoBehaviour
     private Coroutine slowedMarkCoroutine;
     private Coroutine staticMarkCoroutine;
     private Coroutine salvoArrowCountRestoreCoroutine;
+    private Coroutine slowStatusCoroutine;
+    private Coroutine grapeDeathCoroutine;
 
     public int SalvoArrowHits { get; set; } = 0;
     public bool HasStaticElectricity { get; private set; } = false;
@@ -217,7 +219,8 @@ public class EnemyHealth : MonoBehaviour
         {
             if (gameObject.GetComponent<Grape>())
             {
-                StartCoroutine(GrapeDeathRoutine(0.25f));
+                // A later death check during the delay does not start a second routine.
+                if (grapeDeathCoroutine == null) grapeDeathCoroutine = StartCoroutine(GrapeDeathRoutine(0.25f));
                 return;
             }
 
@@ -367,7 +370,8 @@ public class EnemyHealth : MonoBehaviour
 
     public void SlowStatusEffect(float duration)
     {
-        StartCoroutine(SlowStatusEffectRoutine(duration));
+        if (slowStatusCoroutine != null) StopCoroutine(slowStatusCoroutine);
+        slowStatusCoroutine = StartCoroutine(SlowStatusEffectRoutine(duration));
     }
 
     /// <summary>
@@ -527,7 +531,7 @@ public class EnemyHealth : MonoBehaviour
         {
             var originalMoveSpeed = enemyPathFinding.OriginalMoveSpeed;
             // Always halves from OriginalMoveSpeed, so overlapping slows never stack below half.
-            // Each call restores full speed when its own timer ends.
+            // A new slow replaces the running one; full speed returns when the latest timer ends.
             enemyPathFinding.moveSpeed = originalMoveSpeed / 2;
             ShowMarkForDuration("Slowed", duration);
             yield return new WaitForSeconds(duration);
