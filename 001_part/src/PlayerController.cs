@@ -49,6 +49,7 @@ public class PlayerController : Singleton<PlayerController>
     private const string MANA_NUMBER_TEXT = "ManaNumberText";
 
     private bool slowingTime;
+    private Coroutine resetTimeCoroutine;
 
     private Vector2 movement;
     private bool isSkillTreeOpened, isStunned, facingLeft, isDashing, keyBindsTabOpened;
@@ -478,7 +479,8 @@ public class PlayerController : Singleton<PlayerController>
         if (Singleton<SceneManagement>.Instance.GamePaused) return;
 
         slowingTime = false;
-        StartCoroutine(ResetTimeRoutine());
+        if (resetTimeCoroutine != null) StopCoroutine(resetTimeCoroutine);
+        resetTimeCoroutine = StartCoroutine(ResetTimeRoutine());
     }
 
     public void ResetMana()
@@ -540,8 +542,8 @@ public class PlayerController : Singleton<PlayerController>
             Time.fixedDeltaTime = 0.02f;
 
             // Refill stops as soon as slowing starts again, so a new SlowTimeRoutine and this loop
-            // never both change mana for long. Each press and release starts a new coroutine,
-            // though, and older loops keep checking the shared slowingTime flag.
+            // never both change mana for long. Each release stops the previous refill before
+            // starting a new one.
             while (currentMana < maxMana && !slowingTime)
             {
                 currentMana++;
@@ -577,8 +579,9 @@ public class PlayerController : Singleton<PlayerController>
 
         myAnimator.SetTrigger("Stunned");
 
-        // The speed saved here is put back when the stun ends. Move() returns early while stunned,
-        // so the zero speed is only held here.
+        // The speed saved here is put back when the stun ends, unless a dash ended during the stun
+        // and already put its starting speed back. Move() returns early while stunned, so the zero
+        // speed is only held here.
         float startMoveSpeed = moveSpeed;
         moveSpeed = 0f;
 
@@ -589,7 +592,7 @@ public class PlayerController : Singleton<PlayerController>
 
         myAnimator.SetTrigger("Idle");
 
-        moveSpeed = startMoveSpeed;
+        if (moveSpeed == 0f) moveSpeed = startMoveSpeed;
     }
 
     private IEnumerator StopPlayerForDurationRoutine(float duration)
