@@ -34,6 +34,7 @@ public class PlayerHealth : Singleton<PlayerHealth>
 
     private int tempGold;
     private int tempSkillPoints;
+    private float tempMaxHealth;
 
     
     public bool IsDead { get; private set; }
@@ -167,9 +168,11 @@ public class PlayerHealth : Singleton<PlayerHealth>
                 return;
             }
             GodModeOn = true;
-            // Gold and skill points are saved here and restored when the mode is turned off.
+            // Gold, skill points and max health are saved here and restored when the mode is
+            // turned off.
             tempGold = EconomyManager.Instance.CurrentGold;
             tempSkillPoints = PlayerXPManager.Instance.SkillPoints;
+            tempMaxHealth = maxHealth;
             maxHealth = 999999;
             currentHealth = maxHealth;
             EconomyManager.Instance.SetGold(9999);
@@ -188,8 +191,8 @@ public class PlayerHealth : Singleton<PlayerHealth>
         else if(!active) 
         {
             GodModeOn = false;
-            // Restores a max health of 100, not the serialized value, and refills health.
-            maxHealth = 100;
+            // Restores the saved max health and refills health.
+            maxHealth = tempMaxHealth;
             currentHealth = maxHealth;
             EconomyManager.Instance.SetGold(tempGold);
             PlayerXPManager.Instance.SetSkillPoints(tempSkillPoints);

@@ -80,8 +80,9 @@ public class PlayerXPManager : Singleton<PlayerXPManager>
             {
                 if(level == 60) 
                 {
-                    // Reaching level 60 returns early, so no points are given and the text and
-                    // slider are not refreshed.
+                    // Reaching level 60 gives no points; only the slider and level text are
+                    // refreshed.
+                    UpdateXPSlider();
                     return;
                 }
                 skillPoints += 2;
