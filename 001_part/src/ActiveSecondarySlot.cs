@@ -27,11 +27,17 @@ public class ActiveSecondarySlot : MonoBehaviour
     
     private void ToggleActiveSlot(int numValue)
     {
+        if (SceneManagement.Instance.GamePaused) return;
         ToggleActiveHighlight(numValue - 1); 
     }
 
     private void ToggleActiveHighlight(int indexNum)
     {
+        // As on the primary bar, switching is blocked while a skill runs, and both attack
+        // hitboxes are turned off so the outgoing weapon's collider doesn't stay live.
+        if (PlayerController.Instance.InSkill) return;
+        PlayerController.Instance.GetWeaponCollider().gameObject.SetActive(false);
+        PlayerController.Instance.GetDaggersCollider().gameObject.SetActive(false);
         activeSlotIndexNum = indexNum;
 
         foreach (Transform inventorySlot in this.transform)
@@ -45,6 +51,9 @@ public class ActiveSecondarySlot : MonoBehaviour
     }
     
     private void ChangeActiveItem() {
+        // A dead player still gets the highlight change but no item.
+        if (PlayerHealth.Instance.IsDead) return;
+
         if (ActiveWeapon.Instance.CurrentActiveWeapon != null)
         {
             Destroy(ActiveWeapon.Instance.CurrentActiveWeapon.gameObject);

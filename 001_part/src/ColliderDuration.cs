@@ -25,6 +25,14 @@ public class ColliderDuration : MonoBehaviour
     }
 
     /// <summary>
+    /// Disabling stops the coroutine, so the collider is turned off here rather than left live.
+    /// </summary>
+    private void OnDisable()
+    {
+        myCollider2D.enabled = false;
+    }
+
+    /// <summary>
     /// The collider should start disabled, or it is live during the delay. With the defaults it is
     /// active from 1 s to 2 s after enable.
     /// </summary>

@@ -45,7 +45,7 @@ public class PlayerDetector : MonoBehaviour
     private void Awake()
     {
         // Each detector owns its own PlayerControls, which is enabled and disabled along with this
-        // component.
+        // component and disposed when it is destroyed.
         playerControls = new PlayerControls();
         if (detectorType == Type.Shopkeeper)
             shopkeeper = GetComponent<Shopkeeper>();
@@ -87,6 +87,7 @@ public class PlayerDetector : MonoBehaviour
             activeEnemyDetectors.Remove(this);
         }
         UpdatePlayerCombatState();
+        playerControls.Dispose();
     }
 
     private void Start()
