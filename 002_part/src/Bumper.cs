@@ -4,6 +4,9 @@ using UnityEngine;
 
 public partial class Bumper : MonoBehaviour, IEnemy
 {
+    private float initialDestroyCooldown;
+    private int weakCount;
+
     public float GetDamage()
     {
         return 0;
@@ -20,14 +23,14 @@ public partial class Bumper : MonoBehaviour, IEnemy
 
         IEnumerator WeakCoroutine(float duration)
         {
-            // The value saved here is restored after duration. If a second call starts while one
-            // is active, it saves 6 as the value to restore.
-            float initialDestroyCooldown = destroyCooldown;
+            // The value saved here is restored after duration. A second call while one is active
+            // keeps the value the first saved, and the last to end restores it.
+            if (weakCount++ == 0) initialDestroyCooldown = destroyCooldown;
             destroyCooldown = 6;
 
             yield return new WaitForSeconds(duration);
 
-            destroyCooldown = initialDestroyCooldown;
+            if (--weakCount == 0) destroyCooldown = initialDestroyCooldown;
         }
     }
 

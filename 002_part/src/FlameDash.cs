@@ -11,9 +11,9 @@ public class FlameDash : Skill
     {
         base.Update();
 
-        if (Input.GetKeyDown(KeyCode.R) && transform.GetComponent<PlayerMovement>().flipped == true)
+        if (Input.GetKeyDown(KeyCode.R) && transform.GetComponent<PlayerMovement>().flipped == true && CanUseSkill())
             UseSkill();
-        else if (Input.GetKeyDown(KeyCode.E) && transform.GetComponent<PlayerMovement>().flipped == false)
+        else if (Input.GetKeyDown(KeyCode.E) && transform.GetComponent<PlayerMovement>().flipped == false && CanUseSkill())
             UseSkill();
     }
 
@@ -72,9 +72,12 @@ public class FlameDash : Skill
 
         chargeCount--;
 
-        // With upgrade one, a pending second charge triggers one automatic follow-up cast.
+        // With upgrade one, a pending second charge is spent on one automatic follow-up cast.
         if (upgradeOneLevel >= 1 && chargeCount == 1)
+        {
+            chargeCount--;
             UseSkill();
+        }
 
         yield return new WaitForSeconds(1f); // Wait for the skill to finish its animated burning
     }

@@ -7,11 +7,13 @@ public class ScreenShakeManager : Singleton<ScreenShakeManager>
     private CinemachineImpulseSource _cinemachineImpulseSource;
 
     /// <summary>
-    /// Base Awake is overridden, so only OnDontDestroyOnceAwake runs at startup.
+    /// Runs OnDontDestroyOnceAwake, then base Awake, which sets Instance or destroys a later copy.
     /// </summary>
     protected override void Awake()
     {
         this.OnDontDestroyOnceAwake();
+        _cinemachineImpulseSource = GetComponent<CinemachineImpulseSource>();
+        base.Awake();
     }
 
     public void ShakeScreen()

@@ -14,10 +14,9 @@ public class Skill : MonoBehaviour
     protected int upgradeTwoLevel = 0;
     protected int upgradeThreeLevel = 0;
     /// <summary>
-    /// Starts at infinity, which is treated as not ready until UseSkill sets a finite cooldown and
-    /// it counts down.
+    /// Starts at 0, so a skill is ready until UseSkill sets the cooldown and it counts down.
     /// </summary>
-    protected float cooldownTimer = Mathf.Infinity;
+    protected float cooldownTimer = 0;
     protected string sceneName;
     public int SkillUpgradeLevel { get { return skillUpgradeLevel; } }
     public int UpgradeOneLevel { get { return upgradeOneLevel; } }
@@ -31,7 +30,7 @@ public class Skill : MonoBehaviour
     protected virtual void Update()
     {
         UpdateUpgradeLevels();
-        if (cooldownTimer <= 0)
+        if (cooldownTimer > 0)
         {
             UpdateCooldownText(gameObject.name);
         }
@@ -58,9 +57,8 @@ public class Skill : MonoBehaviour
 
                     if (textComponent != null)
                     {
-                        // Rounds cooldownTimer itself, not just the displayed text, so the stored
-                        // timer loses its fraction each frame this runs.
-                        textComponent.text = (cooldownTimer = Mathf.RoundToInt(cooldownTimer)).ToString();
+                        // Only the displayed text is rounded; the stored timer keeps its fraction.
+                        textComponent.text = Mathf.RoundToInt(cooldownTimer).ToString();
                     }
                 }
             }
@@ -68,7 +66,7 @@ public class Skill : MonoBehaviour
     }
 
     /// <summary>
-    /// None of the key handlers shown call this before UseSkill.
+    /// The key handlers call this before UseSkill.
     /// </summary>
     public virtual bool CanUseSkill()
     {

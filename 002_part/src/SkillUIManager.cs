@@ -8,11 +8,12 @@ using UnityEngine.UI;
 public class SkillUIManager : Singleton<SkillUIManager>
 {
     /// <summary>
-    /// Base Awake is overridden, so only OnDontDestroyOnceAwake runs at startup.
+    /// Runs OnDontDestroyOnceAwake, then base Awake, which sets Instance or destroys a later copy.
     /// </summary>
     protected override void Awake()
     {
         this.OnDontDestroyOnceAwake();
+        base.Awake();
     }
 
     public void ForceUIUpdate()

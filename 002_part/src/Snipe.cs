@@ -10,7 +10,7 @@ public partial class Snipe : Skill
     {
         base.Update();
 
-        if (Input.GetKeyDown(KeyCode.F))
+        if (Input.GetKeyDown(KeyCode.F) && CanUseSkill())
             UseSkill();
     }
 

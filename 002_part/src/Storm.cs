@@ -11,7 +11,7 @@ public class Storm : Skill
     {
         base.Update();
 
-        if (Input.GetKeyDown(KeyCode.T))
+        if (Input.GetKeyDown(KeyCode.T) && CanUseSkill())
             UseSkill();
     }
 
@@ -54,6 +54,7 @@ public class Storm : Skill
     IEnumerator Lightning()
     {
         chargeCount = 1;
+        bool firstPass = true;
         while (chargeCount > 0)
         {
             // bounds is read but not used.
@@ -75,13 +76,14 @@ public class Storm : Skill
             Destroy(currentSFXGameObject, currentSfxAudioSource.clip.length + 0.5f);
 
             chargeCount--;
-            // Each of these adds one charge back, so with either slot at 1 the loop keeps running
-            // as long as the component is active.
-            if (upgradeOneLevel == 1)
+            // On the first pass only, each of these adds one charge back, so each slot at 1 adds
+            // one more pass.
+            if (upgradeOneLevel == 1 && firstPass)
                 chargeCount++;
 
-            if (upgradeTwoLevel == 1)
+            if (upgradeTwoLevel == 1 && firstPass)
                 chargeCount++;
+            firstPass = false;
 
             // UpgradeSkill never sets level 2, so this second bolt, placed 1.5 units to a random
             // side, is not reached through that path.

@@ -11,7 +11,7 @@ public class StormStep : Skill
     {
         base.Update();
 
-        if (Input.GetKeyDown(KeyCode.O))
+        if (Input.GetKeyDown(KeyCode.O) && CanUseSkill())
             UseSkill();
     }
 
@@ -59,17 +59,19 @@ public class StormStep : Skill
         Quaternion spawnRot = transform.rotation;
         GameObject lightning = Instantiate(Resources.Load("SpellStaff/StormStepSpellStaff/LightningDarkTrans", typeof(GameObject)), spawnPos, spawnRot) as GameObject;
 
-        // The charge is set to 1 right before the check, so the recast below always runs and the
-        // skill chains every 0.2 s.
+        // Each run sets the charge to 1, and a recast spends it right after starting, so a recast
+        // does not recast again and the chain ends.
         chargeCount = 1;
         yield return new WaitForSeconds(0.2f);
         if (chargeCount > 0)
         {
             UseSkill();
+            chargeCount--;
             yield return new WaitForSeconds(0.5f);
             if (chargeCount > 0)
             {
                 UseSkill();
+                chargeCount--;
                 yield return new WaitForSeconds(0.5f);
             }
         }

@@ -11,7 +11,7 @@ public partial class SwordSpin : Skill
     {
         base.Update();
 
-        if (Input.GetKeyDown(KeyCode.F))
+        if (Input.GetKeyDown(KeyCode.F) && CanUseSkill())
             UseSkill();
     }
 
@@ -110,9 +110,9 @@ public partial class SwordSpin : Skill
                 swordSpinController.lifeTime = swordSpinController.lifeTime + duration;
 
                 // Disable the sword object after a delay based on its instance number
-                float delay = i * duration;
-                // Each sword is disabled after i * duration seconds; the first sword, with a delay
-                // of 0, is disabled immediately.
+                float delay = swordSpinController.lifeTime + i * duration;
+                // Each sword is disabled once its lifetime is over, i * duration seconds later for
+                // each later spin, so none is disabled before it acts.
                 StartCoroutine(DisableSwordWithDelay(swordInstance, delay));
 
                 // The last spin plays a different sound.

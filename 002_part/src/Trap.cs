@@ -11,7 +11,7 @@ public partial class Trap : Skill
     {
         base.Update();
 
-        if (Input.GetKeyDown(KeyCode.W))
+        if (Input.GetKeyDown(KeyCode.W) && CanUseSkill())
             UseSkill();
     }
 
@@ -29,12 +29,12 @@ public partial class Trap : Skill
     IEnumerator TrapSpell()
     {
         Vector2 startPosition = transform.position;
-        // Subtracting -1 moves the trap one unit to the right; when the player is flipped, the +2
+        // Subtracting -1 moves the trap one unit to the right; when the player is flipped, the -2
         // below puts it one unit to the left.
         startPosition.x -= -1f;
         if (transform.localScale.x < 0)
         {
-            startPosition.x += 2f;
+            startPosition.x -= 2f;
         }
         GameObject spell = Instantiate(Resources.Load("SpellBow/Trap/Trap", typeof(GameObject)), startPosition, Quaternion.identity) as GameObject;
 

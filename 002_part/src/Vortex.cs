@@ -11,7 +11,7 @@ public class Vortex : Skill
     protected override void Update()
     {
         base.Update();
-        if (Input.GetKeyDown(KeyCode.U))
+        if (Input.GetKeyDown(KeyCode.U) && CanUseSkill())
             UseSkill();
     }
 
@@ -48,8 +48,8 @@ public class Vortex : Skill
     }
 
     /// <summary>
-    /// Spawns the tornado 1.5 units to the right, or at +4.5 when flipped, since subtracting -1.5
-    /// adds 1.5.
+    /// Spawns the tornado 1.5 units to the right (subtracting -1.5 adds 1.5), or 1.5 units to the
+    /// left when flipped.
     /// </summary>
     IEnumerator TornadoSpawn()
     {
@@ -58,7 +58,7 @@ public class Vortex : Skill
         Quaternion startRotation = transform.rotation;
         if (transform.localScale.x < 0)
         {
-            startPosition.x += 3f;
+            startPosition.x -= 3f;
         }
         GameObject spell = Instantiate(Resources.Load("SpellStaff/VortexSpellStaff/Tornado", typeof(GameObject)), startPosition, startRotation) as GameObject;
         spell.transform.localScale = new Vector2(spell.transform.localScale.x * transform.localScale.x, spell.transform.localScale.y);
