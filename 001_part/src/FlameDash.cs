@@ -200,9 +200,9 @@ public class FlameDash : Skill
             // Each fire is placed one unit ahead of the current body position along the dash, not
             // at a fixed point on the path.
             Vector2 nextPos = rb.position + dashDirection;
-            // The last fire gets no random offset; the others are jittered by a range that runs
-            // from -firesOffsetX to firesOffsetY on both axes.
-            Vector2 offset = (i == numberOfFires) ? Vector2.zero : new Vector2(Random.Range(-firesOffsetX, firesOffsetY), Random.Range(-firesOffsetX, firesOffsetY));
+            // The last fire gets no random offset; the others are jittered by up to firesOffsetX
+            // on X and firesOffsetY on Y, either way.
+            Vector2 offset = (i == numberOfFires) ? Vector2.zero : new Vector2(Random.Range(-firesOffsetX, firesOffsetX), Random.Range(-firesOffsetY, firesOffsetY));
             Vector3 spawnPos = nextPos + offset;
             GameObject fireInstance = Instantiate(firesToSpawn[Random.Range(0, firesToSpawn.Length)], spawnPos, Quaternion.identity);
             Destroy(fireInstance, firesLifetime);
