@@ -104,6 +104,20 @@ public class EnemyTests
         Assert.NotNull(grape.GetComponent<HealPlayerOnDeath>());
     }
 
+    [Fact]
+    public void AStunDuringAStunLeavesTheEnemyItsSpeedAfterwards()
+    {
+        Session s = Play.InArea();
+        GameObject shooter = GameObject.Find("Shooter");
+        var path = shooter.GetComponent<EnemyPathFinding>();
+        shooter.GetComponent<EnemyAI>().StunEnemy(1);
+        s.Do("wait 0.5");
+        shooter.GetComponent<EnemyAI>().StunEnemy(1);
+        s.Do("wait 1.2");
+        Assert.True(path.OriginalMoveSpeed > 0);
+        Assert.Equal(path.OriginalMoveSpeed, path.moveSpeed);
+    }
+
     /// <summary>A status effect source's trigger (as a skill's hit area carries one) put over the enemy.</summary>
     static T Source<T>(GameObject enemy, string field = null, object value = null) where T : MonoBehaviour
     {
