@@ -174,7 +174,8 @@ public class SkillTests
         s.Do("press f", "wait 0.3", "press f");
         Assert.Contains("text DashCountText: 0", Session.Screen());
         Assert.Contains("text InfoTextMessage: No Dash Charges!", Session.Screen());
-        s.Do("wait 3");
+        // The refill counts from the first dash taken at full charges, not from the second.
+        s.Do("wait 2.5");
         Assert.Contains("text DashCountText: 1", Session.Screen());
     }
 

@@ -86,6 +86,7 @@ public class ChainDash : Skill
             // Taken at full charges, the refill timer is not running, so it is restarted here;
             // below full it is already counting.
             cooldownTimer = cooldown;
+            maxCharges = false;
         }
         DashNow();
     }
