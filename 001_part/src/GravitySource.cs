@@ -42,6 +42,12 @@ public class GravitySource : MonoBehaviour
     private IEnumerator TurnOffMassRoutine(GameObject objectToTurnOffMass)
     {
         Rigidbody2D rb = objectToTurnOffMass.GetComponent<Rigidbody2D>();
+        // Without a Rigidbody2D there is no mass to turn off, and a mass already held at 1 by an
+        // earlier routine must not be kept as the original.
+        if (rb == null || rb.mass == 1)
+        {
+            yield break;
+        }
         float tempMass = rb.mass;
         // Mass is held at 1 for the Vortex duration, then restored.
         rb.mass = 1;
