@@ -615,8 +615,10 @@ public class SaveSystem : Singleton<SaveSystem>
     {
         saveInProgress = true;
         
-        // Wait until player is not in combat, not using a skill, and GodMode is off
-        while (PlayerController.Instance.InCombat || PlayerController.Instance.InSkill || PlayerHealth.Instance.GodModeOn)
+        // Wait until player is not in combat, not using a skill, and GodMode is off; an absent or
+        // destroyed player has nothing to wait for
+        while ((PlayerController.Instance != null && (PlayerController.Instance.InCombat || PlayerController.Instance.InSkill))
+            || (PlayerHealth.Instance != null && PlayerHealth.Instance.GodModeOn))
         {
             Debug.Log("Waiting for combat/skill/GodMode to end before saving...");
             yield return new WaitForSeconds(0.5f);
@@ -733,6 +735,12 @@ public class SaveSystem : Singleton<SaveSystem>
         // Wait two frames to ensure all managers are initialized
         yield return null;
         yield return null;
+        // A SkillsManager that comes later still is waited for, so an existing save is loaded
+        // rather than skipped and then overwritten
+        while (SkillsManager.Instance == null)
+        {
+            yield return null;
+        }
 
         // Store whether the SkillManager instance is available
         skillManagerInitialized = SkillsManager.Instance != null;

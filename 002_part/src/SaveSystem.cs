@@ -163,48 +163,49 @@ public class SaveSystem : Singleton<SaveSystem>
 
             // Load skills data
             SkillsManagerSaveData skillsManagerData = saveData.skillsData;
-            // Each stored level is passed to UpgradeSkill as an upgrade number: 0 does nothing, 1
-            // sets the base tier, and any value above 4 only logs an error.
+            // Each stored slot level (0 or 1) is multiplied by its slot's upgrade number for
+            // UpgradeSkill: 0 does nothing, and a set slot gets its own number (1 the base tier, 2-4
+            // upgrades one to three).
             SkillsManager.Instance.OrangeExplosion.UpgradeSkill(skillsManagerData.orangeExplosion.skillUpgradeLevel);
-            SkillsManager.Instance.OrangeExplosion.UpgradeSkill(skillsManagerData.orangeExplosion.upgradeOneLevel);
-            SkillsManager.Instance.OrangeExplosion.UpgradeSkill(skillsManagerData.orangeExplosion.upgradeTwoLevel);
-            SkillsManager.Instance.OrangeExplosion.UpgradeSkill(skillsManagerData.orangeExplosion.upgradeThreeLevel);
+            SkillsManager.Instance.OrangeExplosion.UpgradeSkill(skillsManagerData.orangeExplosion.upgradeOneLevel * 2);
+            SkillsManager.Instance.OrangeExplosion.UpgradeSkill(skillsManagerData.orangeExplosion.upgradeTwoLevel * 3);
+            SkillsManager.Instance.OrangeExplosion.UpgradeSkill(skillsManagerData.orangeExplosion.upgradeThreeLevel * 4);
             SkillsManager.Instance.SwordSpin.UpgradeSkill(skillsManagerData.swordSpin.skillUpgradeLevel);
-            SkillsManager.Instance.SwordSpin.UpgradeSkill(skillsManagerData.swordSpin.upgradeOneLevel);
-            SkillsManager.Instance.SwordSpin.UpgradeSkill(skillsManagerData.swordSpin.upgradeTwoLevel);
-            SkillsManager.Instance.SwordSpin.UpgradeSkill(skillsManagerData.swordSpin.upgradeThreeLevel);
+            SkillsManager.Instance.SwordSpin.UpgradeSkill(skillsManagerData.swordSpin.upgradeOneLevel * 2);
+            SkillsManager.Instance.SwordSpin.UpgradeSkill(skillsManagerData.swordSpin.upgradeTwoLevel * 3);
+            SkillsManager.Instance.SwordSpin.UpgradeSkill(skillsManagerData.swordSpin.upgradeThreeLevel * 4);
             SkillsManager.Instance.FlameDash.UpgradeSkill(skillsManagerData.flameDash.skillUpgradeLevel);
-            SkillsManager.Instance.FlameDash.UpgradeSkill(skillsManagerData.flameDash.upgradeOneLevel);
-            SkillsManager.Instance.FlameDash.UpgradeSkill(skillsManagerData.flameDash.upgradeTwoLevel);
-            SkillsManager.Instance.FlameDash.UpgradeSkill(skillsManagerData.flameDash.upgradeThreeLevel);
+            SkillsManager.Instance.FlameDash.UpgradeSkill(skillsManagerData.flameDash.upgradeOneLevel * 2);
+            SkillsManager.Instance.FlameDash.UpgradeSkill(skillsManagerData.flameDash.upgradeTwoLevel * 3);
+            SkillsManager.Instance.FlameDash.UpgradeSkill(skillsManagerData.flameDash.upgradeThreeLevel * 4);
             SkillsManager.Instance.Salvo.UpgradeSkill(skillsManagerData.salvo.skillUpgradeLevel);
-            SkillsManager.Instance.Salvo.UpgradeSkill(skillsManagerData.salvo.upgradeOneLevel);
-            SkillsManager.Instance.Salvo.UpgradeSkill(skillsManagerData.salvo.upgradeTwoLevel);
-            SkillsManager.Instance.Salvo.UpgradeSkill(skillsManagerData.salvo.upgradeThreeLevel);
+            SkillsManager.Instance.Salvo.UpgradeSkill(skillsManagerData.salvo.upgradeOneLevel * 2);
+            SkillsManager.Instance.Salvo.UpgradeSkill(skillsManagerData.salvo.upgradeTwoLevel * 3);
+            SkillsManager.Instance.Salvo.UpgradeSkill(skillsManagerData.salvo.upgradeThreeLevel * 4);
             SkillsManager.Instance.Trap.UpgradeSkill(skillsManagerData.trap.skillUpgradeLevel);
-            SkillsManager.Instance.Trap.UpgradeSkill(skillsManagerData.trap.upgradeOneLevel);
-            SkillsManager.Instance.Trap.UpgradeSkill(skillsManagerData.trap.upgradeTwoLevel);
-            SkillsManager.Instance.Trap.UpgradeSkill(skillsManagerData.trap.upgradeThreeLevel);
+            SkillsManager.Instance.Trap.UpgradeSkill(skillsManagerData.trap.upgradeOneLevel * 2);
+            SkillsManager.Instance.Trap.UpgradeSkill(skillsManagerData.trap.upgradeTwoLevel * 3);
+            SkillsManager.Instance.Trap.UpgradeSkill(skillsManagerData.trap.upgradeThreeLevel * 4);
             SkillsManager.Instance.Snipe.UpgradeSkill(skillsManagerData.snipe.skillUpgradeLevel);
-            SkillsManager.Instance.Snipe.UpgradeSkill(skillsManagerData.snipe.upgradeOneLevel);
-            SkillsManager.Instance.Snipe.UpgradeSkill(skillsManagerData.snipe.upgradeTwoLevel);
-            SkillsManager.Instance.Snipe.UpgradeSkill(skillsManagerData.snipe.upgradeThreeLevel);
+            SkillsManager.Instance.Snipe.UpgradeSkill(skillsManagerData.snipe.upgradeOneLevel * 2);
+            SkillsManager.Instance.Snipe.UpgradeSkill(skillsManagerData.snipe.upgradeTwoLevel * 3);
+            SkillsManager.Instance.Snipe.UpgradeSkill(skillsManagerData.snipe.upgradeThreeLevel * 4);
             SkillsManager.Instance.Vortex.UpgradeSkill(skillsManagerData.vortex.skillUpgradeLevel);
-            SkillsManager.Instance.Vortex.UpgradeSkill(skillsManagerData.vortex.upgradeOneLevel);
-            SkillsManager.Instance.Vortex.UpgradeSkill(skillsManagerData.vortex.upgradeTwoLevel);
-            SkillsManager.Instance.Vortex.UpgradeSkill(skillsManagerData.vortex.upgradeThreeLevel);
+            SkillsManager.Instance.Vortex.UpgradeSkill(skillsManagerData.vortex.upgradeOneLevel * 2);
+            SkillsManager.Instance.Vortex.UpgradeSkill(skillsManagerData.vortex.upgradeTwoLevel * 3);
+            SkillsManager.Instance.Vortex.UpgradeSkill(skillsManagerData.vortex.upgradeThreeLevel * 4);
             SkillsManager.Instance.Storm.UpgradeSkill(skillsManagerData.storm.skillUpgradeLevel);
-            SkillsManager.Instance.Storm.UpgradeSkill(skillsManagerData.storm.upgradeOneLevel);
-            SkillsManager.Instance.Storm.UpgradeSkill(skillsManagerData.storm.upgradeTwoLevel);
-            SkillsManager.Instance.Storm.UpgradeSkill(skillsManagerData.storm.upgradeThreeLevel);
+            SkillsManager.Instance.Storm.UpgradeSkill(skillsManagerData.storm.upgradeOneLevel * 2);
+            SkillsManager.Instance.Storm.UpgradeSkill(skillsManagerData.storm.upgradeTwoLevel * 3);
+            SkillsManager.Instance.Storm.UpgradeSkill(skillsManagerData.storm.upgradeThreeLevel * 4);
             SkillsManager.Instance.StormStep.UpgradeSkill(skillsManagerData.stormStep.skillUpgradeLevel);
-            SkillsManager.Instance.StormStep.UpgradeSkill(skillsManagerData.stormStep.upgradeOneLevel);
-            SkillsManager.Instance.StormStep.UpgradeSkill(skillsManagerData.stormStep.upgradeTwoLevel);
-            SkillsManager.Instance.StormStep.UpgradeSkill(skillsManagerData.stormStep.upgradeThreeLevel);
+            SkillsManager.Instance.StormStep.UpgradeSkill(skillsManagerData.stormStep.upgradeOneLevel * 2);
+            SkillsManager.Instance.StormStep.UpgradeSkill(skillsManagerData.stormStep.upgradeTwoLevel * 3);
+            SkillsManager.Instance.StormStep.UpgradeSkill(skillsManagerData.stormStep.upgradeThreeLevel * 4);
             SkillsManager.Instance.ChainDash.UpgradeSkill(skillsManagerData.chainDash.skillUpgradeLevel);
-            SkillsManager.Instance.ChainDash.UpgradeSkill(skillsManagerData.chainDash.upgradeOneLevel);
-            SkillsManager.Instance.ChainDash.UpgradeSkill(skillsManagerData.chainDash.upgradeTwoLevel);
-            SkillsManager.Instance.ChainDash.UpgradeSkill(skillsManagerData.chainDash.upgradeThreeLevel);
+            SkillsManager.Instance.ChainDash.UpgradeSkill(skillsManagerData.chainDash.upgradeOneLevel * 2);
+            SkillsManager.Instance.ChainDash.UpgradeSkill(skillsManagerData.chainDash.upgradeTwoLevel * 3);
+            SkillsManager.Instance.ChainDash.UpgradeSkill(skillsManagerData.chainDash.upgradeThreeLevel * 4);
 
             // Load gold data
             GoldSaveData goldData = saveData.goldData;
