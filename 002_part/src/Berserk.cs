@@ -11,7 +11,7 @@ public partial class Berserk : Skill
     {
         base.Update();
 
-        if (Input.GetKeyDown(KeyCode.L))
+        if (Input.GetKeyDown(KeyCode.L) && CanUseSkill())
             UseSkill();
     }
 

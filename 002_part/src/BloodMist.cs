@@ -11,7 +11,7 @@ public partial class BloodMist : Skill
     {
         base.Update();
 
-        if (Input.GetKeyDown(KeyCode.I))
+        if (Input.GetKeyDown(KeyCode.I) && CanUseSkill())
             UseSkill();
     }
 

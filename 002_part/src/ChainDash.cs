@@ -11,7 +11,7 @@ public class ChainDash : Skill
     {
         base.Update();
 
-        if (Input.GetKeyDown(KeyCode.K))
+        if (Input.GetKeyDown(KeyCode.K) && CanUseSkill())
             UseSkill();
     }
 

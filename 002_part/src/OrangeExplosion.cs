@@ -11,7 +11,7 @@ public partial class OrangeExplosion : Skill
     {
         base.Update();
 
-        if (Input.GetKeyDown(KeyCode.Q))
+        if (Input.GetKeyDown(KeyCode.Q) && CanUseSkill())
             UseSkill();
     }
 

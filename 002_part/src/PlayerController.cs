@@ -18,11 +18,12 @@ public class PlayerController : Singleton<PlayerController>
     public bool ShopOpened { get; set; } = false;
 
     /// <summary>
-    /// Base Awake is overridden, so only OnDontDestroyOnceAwake runs at startup.
+    /// Runs OnDontDestroyOnceAwake, then base Awake, which sets Instance or destroys a later copy.
     /// </summary>
     protected override void Awake()
     {
         this.OnDontDestroyOnceAwake();
+        base.Awake();
     }
 
     public Transform GetWeaponCollider()

@@ -12,6 +12,7 @@ public class PlayerHealth : Singleton<PlayerHealth>
     protected override void Awake()
     {
         this.OnDontDestroyOnceAwake();
+        base.Awake();
     }
 
     public void PlayerLifeLeech(float healAmount)

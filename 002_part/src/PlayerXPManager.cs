@@ -14,6 +14,7 @@ public class PlayerXPManager : Singleton<PlayerXPManager>
     protected override void Awake()
     {
         this.OnDontDestroyOnceAwake();
+        base.Awake();
     }
 
     public void AddXP(GameObject enemy)

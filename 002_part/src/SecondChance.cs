@@ -11,7 +11,7 @@ public partial class SecondChance : Skill
     {
         base.Update();
 
-        if (Input.GetKeyDown(KeyCode.B))
+        if (Input.GetKeyDown(KeyCode.B) && CanUseSkill())
             UseSkill();
     }
 

@@ -24,6 +24,7 @@ public class UIManager : Singleton<UIManager>
     protected override void Awake()
     {
         this.OnDontDestroyOnceAwake();
+        base.Awake();
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ public class VampiricCurse : Skill
     {
         base.Update();
 
-        if (Input.GetKeyDown(KeyCode.J))
+        if (Input.GetKeyDown(KeyCode.J) && CanUseSkill())
             UseSkill();
     }
 
