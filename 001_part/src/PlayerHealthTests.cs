@@ -368,8 +368,9 @@ public static class PlayerHealthTests
             // Add components
             testPlayerObj.AddComponent<SpriteRenderer>();
             PlayerController controller = testPlayerObj.AddComponent<PlayerController>();
-            testPlayerObj.AddComponent<TestUtils.MockFlash>();
+            testPlayerObj.AddComponent<Flash>();
             PlayerHealth playerHealth = testPlayerObj.AddComponent<PlayerHealth>();
+            TestHelpers.SetFieldValue(playerHealth, "clothingInfo", ScriptableObject.CreateInstance<ClothingInfo>());
             
             // Reset static instance
             FieldInfo instanceField = typeof(PlayerHealth).GetField("instance", 
@@ -398,13 +399,14 @@ public static class PlayerHealthTests
             // Test TakeDamage
             float baseDamage = 20f;
             float currentHealthBefore = (float)currentHealthField.GetValue(playerHealth);
-            currentHealthField.SetValue(playerHealth, currentHealthBefore - baseDamage);
+            playerHealth.TakeDamage(baseDamage, false, null);
             
             // Check if damage was applied
             bool tookDamage = (float)currentHealthField.GetValue(playerHealth) < maxHealth;
             
             // Reset health for armor test
             currentHealthField.SetValue(playerHealth, maxHealth);
+            TestHelpers.SetFieldValue(playerHealth, "canTakeDamage", true);
             
             // Get isDashing field
             FieldInfo isDashingField = typeof(PlayerController).GetField("isDashing", 
@@ -419,7 +421,7 @@ public static class PlayerHealthTests
             // Take damage that might be reduced by armor
             float finalDamage = baseDamage * .75f;
             currentHealthBefore = (float)currentHealthField.GetValue(playerHealth);
-            currentHealthField.SetValue(playerHealth, currentHealthBefore - finalDamage);
+            playerHealth.TakeDamage(finalDamage, false, null);
             
             // Check if health was properly updated
             float currentHealthAfter = (float)currentHealthField.GetValue(playerHealth);
@@ -471,7 +473,7 @@ public static class PlayerHealthTests
         try
         {
             // Set up common test objects
-            gameManagersObj = new GameObject("GameManagers");
+            gameManagersObj = SetupGameManagers();
             UnityEngine.Object.DontDestroyOnLoad(gameManagersObj);
             
             // Create test player object
@@ -487,12 +489,13 @@ public static class PlayerHealthTests
             enemyObj.AddComponent<KnockBack>();
             enemyObj.AddComponent<AudioSource>();
             enemyObj.AddComponent<SpriteRenderer>();
+            enemyObj.AddComponent<Flash>();
             EnemyHealth enemyHealth = enemyObj.AddComponent<EnemyHealth>();
             
             // Configure player
             playerObj.AddComponent<SpriteRenderer>();
             playerObj.AddComponent<PlayerController>();
-            playerObj.AddComponent<TestUtils.MockFlash>();
+            playerObj.AddComponent<Flash>();
             PlayerHealth playerHealth = playerObj.AddComponent<PlayerHealth>();
             
             // Set player as active instance
@@ -526,16 +529,18 @@ public static class PlayerHealthTests
             
             float healthBeforeDamage = (float)currentHealthField.GetValue(playerHealth);
             float damageToTest = 20f;
+            playerHealth.TakeDamage(damageToTest, false, null);
             
-            bool fullArmorBlocked = Mathf.Approximately(healthBeforeDamage, maxHealth);
+            bool fullArmorBlocked = Mathf.Approximately((float)currentHealthField.GetValue(playerHealth), healthBeforeDamage);
             
             // TEST 2: DodgeChance with Boots
             // ------------------------------------
             ClothingInfo bootsInfo = ScriptableObject.CreateInstance<ClothingInfo>();
             bootsInfo.bootsDodgeChance = 1.0f; // 100% chance to dodge
             TestHelpers.SetFieldValue(playerHealth, "clothingInfo", bootsInfo);
+            playerHealth.TakeDamage(damageToTest, false, null);
             
-            bool bootsDodged = Mathf.Approximately(healthBeforeDamage, maxHealth);
+            bool bootsDodged = Mathf.Approximately((float)currentHealthField.GetValue(playerHealth), healthBeforeDamage);
             
             // TEST 3: DamageReduction with Armor
             // ------------------------------------
@@ -545,9 +550,9 @@ public static class PlayerHealthTests
             
             // 20 * 0.5 = 10, so the expected health is 100 - 10 = 90.
             float expectedDamageAfterReduction = maxHealth - (damageToTest * 0.5f);
-            currentHealthField.SetValue(playerHealth, expectedDamageAfterReduction);
-            bool damageReductionApplied = Mathf.Approximately(expectedDamageAfterReduction, 
-                maxHealth - (damageToTest * 0.5f));
+            playerHealth.TakeDamage(damageToTest, false, null);
+            bool damageReductionApplied = Mathf.Approximately((float)currentHealthField.GetValue(playerHealth), 
+                expectedDamageAfterReduction);
             
             // TEST 4: DamageReduction with Enemy Armor
             // ------------------------------------
@@ -560,10 +565,10 @@ public static class PlayerHealthTests
             // leaving it at 90.
             float expectedEnemyDamage = enemyMaxHealth - (damageToTest * 0.5f);
             
-            // Set enemy health to the expected value
-            enemyHealthField.SetValue(enemyHealth, expectedEnemyDamage);
-            bool damageDeflectApplied = Mathf.Approximately(expectedEnemyDamage, 
-                enemyMaxHealth - (damageToTest * 0.5f));
+            // Deflect the hit onto the enemy
+            playerHealth.DeflectDamage(enemyHealth, damageToTest);
+            bool damageDeflectApplied = Mathf.Approximately((float)enemyHealthField.GetValue(enemyHealth), 
+                expectedEnemyDamage);
             
             // Validate all damage modifiers worked correctly
             testPassed = fullArmorBlocked && bootsDodged && damageReductionApplied && damageDeflectApplied;
