@@ -430,6 +430,7 @@ public static class EnemyHealthTests
     {
         GameObject gameObj = null;
         GameObject singletonsObj = null;
+        TestLifeLeechListener lifeLeechListener = null;
 
         try
         {
@@ -454,7 +455,7 @@ public static class EnemyHealthTests
             if (PlayerHealth.Instance != null)
             {
                 // Add a test adapter that implements the PlayerLifeLeech method
-                PlayerHealth.Instance.gameObject.AddComponent<TestLifeLeechListener>();
+                lifeLeechListener = PlayerHealth.Instance.gameObject.AddComponent<TestLifeLeechListener>();
                 PlayerHealth.Instance.gameObject.GetComponent<TestLifeLeechListener>().onLifeLeech = (amount) => {
                     healingAmount = amount;
                 };
@@ -506,6 +507,11 @@ public static class EnemyHealthTests
             if (singletonsObj != null)
             {
                 Object.DestroyImmediate(singletonsObj);
+            }
+            
+            if (lifeLeechListener != null)
+            {
+                Object.DestroyImmediate(lifeLeechListener);
             }
         }
     }

@@ -224,12 +224,16 @@ public static class PlayerControllerTests
         private void Awake()
         {
             // Created in Awake, so GetWeaponInfo returns null if it is called before this
-            // component has awakened. The ScriptableObject is never destroyed when the weapon
-            // object is.
+            // component has awakened. The ScriptableObject is destroyed with the weapon object.
             testWeaponInfo = ScriptableObject.CreateInstance<WeaponInfo>();
             // Set some test values
             testWeaponInfo.playerMoveSpeed = 5.0f;
             testWeaponInfo.lifeLeechPercentage = 10.0f;
+        }
+
+        private void OnDestroy()
+        {
+            Destroy(testWeaponInfo);
         }
 
         public WeaponInfo GetWeaponInfo()

@@ -42,6 +42,11 @@ public static class PlayerHealthTests
             testWeaponInfo.lifeLeechPercentage = 10.0f;
         }
         
+        void OnDestroy()
+        {
+            Destroy(testWeaponInfo);
+        }
+        
         public WeaponInfo GetWeaponInfo()
         {
             if (testWeaponInfo == null)
@@ -680,7 +685,6 @@ public static class PlayerHealthTests
             if (playerHealth == null)
             {
                 Debug.LogError("Failed to add PlayerHealth component");
-                runner.LogTestResult("PlayerHealth_DeathHandling", false);
                 yield break;
             }
             
@@ -738,9 +742,8 @@ public static class PlayerHealthTests
                 else
                 {
                     Debug.LogError("Could not find a way to set isDead on PlayerHealth");
-                    runner.LogTestResult("PlayerHealth_DeathHandling", false);
                     // After a yield break in the try, the finally block still runs and logs this
-                    // test again.
+                    // test as failed.
                     yield break;
                 }
             }

@@ -54,7 +54,8 @@ public class WeaponInfo : ScriptableObject
 
     private void OnValidate()
     {
-        // Needs weaponPrefab assigned. A prefab name outside the four cases keeps its values.
+        // Without a weaponPrefab, or with a prefab name outside the four cases, the values are kept.
+        if (weaponPrefab == null) return;
         switch (weaponPrefab.name)
         {
             case SWORD:
