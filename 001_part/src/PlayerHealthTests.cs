@@ -536,7 +536,8 @@ public static class PlayerHealthTests
             float damageToTest = 20f;
             playerHealth.TakeDamage(damageToTest, false, null);
             
-            bool fullArmorBlocked = Mathf.Approximately((float)currentHealthField.GetValue(playerHealth), healthBeforeDamage);
+            bool fullArmorBlocked = Mathf.Approximately((float)currentHealthField.GetValue(playerHealth), 
+                healthBeforeDamage);
             
             // TEST 2: DodgeChance with Boots
             // ------------------------------------
@@ -545,7 +546,8 @@ public static class PlayerHealthTests
             TestHelpers.SetFieldValue(playerHealth, "clothingInfo", bootsInfo);
             playerHealth.TakeDamage(damageToTest, false, null);
             
-            bool bootsDodged = Mathf.Approximately((float)currentHealthField.GetValue(playerHealth), healthBeforeDamage);
+            bool bootsDodged = Mathf.Approximately((float)currentHealthField.GetValue(playerHealth), 
+                healthBeforeDamage);
             
             // TEST 3: DamageReduction with Armor
             // ------------------------------------

@@ -54,7 +54,7 @@ public class WeaponInfo : ScriptableObject
 
     private void OnValidate()
     {
-        // Without a weaponPrefab, or with a prefab name outside the four cases, the values are kept.
+        // Without a weaponPrefab, or with a prefab name outside the four cases, values are kept.
         if (weaponPrefab == null) return;
         switch (weaponPrefab.name)
         {
