@@ -8,7 +8,7 @@ using Unity.Services.Core.Configuration.Editor;
 
 public static class EditorBuild
 {
-    public static ConfigurationBuilder Run(TextWriter output)
+    public static void Run(TextWriter output)
     {
         var builder = new ConfigurationBuilder();
         var providers = typeof(SimpleTestRunner).Assembly.GetTypes()
@@ -17,6 +17,5 @@ public static class EditorBuild
             .OrderBy(p => p.callbackOrder);
         foreach (IConfigurationProvider provider in providers) provider.OnBuildingConfiguration(builder);
         foreach (var pair in builder.Values) output.WriteLine($"{pair.Key} = {(pair.Value is bool b ? (b ? "true" : "false") : pair.Value)}");
-        return builder;
     }
 }

@@ -91,9 +91,7 @@ public static partial class GameScenes
         for (int i = 0; i < enemyMarks.Length; i++) Set(enemyHealth, enemyMarks[i].field, markPrefabs[i]);
         var detector = enemy.AddComponent<PlayerDetector>();
         Set(Set(Set(detector, "detectorType", PlayerDetector.Type.Enemy), "detectionAngle", 360f), "detectionRange", detectionRange);
-        var drops = enemy.AddComponent<PickupSpawner>();
-        Set(Set(Set(drops, "goldCoin", goldCoin), "healthHeart", healthHeart), "staminaGlobe", staminaGlobe);
-        Set(Set(drops, "randomRangeMin", 1), "randomRangeMax", 3);
+        Drops(enemy);
         return enemy;
     }
 

@@ -5,11 +5,10 @@ using UnityEngine.UI;
 
 public static partial class GameScenes
 {
-    static partial void PlaceFeedback(string scene)
+    /// <summary>Built with the rest of the UI, so it lives on with it (a later Town's copy is destroyed).</summary>
+    static void BuildHelpIcon(Transform mainUI)
     {
-        // The UI is built with the first Town and lives on (its copy in a later Town is destroyed).
-        if (scene != Town || UIManager.Instance != null) return;
-        GameObject icon = Ui("HelpIcon", GameObject.Find("MainUI").transform);
+        GameObject icon = Ui("HelpIcon", mainUI);
         icon.transform.position = new Vector2(1860, 1020);
         ((RectTransform)icon.transform).sizeDelta = new Vector2(60, 60);
         icon.AddComponent<Image>();

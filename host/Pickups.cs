@@ -20,8 +20,7 @@ public static partial class GameScenes
         goldCoin = Pickup("GoldCoin", 5);
         healthHeart = Pickup("HealthHeart", 20);
         staminaGlobe = Pickup("StaminaGlobe", 1);
-        destroyVFX = Prefab("DestroyVFX", typeof(ParticleSystem), typeof(SelfDestroy));
-        Sprite(destroyVFX);
+        destroyVFX = Fading("DestroyVFX", 1f);
     }
 
     static partial void PlaceScenery(string scene)
@@ -36,8 +35,14 @@ public static partial class GameScenes
         Sprite(pot);
         pot.AddComponent<BoxCollider2D>();
         Set(pot.AddComponent<Destructible>(), "destroyVFX", destroyVFX);
-        var spawner = pot.AddComponent<PickupSpawner>();
-        Set(spawner, "goldCoin", goldCoin); Set(spawner, "healthHeart", healthHeart); Set(spawner, "staminaGlobe", staminaGlobe);
+        Drops(pot);
+    }
+
+    /// <summary>What a destroyed pot or a killed enemy leaves: one to three random pickups.</summary>
+    static void Drops(GameObject go)
+    {
+        var spawner = go.AddComponent<PickupSpawner>();
+        Set(Set(Set(spawner, "goldCoin", goldCoin), "healthHeart", healthHeart), "staminaGlobe", staminaGlobe);
         Set(Set(spawner, "randomRangeMin", 1), "randomRangeMax", 3);
     }
 }

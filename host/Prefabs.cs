@@ -71,6 +71,5 @@ public static partial class GameScenes
             for (int y = -2; y < 2; y++) water.SetTile(new Vector3Int(x, y, 0), tile);
         PlaceEnemies();
         PlaceScenery(Area);
-        PlaceFeedback(Area);
     }
 }

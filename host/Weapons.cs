@@ -14,9 +14,7 @@ public static partial class GameScenes
         Set(sword.weaponPrefab.GetComponent<Sword>(), "weaponInfo", sword);
         Set(sword.weaponPrefab.GetComponent<Sword>(), "slashAnimPrefab", Slash("SlashAnimPrefab"));
 
-        GameObject hitVFX = Prefab("HitVFX", typeof(ParticleSystem), typeof(SelfDestroy));
-        Sprite(hitVFX);
-        hitVFX.GetComponent<ParticleSystem>().duration = 0.3f;
+        GameObject hitVFX = Fading("HitVFX", 0.3f);
         GameObject arrow = Prefab("Arrow", typeof(Projectile), typeof(DamageSource));
         Sprite(arrow);
         Trigger<BoxCollider2D>(arrow, new Vector2(0.5f, 0.2f));
