@@ -80,8 +80,8 @@ public class PlayerXPManager : Singleton<PlayerXPManager>
             {
                 if(level == 60) 
                 {
-                    // Reaching level 60 gives no points; only the slider and level text are
-                    // refreshed.
+                    // Reaching level 60 gives no points; only the slider, XP text and level text
+                    // are refreshed.
                     UpdateXPSlider();
                     return;
                 }
