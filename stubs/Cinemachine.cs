@@ -37,40 +37,25 @@ namespace Cinemachine
     }
 
     /// <summary>
-    /// Sends a camera shake. Its impulse is the configured velocity, a short push downward by
-    /// default. Each impulse is recorded (stand-in only: <see cref="ImpulseCount"/>,
-    /// <see cref="LastImpulse"/>).
+    /// Sends a camera shake. Each impulse is counted (stand-in only: <see cref="ImpulseCount"/>).
     /// </summary>
     public class CinemachineImpulseSource : MonoBehaviour
     {
-        Vector3 defaultVelocity = new Vector3(0f, -1f, 0f);
         [NonSerialized] int impulseCount;
-        [NonSerialized] Vector3 lastImpulse;
         [NonSerialized] float lastImpulseTime;
 
         /// <summary>How long an impulse shakes the camera, in seconds (Cinemachine's default).</summary>
         public const float Duration = 0.2f;
 
-        /// <summary>The impulse sent by <see cref="GenerateImpulse()"/>; the host may set it on a prefab.</summary>
-        public Vector3 DefaultVelocity
-        {
-            get => defaultVelocity;
-            set => defaultVelocity = value;
-        }
-
-        /// <summary>Sends one impulse of the configured velocity.</summary>
+        /// <summary>Sends one impulse.</summary>
         public void GenerateImpulse()
         {
-            lastImpulse = defaultVelocity;
             lastImpulseTime = Time.time;
             impulseCount++;
         }
 
         /// <summary>Stand-in only: how many impulses this source has sent.</summary>
         public int ImpulseCount => impulseCount;
-
-        /// <summary>Stand-in only: the velocity of the last impulse sent (zero before the first).</summary>
-        public Vector3 LastImpulse => lastImpulse;
 
         /// <summary>Stand-in only: whether the last impulse is still shaking (for <see cref="Duration"/>).</summary>
         public bool Shaking => impulseCount > 0 && Time.time - lastImpulseTime < Duration;

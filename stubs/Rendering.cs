@@ -107,14 +107,8 @@ namespace UnityEngine
         {
             get
             {
-                float sx = 1f, sy = 1f;
-                for (Transform t = transform; t != null; t = t.parent)
-                {
-                    Vector3 s = t.localScale;
-                    sx *= s.x;
-                    sy *= s.y;
-                }
-                return new Bounds(transform.position, new Vector3(Math.Abs(sx), Math.Abs(sy), 0f));
+                Vector3 s = transform.lossyScale;
+                return new Bounds(transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), 0f));
             }
         }
     }
@@ -173,24 +167,12 @@ namespace UnityEngine
     /// <summary>What an Animator reports about the state it is in.</summary>
     public struct AnimatorStateInfo
     {
-        internal AnimatorStateInfo(int fullPathHash, float normalizedTime)
-        {
-            this.fullPathHash = fullPathHash;
-            this.normalizedTime = normalizedTime;
-        }
+        internal AnimatorStateInfo(int fullPathHash) { this.fullPathHash = fullPathHash; }
 
         /// <summary>Hash of the state (0 until a state is played: there is no controller with a default state).</summary>
         public int fullPathHash { get; }
-
-        /// <summary>Where in the state it was started, as a fraction of the state's length.</summary>
-        public float normalizedTime { get; }
     }
 
-    /// <summary>
-    /// Plays animations. There are no animation clips or state machine here, so nothing moves and
-    /// no animation events fire; the Animator keeps the parameters, triggers and state it is
-    /// given. Triggers stay set (no transition consumes them). One layer.
-    /// </summary>
     /// <summary>
     /// What the stand-in keeps of an animator controller: for a trigger name, the clip it plays as
     /// a list of animation events (a method name at a time in seconds). The clip named "" is the
@@ -207,16 +189,13 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Draws nothing; keeps its parameters, and plays the controller's clips only to call their
+    /// Draws nothing; keeps the state last played, and plays the controller's clips only to call their
     /// animation events on this object's scripts at their times (scaled time).
     /// </summary>
     public class Animator : MonoBehaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
-        readonly Dictionary<int, float> floats = new Dictionary<int, float>();
-        readonly HashSet<int> triggers = new HashSet<int>();
         [NonSerialized] int stateHash;
-        [NonSerialized] float stateNormalizedTime;
         [NonSerialized] (float time, string method)[] playing;
         [NonSerialized] float clipTime;
         [NonSerialized] int nextEvent;
@@ -264,35 +243,24 @@ namespace UnityEngine
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id)
         {
-            triggers.Add(id);
             PlayClip(id);
         }
 
-        public void SetFloat(string name, float value) => floats[StringToHash(name)] = value;
-
-        /// <summary>The float parameter last set under this name, or 0.</summary>
-        public float GetFloat(string name) => floats.TryGetValue(StringToHash(name), out float v) ? v : 0f;
+        /// <summary>No parameter is read back: nothing blends here.</summary>
+        public void SetFloat(string name, float value) { }
 
         /// <summary>
-        /// Whether the trigger with this name has been set (no bool parameters are set by the game;
-        /// as in Unity, reading a trigger as a bool tells whether it is set).
-        /// </summary>
-        public bool GetBool(string name) => GetBool(StringToHash(name));
-        public bool GetBool(int id) => triggers.Contains(id);
-
-        /// <summary>
-        /// Switches to the state with this hash, started at the given fraction of its length.
+        /// Switches to the state with this hash (where in it to start does not matter here).
         /// There is one layer, so <paramref name="layer"/> (-1: any) does not matter.
         /// </summary>
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
             stateHash = stateNameHash;
-            stateNormalizedTime = normalizedTime;
         }
 
         /// <summary>The state last played (one layer: the index does not matter).</summary>
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
-            new AnimatorStateInfo(stateHash, stateNormalizedTime);
+            new AnimatorStateInfo(stateHash);
     }
 
     /// <summary>One point of an AnimationCurve: the value at a time.</summary>
@@ -358,13 +326,10 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Plays sounds. Nothing is heard; each one-shot is recorded so the host can show it.
+    /// Plays sounds. Nothing is heard.
     /// </summary>
     public class AudioSource : Behaviour
     {
-        [NonSerialized] AudioClip lastOneShot;
-        [NonSerialized] int oneShotCount;
-
         /// <summary>Plays the clip once, over whatever is playing. A null clip plays nothing.</summary>
         public void PlayOneShot(AudioClip clip)
         {
@@ -373,15 +338,7 @@ namespace UnityEngine
                 Debug.LogWarning("PlayOneShot was called with a null AudioClip.");
                 return;
             }
-            lastOneShot = clip;
-            oneShotCount++;
         }
-
-        /// <summary>Stand-in only: the clip of the last PlayOneShot, or null.</summary>
-        public AudioClip LastOneShot => lastOneShot;
-
-        /// <summary>Stand-in only: how many one-shots this source has played.</summary>
-        public int OneShotCount => oneShotCount;
     }
 
     /// <summary>

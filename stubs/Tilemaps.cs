@@ -32,12 +32,11 @@ namespace UnityEngine.Tilemaps
         {
             Vector3 origin = transform.position;
             return new Vector3Int(
-                Floor(worldPosition.x - origin.x),
-                Floor(worldPosition.y - origin.y),
-                Floor(worldPosition.z - origin.z));
+                Mathf.FloorToInt(worldPosition.x - origin.x),
+                Mathf.FloorToInt(worldPosition.y - origin.y),
+                Mathf.FloorToInt(worldPosition.z - origin.z));
         }
 
-        static int Floor(float f) => (int)System.Math.Floor(f);
 
         /// <summary>True if the cell holds a tile (one that has not been destroyed).</summary>
         public bool HasTile(Vector3Int position) =>

@@ -98,11 +98,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     StopCoroutines(mb, null);
-                    if (mb.onEnableCalled)
-                    {
-                        mb.onEnableCalled = false;
-                        SendMessage(mb, "OnDisable");
-                    }
+                    SendOnDisable(mb);
                 }
             foreach (Transform child in go.transform.Children)
                 if (child.gameObject.activeSelf) Deactivate(child.gameObject);
@@ -111,11 +107,14 @@ namespace UnityEngine
         internal static void EnabledChanged(MonoBehaviour mb)
         {
             if (mb.enabledField) Wake(mb);
-            else if (mb.onEnableCalled)
-            {
-                mb.onEnableCalled = false;
-                SendMessage(mb, "OnDisable");
-            }
+            else SendOnDisable(mb);
+        }
+
+        static void SendOnDisable(MonoBehaviour mb)
+        {
+            if (!mb.onEnableCalled) return;
+            mb.onEnableCalled = false;
+            SendMessage(mb, "OnDisable");
         }
 
         // ---- messages found by name ----
@@ -189,10 +188,10 @@ namespace UnityEngine
             }
         }
 
-        static void RunCoroutines(Coroutine.Phase phase)
+        static void RunCoroutines()
         {
             foreach (Coroutine c in coroutines.ToArray())
-                if (!c.done && c.Ready(phase)) Advance(c);
+                if (!c.done && c.Ready()) Advance(c);
             coroutines.RemoveAll(c => c.done);
         }
 
@@ -254,7 +253,7 @@ namespace UnityEngine
         {
             StopCoroutines(mb, null);
             invokes.RemoveAll(i => i.owner == (object)mb);
-            if (mb.onEnableCalled) { mb.onEnableCalled = false; SendMessage(mb, "OnDisable"); }
+            SendOnDisable(mb);
             if (mb.awoken) SendMessage(mb, "OnDestroy");
             behaviours.Remove(mb);
         }
@@ -318,20 +317,17 @@ namespace UnityEngine
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
                 InFixedStep = true;
                 CallAll("FixedUpdate");
                 Physics2D.Simulate(Time.fixedDeltaTime);
-                RunCoroutines(Coroutine.Phase.Fixed);
                 InFixedStep = false;
             }
 
             RunStarts();
             CallAll("Update");
-            RunCoroutines(Coroutine.Phase.Update);
+            RunCoroutines();
             RunInvokes();
             CallAll("LateUpdate");
-            RunCoroutines(Coroutine.Phase.EndOfFrame);
             RunDestroys();
         }
 
@@ -360,8 +356,6 @@ namespace UnityEngine
     }
 
     public class YieldInstruction { }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds;
@@ -375,8 +369,7 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        internal enum Phase { Update, Fixed, EndOfFrame }
-        enum Kind { NextFrame, Scaled, Realtime, Other, EndOfFrame, Fixed }
+        enum Kind { NextFrame, Scaled, Realtime, Other }
 
         internal readonly MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -398,18 +391,13 @@ namespace UnityEngine
             {
                 case WaitForSeconds w: kind = Kind.Scaled; until = Time.time + w.seconds; break;
                 case WaitForSecondsRealtime r: kind = Kind.Realtime; until = Time.unscaledTime + r.seconds; break;
-                case WaitForEndOfFrame: kind = Kind.EndOfFrame; break;
-                case WaitForFixedUpdate: kind = Kind.Fixed; break;
                 case Coroutine c: kind = Kind.Other; other = c; break;
                 default: kind = Kind.NextFrame; break;
             }
         }
 
-        internal bool Ready(Phase phase) => kind switch
+        internal bool Ready() => kind switch
         {
-            Kind.EndOfFrame => phase == Phase.EndOfFrame,
-            Kind.Fixed => phase == Phase.Fixed,
-            _ when phase != Phase.Update => false,
             Kind.Scaled => Time.time >= until && Time.frameCount > frame,
             Kind.Realtime => Time.unscaledTime >= until && Time.frameCount > frame,
             Kind.Other => other.done,
@@ -424,7 +412,6 @@ namespace UnityEngine
         public static float deltaTime => Engine.InFixedStep ? fixedDeltaTime : frameDelta;
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
         static float scale = 1;
@@ -441,7 +428,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time = unscaledTime = unscaledDeltaTime = fixedTime = frameDelta = 0;
+            time = unscaledTime = unscaledDeltaTime = frameDelta = 0;
             fixedDeltaTime = 0.02f; scale = 1; frameCount = 0;
         }
     }

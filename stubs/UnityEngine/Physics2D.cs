@@ -23,7 +23,6 @@ namespace UnityEngine
         Vector2? moveTarget;
 
         public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         public void MovePosition(Vector2 target) => moveTarget = target;
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
@@ -79,7 +78,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
         public Rigidbody2D rigidbody => collider.attachedRigidbody;
@@ -136,8 +134,7 @@ namespace UnityEngine
                     if (Overlaps(a, b)) now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
                 }
             foreach (var pair in now.Where(p => !contacts.Contains(p)).ToList()) Send(pair, "Enter");
-            foreach (var pair in contacts.Where(p => !now.Contains(p)).ToList())
-                if (pair.Item1 && pair.Item2) Send(pair, "Exit");
+            foreach (var pair in contacts.Where(p => !now.Contains(p)).ToList()) Send(pair, "Exit");
             contacts.Clear();
             contacts.UnionWith(now);
         }
@@ -152,7 +149,7 @@ namespace UnityEngine
         static void Deliver(Collider2D self, Collider2D other, bool trigger, string phase)
         {
             if (!self || !other) return;
-            object arg = trigger ? other : new Collision2D { collider = other, otherCollider = self };
+            object arg = trigger ? other : new Collision2D { collider = other };
             string message = (trigger ? "OnTrigger" : "OnCollision") + phase + "2D";
             Engine.SendToObject(self.gameObject, message, arg);
             Rigidbody2D body = self.attachedRigidbody;

@@ -77,7 +77,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public bool orthographic = true;
         public float aspect => (float)Screen.width / Screen.height;
 
         public static Camera main
@@ -142,13 +141,12 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
     {
         /// <summary>Loads the scene at the start of the next frame, as Unity's single-mode load.</summary>
         public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
-        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene, buildIndex = System.Linq.Enumerable.ToList(Engine.Scenes.Keys).IndexOf(Engine.ActiveScene) };
+        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene };
     }
 }

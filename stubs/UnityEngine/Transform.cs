@@ -69,7 +69,6 @@ namespace UnityEngine
         public Transform root => parentField is null ? this : parentField.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentField is null ? 0 : parentField.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (parentField is null) return;
