@@ -130,7 +130,7 @@ namespace UnityEngine
             for (Type t = from.GetType(); t != null && !engineBases.Contains(t); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     if (!engineType && !((f.IsPublic || f.IsDefined(typeof(SerializeField))) && IsSerializable(f.FieldType))) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
@@ -165,7 +165,7 @@ namespace UnityEngine
             if (type.IsValueType || type.Assembly == typeof(Object).Assembly || !type.IsDefined(typeof(SerializableAttribute), false)) return value;
             object copy = Activator.CreateInstance(type, true);
             foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!f.IsNotSerialized) f.SetValue(copy, CopyValue(f.GetValue(value), map));
+                if (!f.IsDefined(typeof(NonSerializedAttribute))) f.SetValue(copy, CopyValue(f.GetValue(value), map));
             return copy;
         }
     }
