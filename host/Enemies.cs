@@ -2,6 +2,7 @@
 // prefabs they instantiate: status marks, death effect, the shooter's bullet, the grape's lobbed
 // grape with its shadow and splatter.
 using System;
+using System.Linq;
 using UnityEngine;
 
 public static partial class GameScenes
@@ -15,23 +16,24 @@ public static partial class GameScenes
     static GameObject[] markPrefabs;
     static GameObject enemyDeathVFX, shooterBullet, grapeProjectile, grapeSplatter;
 
-    static GameObject Effect(string name)
+    /// <summary>An effect that removes itself (SelfDestroy) when its particles have played.</summary>
+    static GameObject Effect(string name, float seconds, params Type[] components)
     {
-        GameObject vfx = Prefab(name, typeof(ParticleSystem), typeof(SelfDestroy));
-        vfx.GetComponent<ParticleSystem>().duration = 0.5f;
+        GameObject vfx = Prefab(name, components.Append(typeof(ParticleSystem)).Append(typeof(SelfDestroy)).ToArray());
+        vfx.GetComponent<ParticleSystem>().duration = seconds;
         return vfx;
     }
 
     static partial void MakeEnemyPrefabs()
     {
         markPrefabs = Array.ConvertAll(enemyMarks, m => Sprite(Prefab(m.name)).gameObject);
-        enemyDeathVFX = Effect("EnemyDeathVFX");
+        enemyDeathVFX = Effect("EnemyDeathVFX", 0.5f);
 
         shooterBullet = Prefab("ShooterBullet", typeof(Projectile));
         Sprite(shooterBullet);
         Trigger<CircleCollider2D>(shooterBullet, new Vector2(0.3f, 0.3f));
         var bullet = shooterBullet.GetComponent<Projectile>();
-        Set(bullet, "particleOnHitPrefabVFX", Effect("BulletHitVFX"));
+        Set(bullet, "particleOnHitPrefabVFX", Effect("BulletHitVFX", 0.5f));
         Set(bullet, "moveSpeed", 8f);
         Set(bullet, "isEnemyProjectile", true);
         Set(bullet, "damageToPlayer", 8f);

@@ -29,9 +29,7 @@ public static partial class GameScenes
         torch = ScriptableObject.CreateInstance<WeaponInfo>();
         torch.name = "Torch";
         torch.playerMoveSpeed = 6;
-        torch.weaponPrefab = Prefab("Torch", typeof(TorchEquippable));
-        Sprite(torch.weaponPrefab);
-        Set(torch.weaponPrefab.GetComponent<TorchEquippable>(), "weaponInfo", torch);
+        WeaponPrefab<TorchEquippable>(torch);
 
         MakeWeaponPrefabs();
         MakePickupPrefabs();
@@ -60,10 +58,7 @@ public static partial class GameScenes
     static void BuildArea()
     {
         BuildCamera();
-        Set(Obj("AreaEntrance", new Vector2(0, 8)).AddComponent<AreaEntrance>(), "transitionName", "FromTown");
-        GameObject exit = Obj("AreaExit", new Vector2(0, 10));
-        Trigger<BoxCollider2D>(exit, new Vector2(4, 1));
-        Set(Set(exit.AddComponent<AreaExit>(), "sceneToLoad", Town), "sceneTransitionName", "FromArea");
+        Passage(10, Town, "FromArea", 8, "FromTown");
         Obj("Foreground", null, typeof(Tilemap));
         Tilemap water = Obj("Water", null, typeof(Tilemap)).GetComponent<Tilemap>();
         var tile = ScriptableObject.CreateInstance<Tile>();

@@ -12,14 +12,16 @@ public static partial class GameScenes
     static GameObject stormBounds, stormLightning, stormStepLightning, vampiricCurse, bloodMist, bloodMistDagger;
     static GameObject chainDashCollider, chainDashTrail;
 
-    /// <summary>A skill object that removes itself (SelfDestroy) when its effect has played.</summary>
+    /// <summary>A drawn Effect: a skill object that removes itself when its effect has played.</summary>
     static GameObject Fading(string name, float seconds, params Type[] components)
     {
-        GameObject go = Prefab(name, components.Append(typeof(ParticleSystem)).Append(typeof(SelfDestroy)).ToArray());
-        go.GetComponent<ParticleSystem>().duration = seconds;
+        GameObject go = Effect(name, seconds, components);
         Sprite(go);
         return go;
     }
+
+    /// <summary>The name the editor gives a copy: "Trap", "Trap 1", "Trap 2", ...</summary>
+    static string Numbered(string name, int copy) => copy == 0 ? name : name + " " + copy;
 
     /// <summary>Deals the given percentage of the equipped weapon's damage.</summary>
     static GameObject SkillDamage(GameObject go, float percentage)
@@ -83,7 +85,7 @@ public static partial class GameScenes
         explosions = new GameObject[4];
         for (int level = 0; level < 4; level++)
         {
-            explosions[level] = Explosion(level == 0 ? "OrangeExplosion" : "OrangeExplosion " + level, 200f);
+            explosions[level] = Explosion(Numbered("OrangeExplosion", level), 200f);
             if (level > 0) Burning(explosions[level], 3f, level * 100f / 3);
         }
         explosionEchoes = new[] { Explosion("ExplosionEcho", 100f), Explosion("ExplosionEcho 1", 150f), Explosion("ExplosionEcho 2", 200f) };
@@ -96,7 +98,7 @@ public static partial class GameScenes
         flameDashFires = new GameObject[8];
         for (int i = 0; i < 8; i++)
         {
-            flameDashFires[i] = Burning(Prefab(i == 0 ? "FlameDashFire" : "FlameDashFire " + i), 3f + i / 2);
+            flameDashFires[i] = Burning(Prefab(Numbered("FlameDashFire", i)), 3f + i / 2);
             Sprite(flameDashFires[i]);
             Trigger<CircleCollider2D>(flameDashFires[i], new Vector2(1.2f, 1.2f));
         }
@@ -104,7 +106,7 @@ public static partial class GameScenes
         // Bow: the salvo arrows by name ("SalvoArrow 3" counts hits towards Weak), the snipe arrow.
         salvoArrows = new GameObject[4];
         for (int level = 0; level < 4; level++)
-            salvoArrows[level] = SkillProjectile(level == 0 ? "SalvoArrow" : "SalvoArrow " + level, 50f + 10 * level, typeof(Rigidbody2D));
+            salvoArrows[level] = SkillProjectile(Numbered("SalvoArrow", level), 50f + 10 * level, typeof(Rigidbody2D));
         snipeArrow = SkillProjectile("SnipeArrow", 500f, typeof(BleedingStatusEffectSource), typeof(WeakStatusEffectSource));
         snipeChargeAnim = Prefab("SnipeChargeAnim");
         Sprite(snipeChargeAnim);
@@ -113,7 +115,7 @@ public static partial class GameScenes
         traps = new GameObject[4];
         for (int level = 0; level < 4; level++)
         {
-            GameObject trap = Prefab(level == 0 ? "Trap" : "Trap " + level, typeof(TriggerColliderTracker), typeof(InstantiateOnTriggerEnter));
+            GameObject trap = Prefab(Numbered("Trap", level), typeof(TriggerColliderTracker), typeof(InstantiateOnTriggerEnter));
             Sprite(trap);
             Trigger<CircleCollider2D>(trap, new Vector2(2f + level * 0.5f, 0));
             Set(trap.AddComponent<SlowStatusEffectSource>(), "duration", 0f);
@@ -132,8 +134,7 @@ public static partial class GameScenes
         stormLightning = Strike("StormLightning", DecreaseCooldownPerEnemy.SkillType.LightningStorm, 1.5f);
         stormStepLightning = Strike("StormStepLightning", DecreaseCooldownPerEnemy.SkillType.StormStep, 2.5f);
 
-        // Daggers: BloodMist hides the daggers' two blades, children of the weapon found by name.
-        foreach (string blade in new[] { "DaggerOne", "DaggerTwo" }) Sprite(Obj(blade, daggers.weaponPrefab.transform));
+        // Daggers
         cursedExplosion = SkillDamage(Fading("CursedExplosion", 0.3f), 100f);
         Trigger<CircleCollider2D>(cursedExplosion, new Vector2(3f, 3f));
         vampiricCurse = Refunding(Fading("VampiricCurse", 1f, typeof(VampiricCurseSource)), DecreaseCooldownPerEnemy.SkillType.VampiricCurse);

@@ -7,12 +7,9 @@ public static partial class GameScenes
 {
     static partial void MakeWeaponPrefabs()
     {
-        sword.weaponPrefab = Prefab("Sword", typeof(Sword));
-        Sprite(sword.weaponPrefab);
+        Set(WeaponPrefab<Sword>(sword), "slashAnimPrefab", Slash("SlashAnimPrefab"));
         sword.weaponPrefab.AddComponent<Animator>().runtimeAnimatorController = Clips()
             .Clip("Attack", (0f, "SwingUpFlipAnimEvent"), (0.15f, "SwingDownFlipAnimEvent"), (0.3f, "DoneAttackingAnimEvent"));
-        Set(sword.weaponPrefab.GetComponent<Sword>(), "weaponInfo", sword);
-        Set(sword.weaponPrefab.GetComponent<Sword>(), "slashAnimPrefab", Slash("SlashAnimPrefab"));
 
         GameObject hitVFX = Fading("HitVFX", 0.3f);
         GameObject arrow = Prefab("Arrow", typeof(Projectile), typeof(DamageSource));
@@ -20,34 +17,34 @@ public static partial class GameScenes
         Trigger<BoxCollider2D>(arrow, new Vector2(0.5f, 0.2f));
         Set(arrow.GetComponent<Projectile>(), "particleOnHitPrefabVFX", hitVFX);
 
-        bow.weaponPrefab = Prefab("Bow", typeof(Bow));
-        Sprite(bow.weaponPrefab);
+        Bow bowScript = WeaponPrefab<Bow>(bow);
         bow.weaponPrefab.AddComponent<Animator>();
         Transform arrowSpawn = Obj("ArrowSpawnPoint", bow.weaponPrefab.transform).transform;
         arrowSpawn.localPosition = new Vector3(0.6f, 0);
-        Set(bow.weaponPrefab.GetComponent<Bow>(), "weaponInfo", bow);
-        Set(bow.weaponPrefab.GetComponent<Bow>(), "arrowSpawnPoint", arrowSpawn);
-        Set(bow.weaponPrefab.GetComponent<Bow>(), "arrowPrefab", arrow);
+        Set(Set(bowScript, "arrowSpawnPoint", arrowSpawn), "arrowPrefab", arrow);
 
         GameObject laser = Prefab("MagicLaser", typeof(MagicLaser), typeof(DamageSource), typeof(SpriteFade));
         Sprite(laser);
         Trigger<CapsuleCollider2D>(laser, new Vector2(1, 0.5f));
 
-        staff.weaponPrefab = Prefab("Staff", typeof(Staff));
-        Sprite(staff.weaponPrefab);
+        Staff staffScript = WeaponPrefab<Staff>(staff);
         staff.weaponPrefab.AddComponent<Animator>().runtimeAnimatorController = Clips().Clip("Attack", (0.1f, "SpawnStaffProjectileAnimEvent"));
         Transform laserSpawn = Obj("MagicLaserSpawnPoint", staff.weaponPrefab.transform).transform;
         laserSpawn.localPosition = new Vector3(0.6f, 0);
-        Set(staff.weaponPrefab.GetComponent<Staff>(), "weaponInfo", staff);
-        Set(staff.weaponPrefab.GetComponent<Staff>(), "magicLaser", laser);
-        Set(staff.weaponPrefab.GetComponent<Staff>(), "magicLaserSpawnPoint", laserSpawn);
+        Set(Set(staffScript, "magicLaser", laser), "magicLaserSpawnPoint", laserSpawn);
 
-        daggers.weaponPrefab = Prefab("Daggers", typeof(Daggers));
-        Sprite(daggers.weaponPrefab);
+        Set(Set(WeaponPrefab<Daggers>(daggers), "slashAnimOnePrefab", Slash("DaggersSlashOne")), "slashAnimTwoPrefab", Slash("DaggersSlashTwo"));
         daggers.weaponPrefab.AddComponent<Animator>().runtimeAnimatorController = Clips().Clip("Attack", (0.3f, "DoneAttackingAnimEvent"));
-        Set(daggers.weaponPrefab.GetComponent<Daggers>(), "weaponInfo", daggers);
-        Set(daggers.weaponPrefab.GetComponent<Daggers>(), "slashAnimOnePrefab", Slash("DaggersSlashOne"));
-        Set(daggers.weaponPrefab.GetComponent<Daggers>(), "slashAnimTwoPrefab", Slash("DaggersSlashTwo"));
+        // BloodMist hides the daggers' two blades, children of the weapon found by name.
+        foreach (string blade in new[] { "DaggerOne", "DaggerTwo" }) Sprite(Obj(blade, daggers.weaponPrefab.transform));
+    }
+
+    /// <summary>The weapon the inventory spawns for an info: named as it, drawn, and pointing back at it.</summary>
+    static T WeaponPrefab<T>(WeaponInfo info) where T : MonoBehaviour
+    {
+        info.weaponPrefab = Prefab(info.name, typeof(T));
+        Sprite(info.weaponPrefab);
+        return Set(info.weaponPrefab.GetComponent<T>(), "weaponInfo", info);
     }
 
     /// <summary>A slash effect: shown until its clip's DestroySelfAnimEvent.</summary>
