@@ -46,7 +46,7 @@ public class ActiveWeapon : Singleton<ActiveWeapon>
         // Attacking starts on the press itself, so a click shorter than a frame still attacks;
         // Update keeps attacking while the button stays down.
         playerControls.Combat.Attack.started += _ => StartAttacking();
-        playerControls.Combat.Attack.canceled += _ => StopAttacking();
+        playerControls.Combat.Attack.canceled += _ => AttackCancel();
     }
 
     /// <summary>
@@ -103,11 +103,6 @@ public class ActiveWeapon : Singleton<ActiveWeapon>
     {
         attackButtonDown = true;
         Attack();
-    }
-
-    private void StopAttacking()
-    {
-        attackButtonDown = false;
     }
 
     private void Attack()

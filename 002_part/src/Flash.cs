@@ -17,14 +17,13 @@ public partial class Flash : MonoBehaviour
     [SerializeField] private float flashTime = .05f;
 
     private Material defaultMat;
-    private Material material;
+    private Material material => spriteRenderer.material;
     private SpriteRenderer spriteRenderer;
 
     private void Awake()
     {
         spriteRenderer = GetComponent<SpriteRenderer>();
         defaultMat = spriteRenderer.material;
-        material = defaultMat;
     }
 
     public float GetRestoreMaxTime()
@@ -36,7 +35,7 @@ public partial class Flash : MonoBehaviour
     {
         float currentFlashAmount = 0f;
         float restoreMaxTimer = 0f;
-        if (whiteFlashMat) material = spriteRenderer.material = whiteFlashMat;
+        if (whiteFlashMat) spriteRenderer.material = whiteFlashMat;
 
         // Waits restoreMaxTime seconds before the flash starts.
         while (restoreMaxTimer < restoreMaxTime)
@@ -65,6 +64,6 @@ public partial class Flash : MonoBehaviour
         }
 
         yield return new WaitForSeconds(restoreDefaultMatTime);
-        material = spriteRenderer.material = defaultMat;
+        spriteRenderer.material = defaultMat;
     }
 }
