@@ -18,20 +18,14 @@ namespace Cinemachine
     /// </summary>
     public class CinemachineVirtualCamera : MonoBehaviour
     {
-        Transform followField;
-
         /// <summary>The transform the camera keeps in view (null: none).</summary>
-        public Transform Follow
-        {
-            get => followField;
-            set => followField = value;
-        }
+        public Transform Follow { get; set; }
 
         void LateUpdate()
         {
             Camera cam = Camera.main;
-            if (followField == null || cam == null) return;
-            Vector3 target = followField.position;
+            if (Follow == null || cam == null) return;
+            Vector3 target = Follow.position;
             cam.transform.position = new Vector3(target.x, target.y, cam.transform.position.z);
         }
     }

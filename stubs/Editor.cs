@@ -41,14 +41,10 @@ namespace Unity.Services.Core.Configuration.Editor
     {
         readonly OrderedDictionary<string, object> values = new OrderedDictionary<string, object>();
 
-        /// <summary>Every entry added: key and value (bool, string, int, float or long).</summary>
+        /// <summary>Every entry added: key and value.</summary>
         public IReadOnlyDictionary<string, object> Values => values;
 
         public void AddConfigData(string key, bool value) => Add(key, value);
-        public void AddConfigData(string key, string value) => Add(key, value);
-        public void AddConfigData(string key, int value) => Add(key, value);
-        public void AddConfigData(string key, float value) => Add(key, value);
-        public void AddConfigData(string key, long value) => Add(key, value);
 
         void Add(string key, object value)
         {

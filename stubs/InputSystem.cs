@@ -1,7 +1,7 @@
 // Stand-in for Unity's Input System package (not Unity's code; written from what the game calls).
 // Covers: an InputActionAsset built from the .inputactions JSON (maps, actions of type Button /
 // Value / PassThrough, bindings to keyboard keys, mouse buttons and the mouse wheel, the "2DVector"
-// composite, the "scale(factor=N)" and "invert" processors), maps and actions that are enabled and
+// composite, the "scale(factor=N)" processor), maps and actions that are enabled and
 // disabled, started/performed/canceled callbacks, ReadValue<float>/<Vector2>, binding masks and
 // device lists, the interface the generated PlayerControls wrapper implements, ReadOnlyArray<T>,
 // and an empty InputSystemUIInputModule component.
@@ -35,10 +35,6 @@ namespace UnityEngine.InputSystem
         private static float scrollY;
         // Only enabled actions are referenced from here, so disabled assets can be collected.
         private static readonly List<InputAction> enabledActions = new();
-
-        /// <summary>The keyboard and the mouse; the only devices there are.</summary>
-        public static ReadOnlyArray<InputDevice> devices { get; } =
-            new(new[] { new InputDevice("Keyboard"), new InputDevice("Mouse") });
 
         /// <summary>
         /// Presses or releases a key or mouse button, e.g. "w", "space", "1", "leftShift", "escape",
@@ -89,14 +85,7 @@ namespace UnityEngine.InputSystem
         {
             foreach (var action in enabledActions.ToArray())
             {
-                if (!action.enabled) continue; // disabled by an earlier callback
-                if (action.actionMap.asset.IsDestroyed)
-                {
-                    action.ResetState(InputActionPhase.Disabled);
-                    enabledActions.Remove(action);
-                    continue;
-                }
-                action.Evaluate();
+                if (action.enabled) action.Evaluate(); // else disabled by an earlier callback
             }
         }
 
@@ -108,17 +97,12 @@ namespace UnityEngine.InputSystem
             return name.ToLowerInvariant();
         }
 
-        /// <summary>Raw value of a parsed control: (x, y) and whether it is a Vector2 control.</summary>
-        internal static (float x, float y, bool vector) Read(string layout, string control)
+        /// <summary>Raw value of a parsed control (each is a float; a 2DVector composite makes vectors).</summary>
+        internal static float Read(string layout, string control)
         {
-            if (layout == "mouse")
-            {
-                if (control == "scroll") return (0f, scrollY, true);
-                if (control == "scroll/y") return (scrollY, 0f, false);
-                if (control == "scroll/x") return (0f, 0f, false);
-            }
-            else if (layout != "keyboard") return (0f, 0f, false); // no such device here
-            return (held.Contains(control) ? 1f : 0f, 0f, false);
+            if (layout == "mouse" && control == "scroll/y") return scrollY;
+            if (layout != "mouse" && layout != "keyboard") return 0f; // no such device here
+            return held.Contains(control) ? 1f : 0f;
         }
     }
 
@@ -416,9 +400,6 @@ namespace UnityEngine.InputSystem
 
             public InputAction action { get; }
             public InputActionPhase phase { get; }
-            public bool started => phase == InputActionPhase.Started;
-            public bool performed => phase == InputActionPhase.Performed;
-            public bool canceled => phase == InputActionPhase.Canceled;
             /// <summary>The action's value when this callback fired (default on canceled).</summary>
             public TValue ReadValue<TValue>() where TValue : struct => Convert<TValue>(x, y, vector, action);
         }
@@ -475,7 +456,7 @@ namespace UnityEngine.InputSystem
             {
                 "keyboard" => !source.control.Contains('/'),
                 "mouse" => source.control is "leftbutton" or "rightbutton" or "middlebutton" or "forwardbutton"
-                    or "backbutton" or "scroll" or "scroll/x" or "scroll/y",
+                    or "backbutton" or "scroll/y",
                 _ => true, // other devices are simply not connected
             };
             if (!known) Debug.LogWarning($"Input action '{name}': control '{path}' is not supported; it never actuates.");
@@ -484,8 +465,8 @@ namespace UnityEngine.InputSystem
         }
 
         /// <summary>
-        /// The processors as one factor: "scale(factor=N)" multiplies by N, "invert" by -1, e.g.
-        /// "scale(factor=2),invert" gives -2. Others are warned about and ignored.
+        /// The processors as one factor: "scale(factor=N)" multiplies by N, e.g. "scale(factor=2)"
+        /// gives 2. Others are warned about and ignored.
         /// </summary>
         private static float ParseProcessors(string text, string owner)
         {
@@ -494,8 +475,7 @@ namespace UnityEngine.InputSystem
             {
                 string proc = m.Groups[1].Value;
                 var factor = Regex.Match(m.Groups[2].Value, @"factor\s*=\s*([^,\s]+)");
-                if (proc.Equals("invert", StringComparison.OrdinalIgnoreCase)) product = -product;
-                else if (!proc.Equals("scale", StringComparison.OrdinalIgnoreCase))
+                if (!proc.Equals("scale", StringComparison.OrdinalIgnoreCase))
                     Debug.LogWarning($"Input '{owner}': processor '{m.Value}' is not supported; ignored.");
                 else if (factor.Success && float.TryParse(factor.Groups[1].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out float f))
                     product *= f;
@@ -520,7 +500,7 @@ namespace UnityEngine.InputSystem
             {
                 if (!s.supported) return (0f, 0f, true, 0f);
                 float Part(string part) => s.parts.Where(p => p.part == part && p.source.supported && Active(p.source.binding, p.source.layout))
-                    .Select(p => { var r = InputSystem.Read(p.source.layout, p.source.control); return r.x * p.source.scale; })
+                    .Select(p => InputSystem.Read(p.source.layout, p.source.control) * p.source.scale)
                     .DefaultIfEmpty(0f).Max();
                 x = Part("right") - Part("left");
                 y = Part("up") - Part("down");
@@ -531,8 +511,8 @@ namespace UnityEngine.InputSystem
             else
             {
                 if (!s.supported || !Active(s.binding, s.layout)) return (0f, 0f, false, 0f);
-                (x, y, vector) = InputSystem.Read(s.layout, s.control);
-                actuation = MathF.Sqrt(x * x + y * y);
+                (x, y, vector) = (InputSystem.Read(s.layout, s.control), 0f, false);
+                actuation = MathF.Abs(x);
             }
             (x, y) = (x * s.scale, y * s.scale);
             return (x, y, vector, actuation);

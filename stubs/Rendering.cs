@@ -22,27 +22,10 @@ namespace UnityEngine
     /// <summary>A shader, known by name only.</summary>
     public class Shader : Object
     {
-        static readonly Dictionary<string, Shader> byName = new Dictionary<string, Shader>();
-
         Shader(string name) { this.name = name; }
 
-        /// <summary>
-        /// The shader with this name; the same object for the same name. There are no shader files
-        /// to look in, so every name is found.
-        /// </summary>
-        public static Shader Find(string name)
-        {
-            if (name is null) throw new ArgumentNullException(nameof(name));
-            lock (byName)
-            {
-                if (!byName.TryGetValue(name, out Shader shader))
-                {
-                    shader = new Shader(name);
-                    byName[name] = shader;
-                }
-                return shader;
-            }
-        }
+        /// <summary>The shader with this name. There are no shader files to look in, so every name is found.</summary>
+        public static Shader Find(string name) => new Shader(name ?? throw new ArgumentNullException(nameof(name)));
     }
 
     /// <summary>A material: a shader with a colour and named float properties.</summary>
@@ -142,21 +125,16 @@ namespace UnityEngine
     /// </summary>
     public class ParticleSystem : MonoBehaviour
     {
-        float durationField = 1f;
         [NonSerialized] float elapsed;
 
         /// <summary>
         /// How long the effect lasts, in seconds (emission and the particles' lifetime together).
         /// The host sets it on each effect prefab; 1 second by default.
         /// </summary>
-        public float duration
-        {
-            get => durationField;
-            set => durationField = value;
-        }
+        public float duration { get; set; } = 1f;
 
         /// <summary>True while the effect still has particles to show.</summary>
-        public bool IsAlive() => elapsed < durationField;
+        public bool IsAlive() => elapsed < duration;
 
         void Update()
         {
@@ -284,22 +262,12 @@ namespace UnityEngine
     /// </summary>
     public class AnimationCurve
     {
-        Keyframe[] keysField = Array.Empty<Keyframe>();
+        readonly Keyframe[] keysField;
 
+        /// <summary>Keeps a copy of the keys in time order (a stable sort: equal times stay in the order given).</summary>
         public AnimationCurve(params Keyframe[] keys)
         {
-            this.keys = keys;
-        }
-
-        /// <summary>A copy of the keys, in time order. Setting stores a sorted copy.</summary>
-        public Keyframe[] keys
-        {
-            get => (Keyframe[])keysField.Clone();
-            set
-            {
-                // OrderBy is a stable sort: keys with equal times stay in the order given.
-                keysField = (value ?? Array.Empty<Keyframe>()).OrderBy(k => k.time).ToArray();
-            }
+            keysField = (keys ?? Array.Empty<Keyframe>()).OrderBy(k => k.time).ToArray();
         }
 
         public float Evaluate(float time)

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UI package (UnityEngine.UI) and for UnityEngine.Canvas. Covers what the
-// game calls: Image (sprite, color, rectTransform), Slider (minValue, maxValue, value kept within
-// them), and the components the game only adds by type (Button, CanvasScaler, GraphicRaycaster,
+// game calls: Image (sprite, color, rectTransform), Slider (maxValue, value kept between 0 and
+// it), and the components the game only adds by type (Button, CanvasScaler, GraphicRaycaster,
 // Canvas). Nothing is drawn and no layout is computed; the components keep the state that the
 // code and the host read back.
 
@@ -34,21 +34,14 @@ namespace UnityEngine.UI
     }
 
     /// <summary>
-    /// A bar with a value between minValue and maxValue (defaults 0 and 1). The value is kept
-    /// within the range: setting it outside stores the nearer end, and moving an end past the
-    /// value pulls the value with it.
+    /// A bar with a value between 0 and maxValue (default 1). The value is kept within the
+    /// range: setting it outside stores the nearer end, and moving the end below the value pulls
+    /// the value with it.
     /// </summary>
     public class Slider : MonoBehaviour
     {
-        float minValueField;
         float maxValueField = 1f;
         float valueField;
-
-        public float minValue
-        {
-            get => minValueField;
-            set { minValueField = value; valueField = Clamp(valueField); }
-        }
 
         public float maxValue
         {
@@ -62,14 +55,7 @@ namespace UnityEngine.UI
             set => valueField = Clamp(value);
         }
 
-        float Clamp(float v)
-        {
-            // With the ends crossed (min above max) the range runs from the lower to the higher.
-            float low = System.Math.Min(minValueField, maxValueField);
-            float high = System.Math.Max(minValueField, maxValueField);
-            if (float.IsNaN(v)) return low;
-            return v < low ? low : v > high ? high : v;
-        }
+        float Clamp(float v) => float.IsNaN(v) ? 0f : Mathf.Clamp(v, 0f, maxValueField);
     }
 
     /// <summary>

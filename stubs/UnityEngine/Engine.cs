@@ -26,7 +26,7 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         public static string ActiveScene { get; private set; } = "";
 
-        internal static GameObject[] Objects => objects.ToArray();
+        internal static IReadOnlyList<GameObject> Objects => objects;
         internal static bool InFixedStep { get; private set; }
 
         internal static void Register(GameObject go)
@@ -97,7 +97,7 @@ namespace UnityEngine
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour mb)
                 {
-                    StopCoroutines(mb, null);
+                    StopCoroutines(mb);
                     SendOnDisable(mb);
                 }
             foreach (Transform child in go.transform.Children)
@@ -119,25 +119,27 @@ namespace UnityEngine
 
         // ---- messages found by name ----
 
-        static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string), (MethodInfo, bool)> methodCache = new Dictionary<(Type, string), (MethodInfo, bool)>();
 
-        static MethodInfo FindMessage(Type type, string name)
+        /// <summary>The named method, and whether it takes the one argument.</summary>
+        static (MethodInfo method, bool takesArg) FindMessage(Type type, string name)
         {
-            if (methodCache.TryGetValue((type, name), out MethodInfo m)) return m;
+            if (methodCache.TryGetValue((type, name), out var found)) return found;
+            MethodInfo m = null;
             for (Type t = type; m is null && t is not null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
-            return methodCache[(type, name)] = m;
+            return methodCache[(type, name)] = (m, m?.GetParameters().Length == 1);
         }
 
         /// <summary>Calls the named message if the object's class has it; an exception is logged.</summary>
         public static void SendMessage(Object target, string name, object arg = null)
         {
-            MethodInfo m = FindMessage(target.GetType(), name);
+            (MethodInfo m, bool takesArg) = FindMessage(target.GetType(), name);
             if (m is null) return;
             try
             {
-                object result = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
+                object result = m.Invoke(target, takesArg ? new[] { arg } : null);
                 if (result is IEnumerator routine && target is MonoBehaviour mb) StartCoroutine(mb, routine);
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
@@ -160,10 +162,10 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines.ToArray())
-                if (c.owner == (object)owner && (routine is null || c.Started(routine))) c.Stop();
+                if (c.owner == (object)owner) c.Stop();
         }
 
         static void Advance(Coroutine c)
@@ -251,7 +253,7 @@ namespace UnityEngine
 
         static void EndBehaviour(MonoBehaviour mb)
         {
-            StopCoroutines(mb, null);
+            StopCoroutines(mb);
             invokes.RemoveAll(i => i.owner == (object)mb);
             SendOnDisable(mb);
             if (mb.awoken) SendMessage(mb, "OnDestroy");
@@ -282,7 +284,7 @@ namespace UnityEngine
         {
             string name = pendingScene;
             pendingScene = null;
-            foreach (GameObject go in Objects)
+            foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.transform.parent is null && !go.persistent) DestroyNow(go);
             ActiveScene = name;
             using (Suspend()) Scenes[name]();
@@ -294,7 +296,8 @@ namespace UnityEngine
         /// <summary>Forgets every object, coroutine and scene state (a new run of the player).</summary>
         public static void Reset()
         {
-            foreach (GameObject go in Objects) DestroyTree(go);
+            foreach (GameObject go in objects.ToArray())
+                if (go.transform.parent is null) DestroyTree(go);
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); suspended.Clear();
             Scenes.Clear();
             suspendDepth = 0; pendingScene = null; fixedAccumulator = 0; ActiveScene = "";
@@ -373,15 +376,13 @@ namespace UnityEngine
 
         internal readonly MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        readonly IEnumerator first;
         internal bool done;
         Kind kind;
         int frame;
         float until;
         Coroutine other;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; first = routine; stack.Push(routine); }
-        internal bool Started(IEnumerator routine) => ReferenceEquals(first, routine);
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
         internal void Stop() => done = true;
 
         internal void Wait(object y)

@@ -17,7 +17,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -39,8 +38,6 @@ namespace UnityEngine
             if (!wasActive && activeInHierarchy) Engine.Activate(this);
             else if (wasActive && !activeInHierarchy) Engine.Deactivate(this);
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         internal void AttachComponent(Component c)
         {
@@ -97,20 +94,8 @@ namespace UnityEngine
             return default;
         }
 
-        /// <summary>Active objects only; a name with '/' is a path from a root.</summary>
-        public static GameObject Find(string name)
-        {
-            string[] path = name.Split('/');
-            foreach (GameObject go in Engine.Objects)
-            {
-                if (!go.activeInHierarchy || go.name != path[^1]) continue;
-                Transform t = go.transform;
-                bool match = true;
-                for (int i = path.Length - 2; i >= 0 && match; i--) { t = t.parent; match = t is not null && t.name == path[i]; }
-                if (match) return go;
-            }
-            return null;
-        }
+        /// <summary>Active objects only.</summary>
+        public static GameObject Find(string name) => Engine.Objects.FirstOrDefault(go => go.activeInHierarchy && go.name == name);
     }
 
     public class Component : Object
@@ -119,7 +104,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
@@ -157,8 +141,7 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
         public void StopCoroutine(Coroutine routine) { if (routine is not null) routine.Stop(); }
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
+        public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
     }
 }

@@ -26,7 +26,6 @@ namespace UnityEngine
             get => this is Component c && c.gameObject is not null ? c.gameObject.name : objectName ?? "";
             set { if (this is Component c && c.gameObject is not null) c.gameObject.name = value; else objectName = value; }
         }
-        internal bool IsDestroyed => destroyed;
         public int GetInstanceID() => id;
 
         static bool IsNull(Object o) => o is null || o.destroyed;
@@ -46,46 +45,37 @@ namespace UnityEngine
             if (go is not null) go.transform.root.gameObject.persistent = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object
+        public static T FindObjectOfType<T>() where T : Object => Live<T>().FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object => Live<T>().ToArray();
+
+        /// <summary>The active objects and components of the type, in creation order, found as they are asked for.</summary>
+        internal static IEnumerable<T> Live<T>() where T : Object
         {
-            var found = new List<T>();
             foreach (GameObject go in Engine.Objects)
             {
                 if (!go.activeInHierarchy) continue;
-                if (go is T t) found.Add(t);
-                foreach (Component c in go.components) if (c is T tc && !c.destroyed) found.Add(tc);
+                if (go is T t) yield return t;
+                foreach (Component c in go.components) if (c is T tc && !c.destroyed) yield return tc;
             }
-            return found.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, position, rotation);
 
         /// <summary>
-        /// Deep copy of a GameObject hierarchy (or of a component's GameObject, or of a
-        /// ScriptableObject): serialized fields are copied, references into the copied hierarchy
-        /// point at the copy, others stay. Awake/OnEnable run after the position is set.
+        /// Deep copy of a GameObject hierarchy (or of a component's GameObject): serialized fields
+        /// are copied, references into the copied hierarchy point at the copy, others stay.
+        /// Awake/OnEnable run after the position is set, as the suspension ends.
         /// </summary>
         static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (original is null || original.destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
-            if (original is ScriptableObject so)
-            {
-                var copy = (ScriptableObject)Activator.CreateInstance(so.GetType(), true);
-                var m = new Dictionary<Object, Object> { [so] = copy };
-                CopyFields(so, copy, m);
-                copy.name = so.name + "(Clone)";
-                return copy;
-            }
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
-            GameObject root;
             using (Engine.Suspend())
             {
-                root = CopyHierarchy(source, map);
+                GameObject root = CopyHierarchy(source, map);
                 foreach (var pair in map)
                     if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
                 root.name = source.name + "(Clone)";
@@ -94,7 +84,6 @@ namespace UnityEngine
                 if (position.HasValue) t.position = position.Value;
                 if (rotation.HasValue) t.rotation = rotation.Value;
             }
-            Engine.Activate(root);
             return map[original];
         }
 

@@ -51,6 +51,8 @@ namespace UnityEngine
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         internal Vector2 Center => transform.TransformPoint(offset);
         internal virtual Vector2 HalfSize => new Vector2(0.5f, 0.5f);
+        /// <summary>Half of a box-shaped size, in world units.</summary>
+        protected Vector2 ScaledHalf(Vector2 size) { Vector3 s = transform.lossyScale; return new Vector2(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y)) / 2; }
         internal virtual bool IsCircle => false;
         public Bounds bounds => new Bounds(Center, HalfSize * 2);
     }
@@ -66,31 +68,24 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
-        internal override Vector2 HalfSize { get { Vector3 s = transform.lossyScale; return new Vector2(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y)) / 2; } }
+        internal override Vector2 HalfSize => ScaledHalf(size);
     }
 
     public class CapsuleCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
-        internal override Vector2 HalfSize { get { Vector3 s = transform.lossyScale; return new Vector2(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y)) / 2; } }
+        internal override Vector2 HalfSize => ScaledHalf(size);
     }
 
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider ? collider.transform : null;
-        public Rigidbody2D rigidbody => collider ? collider.attachedRigidbody : null;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider;
     }
 
     public static class Physics2D
@@ -189,7 +184,7 @@ namespace UnityEngine
                 if (t is float hit && hit <= distance && hit < bestT)
                 {
                     bestT = hit;
-                    best = new RaycastHit2D { collider = c, distance = hit, point = origin + dir * hit };
+                    best = new RaycastHit2D { collider = c };
                 }
             }
             return best;

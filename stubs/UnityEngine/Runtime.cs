@@ -15,11 +15,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
         public static void LogException(Exception exception) => Write(LogType.Exception, exception);
 
         static void Write(LogType type, object message)
@@ -83,7 +80,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (Camera c in Object.FindObjectsOfType<Camera>())
+                foreach (Camera c in Object.Live<Camera>())
                     if (c.enabled && c.CompareTag("MainCamera")) return c;
                 return null;
             }
@@ -129,7 +126,6 @@ namespace UnityEngine
             }
         }
 
-        public static string ToJson(object obj) => ToJson(obj, false);
         public static string ToJson(object obj, bool prettyPrint) =>
             obj is null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : options);
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);

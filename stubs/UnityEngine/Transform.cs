@@ -38,7 +38,6 @@ namespace UnityEngine
             get => parentField is null ? localRotationField : parentField.rotation * localRotationField;
             set => localRotationField = parentField is null ? value : Quaternion.Inverse(parentField.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
         /// <summary>Setting right or up turns the object about z only (a 2D game's rotation).</summary>
         public Vector3 right
@@ -51,7 +50,6 @@ namespace UnityEngine
             get => rotation * Vector3.up;
             set => rotation = Quaternion.Euler(0, 0, Mathf.Atan2(value.y, value.x) * Mathf.Rad2Deg - 90);
         }
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -63,7 +61,6 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation) => position += TransformDirection(translation);
         public void Rotate(Vector3 axis, float angle) => localRotationField = localRotationField * Quaternion.AngleAxis(angle, axis);
-        public void Rotate(Vector3 eulers) => localRotationField = localRotationField * Quaternion.Euler(eulers);
 
         public Transform parent { get => parentField; set => SetParent(value); }
         public Transform root => parentField is null ? this : parentField.root;
@@ -96,17 +93,8 @@ namespace UnityEngine
             else if (wasActive && !isActive) Engine.Deactivate(gameObject);
         }
 
-        /// <summary>A direct child by name; a name with '/' walks down a path.</summary>
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                t = t.children.Find(c => c.name == part);
-                if (t is null) return null;
-            }
-            return t;
-        }
+        /// <summary>A direct child by name.</summary>
+        public Transform Find(string n) => children.Find(c => c.name == n);
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
