@@ -1,15 +1,16 @@
-// Stand-in for the Unity editor's build interfaces that part 003 implements (UnityEditor.Build,
-// Unity.Services.Core.Configuration.Editor), and for the UnityEditor namespace that TestUtils
-// imports without using anything from it. There is no editor and no player build here: the
-// host's "config" command plays the build step, calling each IConfigurationProvider in
-// callbackOrder with a ConfigurationBuilder and printing ConfigurationBuilder.Values.
+// Stand-in for the Unity editor's build interfaces that the mediation build step implements
+// (UnityEditor.Build, Unity.Services.Core.Configuration.Editor), and for the UnityEditor
+// namespace that TestUtils imports without using anything from it. There is no editor and no
+// player build here: the host's "config" command plays the build step, calling each
+// IConfigurationProvider in callbackOrder with a ConfigurationBuilder and printing
+// ConfigurationBuilder.Values.
 
 using System;
 using System.Collections.Generic;
 
 namespace UnityEditor
 {
-    // TestUtils.2.cs imports this namespace but uses nothing from it; this type only makes the
+    // TestUtils.cs imports this namespace but uses nothing from it; this type only makes the
     // namespace exist.
     internal static class NamespacePlaceholder
     {

@@ -1,8 +1,9 @@
 // Stand-in for MediationAnalyticsConfiguration, the settings object of the ad-mediation SDK
-// (Unity.Services.Mediation) that part 003 reads. It is NOT the SDK's class and rebuilds none of
-// the SDK: it only reads the two analytics flags from a plain settings file of this project, the
-// JSON file named by the environment variable MEDIATION_SETTINGS, or "mediation-settings.json" in
-// the current directory, e.g. { "UnityAnalyticsDisabled": true, "UnityAnalyticsIncludeAdditionalParams": false }.
+// (Unity.Services.Mediation) that the mediation build step reads. It is NOT the SDK's class and
+// rebuilds none of the SDK: it only reads the two analytics flags from a plain settings file of
+// this project, the JSON file named by the environment variable MEDIATION_SETTINGS, or
+// "mediation-settings.json" in the current directory, e.g.
+// { "UnityAnalyticsDisabled": true, "UnityAnalyticsIncludeAdditionalParams": false }.
 // A missing file or a missing flag reads as false.
 using System;
 using System.IO;
