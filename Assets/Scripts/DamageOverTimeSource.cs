@@ -46,14 +46,14 @@ public class DamageOverTimeSource : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if ((bool)other.gameObject.GetComponent<EnemyHealth>())
+        if (other.gameObject.GetComponent<EnemyHealth>())
         {
             enemiesInTrigger.Add(other);
         }
     }
     private void OnTriggerExit2D(Collider2D other)
     {
-        if ((bool)other.gameObject.GetComponent<EnemyHealth>())
+        if (other.gameObject.GetComponent<EnemyHealth>())
         {
             enemiesInTrigger.Remove(other);
 

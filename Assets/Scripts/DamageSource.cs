@@ -47,7 +47,7 @@ public class DamageSource : MonoBehaviour
     {
         EnemyHealth enemyHealth = other.gameObject.GetComponent<EnemyHealth>();
         Destructible destructible = other.gameObject.GetComponent<Destructible>();
-        if ((bool)enemyHealth && name == "SnipeArrow(Clone)")
+        if (enemyHealth && name == "SnipeArrow(Clone)")
         {
             // Knockback is raised to 15 for this hit only and then restored. The return means
             // these arrows never break destructibles.

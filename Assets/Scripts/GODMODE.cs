@@ -8,11 +8,11 @@ public class GODMODE : MonoBehaviour
 	private bool active;
     private void OnTriggerEnter2D(Collider2D other)
     {
-		if ((bool)other.gameObject.GetComponent<PlayerHealth>() && !active)
+		if (other.gameObject.GetComponent<PlayerHealth>() && !active)
         {
 			Singleton<PlayerHealth>.Instance.GodMode(true);
 			active = true;
-        } else if ((bool)other.gameObject.GetComponent<PlayerHealth>() && active)
+        } else if (other.gameObject.GetComponent<PlayerHealth>() && active)
         {
 			Singleton<PlayerHealth>.Instance.GodMode(false);
 			active = false;
