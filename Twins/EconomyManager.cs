@@ -26,7 +26,7 @@ public partial class EconomyManager : Singleton<EconomyManager>
     {
     }
 
-    public void UpdateGoldAmoutText()
+    public void UpdateGoldAmountText()
     {
     }
 }

@@ -5,7 +5,7 @@ public class InstantiateOnTriggerEnter : MonoBehaviour
     /// <summary>
     /// Sets the delay before the instantiated object is destroyed.
     /// </summary>
-    public void SetDestroyDealy(float delay)
+    public void SetDestroyDelay(float delay)
     {
     }
 }

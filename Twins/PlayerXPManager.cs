@@ -41,7 +41,7 @@ public class PlayerXPManager : Singleton<PlayerXPManager>
     {
     }
 
-    public void UpdateSkillPointAmoutText()
+    public void UpdateSkillPointAmountText()
     {
     }
 

@@ -32,7 +32,7 @@ public class ChainDash : Skill
     bool maxCharges;
 
     private void Start() {
-        CheckForUpgdradeLevels();
+        CheckForUpgradeLevels();
     }
 
     protected override void Update() {
@@ -80,7 +80,7 @@ public class ChainDash : Skill
     public override void UseSkill()
     {
         base.UseSkill();
-        CheckForUpgdradeLevels();
+        CheckForUpgradeLevels();
         if (maxCharges)
         {
             // Taken at full charges, the refill timer is not running, so it is restarted here;
@@ -167,7 +167,7 @@ public class ChainDash : Skill
         Destroy(instantiatedCollider.gameObject);
     }
 
-    private void CheckForUpgdradeLevels() {
+    private void CheckForUpgradeLevels() {
         switch (momentumReserveLevel) {
             case 0:
                 maxChargeCount = 2;
@@ -237,6 +237,6 @@ public class ChainDash : Skill
         bloodBathLevel = upgradeThreeLevel;
         // Limits are recomputed right away so the maximum charge count follows the upgrade before
         // the next use.
-        CheckForUpgdradeLevels();
+        CheckForUpgradeLevels();
     }
 }

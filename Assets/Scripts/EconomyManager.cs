@@ -17,22 +17,22 @@ public class EconomyManager : Singleton<EconomyManager>
     public void SetGold(int amount)
     {
         CurrentGold = amount;
-        UpdateGoldAmoutText();
+        UpdateGoldAmountText();
     }
 
     public void AddGold(int amount)
     {
         CurrentGold += amount;
-        UpdateGoldAmoutText();
+        UpdateGoldAmountText();
     }
 
     public void SubtractGold(int amount)
     {
         CurrentGold -= amount;
-        UpdateGoldAmoutText();
+        UpdateGoldAmountText();
     }
 
-    public void UpdateGoldAmoutText()
+    public void UpdateGoldAmountText()
     {
         goldText.text = CurrentGold.ToString();
     }

@@ -29,7 +29,7 @@ public class InstantiateOnTriggerEnter : MonoBehaviour
         }    
     }
 
-    public void SetDestroyDealy(float delay)
+    public void SetDestroyDelay(float delay)
     {
         destroyDelay = delay;
     }

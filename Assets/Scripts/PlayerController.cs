@@ -335,7 +335,7 @@ public class PlayerController : Singleton<PlayerController>
         skillTreeUI.SetActive(false);
         isSkillTreeOpened = false;
 
-        Singleton<PlayerXPManager>.Instance.UpdateSkillPointAmoutText();
+        Singleton<PlayerXPManager>.Instance.UpdateSkillPointAmountText();
     }
 
     private void Move()

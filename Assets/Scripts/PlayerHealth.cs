@@ -177,7 +177,7 @@ public class PlayerHealth : Singleton<PlayerHealth>
             currentHealth = maxHealth;
             EconomyManager.Instance.SetGold(9999);
             PlayerXPManager.Instance.SetSkillPoints(999);
-            PlayerXPManager.Instance.UpdateSkillPointAmoutText();
+            PlayerXPManager.Instance.UpdateSkillPointAmountText();
             if(!Singleton<InfoText>.Instance.IsCoroutineRunning)
             {
                 StartCoroutine(Singleton<InfoText>.Instance.InfoTextRoutine("GODMODE ON"));
@@ -196,7 +196,7 @@ public class PlayerHealth : Singleton<PlayerHealth>
             currentHealth = maxHealth;
             EconomyManager.Instance.SetGold(tempGold);
             PlayerXPManager.Instance.SetSkillPoints(tempSkillPoints);
-            PlayerXPManager.Instance.UpdateSkillPointAmoutText();
+            PlayerXPManager.Instance.UpdateSkillPointAmountText();
             if(!Singleton<InfoText>.Instance.IsCoroutineRunning)
             {
                 StartCoroutine(Singleton<InfoText>.Instance.InfoTextRoutine("GODMODE OFF"));

@@ -48,7 +48,7 @@ public class PlayerXPManager : Singleton<PlayerXPManager>
             // Awake runs.
             skillPointText = GameObject.Find(SKILLPOINT_AMOUNT_TEXT).GetComponent<TMP_Text>();
             UpdateXPSlider();
-            UpdateSkillPointAmoutText();
+            UpdateSkillPointAmountText();
             isInitialized = true;
         }
 
@@ -87,7 +87,7 @@ public class PlayerXPManager : Singleton<PlayerXPManager>
                 }
                 skillPoints += 2;
             }
-            UpdateSkillPointAmoutText();
+            UpdateSkillPointAmountText();
             Debug.Log("Skillpoint:" + skillPoints);
         }
         else 
@@ -130,7 +130,7 @@ public class PlayerXPManager : Singleton<PlayerXPManager>
    {
         skillPoints -= 1;
    }
-   public void UpdateSkillPointAmoutText()
+   public void UpdateSkillPointAmountText()
    {
         if(skillPointText == null) 
         {

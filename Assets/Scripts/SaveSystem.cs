@@ -394,7 +394,7 @@ public class SaveSystem : Singleton<SaveSystem>
         PlayerXPManager.Instance.SetSkillPoints(saveData.xpData.skillPoints);
         
         // Update UI
-        PlayerXPManager.Instance.UpdateSkillPointAmoutText();
+        PlayerXPManager.Instance.UpdateSkillPointAmountText();
         PlayerXPManager.Instance.UpdateXPSlider();
     }
 

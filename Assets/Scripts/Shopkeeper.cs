@@ -160,7 +160,7 @@ public class Shopkeeper : MonoBehaviour
 
         if (Singleton<EconomyManager>.Instance != null)
         {
-            Singleton<EconomyManager>.Instance.UpdateGoldAmoutText();
+            Singleton<EconomyManager>.Instance.UpdateGoldAmountText();
         }
 
 

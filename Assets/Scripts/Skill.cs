@@ -206,7 +206,7 @@ public class Skill : MonoBehaviour
     {
         // The refund equals the total level, e.g. levels 3, 2 and 1 return 6 points.
         Singleton<PlayerXPManager>.Instance.AddSkillPoints(skillUpgradeLevel);
-        Singleton<PlayerXPManager>.Instance.UpdateSkillPointAmoutText();
+        Singleton<PlayerXPManager>.Instance.UpdateSkillPointAmountText();
         if (!Singleton<InfoText>.Instance.IsCoroutineRunning) StartCoroutine(Singleton<InfoText>.Instance.InfoTextRoutine("Skill points refunded!"));
         skillUpgradeLevel = 0;
         upgradeOneLevel = 0;

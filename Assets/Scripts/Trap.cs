@@ -54,7 +54,7 @@ public class Trap : Skill
             trapObject.GetComponent<SlowStatusEffectSource>().SetDuration(duration + slowDuration);
         }
         trapObject.GetComponent<StunnedStatusEffectSource>().SetDuration(duration);
-        trapObject.GetComponent<InstantiateOnTriggerEnter>().SetDestroyDealy(duration);
+        trapObject.GetComponent<InstantiateOnTriggerEnter>().SetDestroyDelay(duration);
         trapObject.GetComponent<DecreaseCooldownPerEnemy>().SetCooldownDecreaseAmount(cooldownDecrease);
 
         StartCoroutine(DestroyRoutine());
