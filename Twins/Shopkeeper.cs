@@ -10,7 +10,7 @@ public class Shopkeeper : MonoBehaviour
         ShopTextVisible(true);
     }
 
-    public void ShopTextVisible(bool b)
+    public void ShopTextVisible(bool visible)
     {
     }
 

@@ -47,9 +47,9 @@ public class EnemyPathFinding : MonoBehaviour
     /// <summary>
     /// Takes the direction to move in (EnemyAI passes a normalized direction), not a point.
     /// </summary>
-    public void MoveTo(Vector2 targetPosition)
+    public void MoveTo(Vector2 direction)
     {
-        moveDir = targetPosition;
+        moveDir = direction;
     }
 
     public void StopMoving()

@@ -70,28 +70,28 @@ public class RefundUpgrades : MonoBehaviour
 
     private void ResetClothingUpgrades(string upgrade1, string upgrade2, string upgrade3)
     {
-        UpgradeClothing armor1 = GameObject.Find(upgrade1)?.GetComponent<UpgradeClothing>();
-        UpgradeClothing armor2 = GameObject.Find(upgrade2)?.GetComponent<UpgradeClothing>();
-        UpgradeClothing armor3 = GameObject.Find(upgrade3)?.GetComponent<UpgradeClothing>();
+        UpgradeClothing clothingUpgrade1 = GameObject.Find(upgrade1)?.GetComponent<UpgradeClothing>();
+        UpgradeClothing clothingUpgrade2 = GameObject.Find(upgrade2)?.GetComponent<UpgradeClothing>();
+        UpgradeClothing clothingUpgrade3 = GameObject.Find(upgrade3)?.GetComponent<UpgradeClothing>();
 
         // Levels are summed before zeroing and then subtracted from the shared total, so other
         // items keep their share. E.g. 2+1+0 = 3 taken from 5 leaves 2.
-        int currentUpgradeLevel = (armor1?.upgradeItemLevel ?? 0) + (armor2?.upgradeItemLevel ?? 0) + (armor3?.upgradeItemLevel ?? 0);
+        int currentUpgradeLevel = (clothingUpgrade1?.upgradeItemLevel ?? 0) + (clothingUpgrade2?.upgradeItemLevel ?? 0) + (clothingUpgrade3?.upgradeItemLevel ?? 0);
 
-        if (armor1)
+        if (clothingUpgrade1)
         {
-            armor1.upgradeItemLevel = 0;
-            armor1.upgradeCost = armor1.startingUpgradeCost;
+            clothingUpgrade1.upgradeItemLevel = 0;
+            clothingUpgrade1.upgradeCost = clothingUpgrade1.startingUpgradeCost;
         }
-        if (armor2)
+        if (clothingUpgrade2)
         {
-            armor2.upgradeItemLevel = 0;
-            armor2.upgradeCost = armor2.startingUpgradeCost;
+            clothingUpgrade2.upgradeItemLevel = 0;
+            clothingUpgrade2.upgradeCost = clothingUpgrade2.startingUpgradeCost;
         }
-        if (armor3)
+        if (clothingUpgrade3)
         {
-            armor3.upgradeItemLevel = 0;
-            armor3.upgradeCost = armor3.startingUpgradeCost;
+            clothingUpgrade3.upgradeItemLevel = 0;
+            clothingUpgrade3.upgradeCost = clothingUpgrade3.startingUpgradeCost;
         }
 
         clothingInfo.currentUpgradeLevel -= currentUpgradeLevel;

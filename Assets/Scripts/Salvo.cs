@@ -116,8 +116,8 @@ public class Salvo : Skill
     private void CalculateSalvoAngles(out float startAngle, out float currentAngle, out float angleStep, out float endAngle)
     {
         // Aim towards the mouse
-        Vector3 mouseScreenPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        Vector3 shootDirection = (mouseScreenPosition - PlayerController.Instance.transform.position).normalized;
+        Vector3 mouseWorldPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector3 shootDirection = (mouseWorldPosition - PlayerController.Instance.transform.position).normalized;
         float initialAngle = Mathf.Atan2(shootDirection.y, shootDirection.x) * Mathf.Rad2Deg;
 
         // Spread the salvo evenly around the aim direction

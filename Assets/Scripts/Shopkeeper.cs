@@ -75,7 +75,7 @@ public class Shopkeeper : MonoBehaviour
         }
         playerIsInShop = true;
     }
-    public void ShopTextVisible(bool b)
+    public void ShopTextVisible(bool visible)
     {
         // Provera da li je referenca null (što može da se desi nakon povratka u glavnu scenu)
         if (shopkeeperText == null)
@@ -85,7 +85,7 @@ public class Shopkeeper : MonoBehaviour
 
         if (shopkeeperText != null)
         {
-            shopkeeperText.SetActive(b);
+            shopkeeperText.SetActive(visible);
         }
         else
         {

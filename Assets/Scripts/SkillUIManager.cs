@@ -51,7 +51,7 @@ public class SkillUIManager : Singleton<SkillUIManager>
 
     private void UpdateWeaponSkillLevelTexts()
     {
-        // Weapon slots are fixed: 0 sword, 1 gun, 2 halberd, 3 axe. A shorter array simply skips
+        // Weapon slots are fixed: 0 sword, 1 bow, 2 staff, 3 daggers. A shorter array simply skips
         // the later weapons.
         if (weaponSkillsLevelTexts.Length == 0) return;
 
@@ -67,39 +67,39 @@ public class SkillUIManager : Singleton<SkillUIManager>
             weaponSkillsLevelTexts[0].text = $"{swordTotal}/27";
         }
 
-        // Gun Weapon
+        // Bow Weapon
         if (weaponSkillsLevelTexts.Length > 1)
         {
-            int gunTotal = Singleton<SkillsManager>.Instance.Salvo.SkillUpgradeLevel +
+            int bowTotal = Singleton<SkillsManager>.Instance.Salvo.SkillUpgradeLevel +
                            Singleton<SkillsManager>.Instance.Snipe.SkillUpgradeLevel +
                            Singleton<SkillsManager>.Instance.Trap.SkillUpgradeLevel;
             if (weaponSkillsLevelTexts[1] != null)
             {
-                weaponSkillsLevelTexts[1].text = $"{gunTotal}/27";
+                weaponSkillsLevelTexts[1].text = $"{bowTotal}/27";
             }
         }
 
-        // Halberd Weapon
+        // Staff Weapon
         if (weaponSkillsLevelTexts.Length > 2)
         {
-            int halberdTotal = Singleton<SkillsManager>.Instance.Vortex.SkillUpgradeLevel +
+            int staffTotal = Singleton<SkillsManager>.Instance.Vortex.SkillUpgradeLevel +
                                Singleton<SkillsManager>.Instance.Storm.SkillUpgradeLevel +
                                Singleton<SkillsManager>.Instance.StormStep.SkillUpgradeLevel;
             if (weaponSkillsLevelTexts[2] != null)
             {
-                weaponSkillsLevelTexts[2].text = $"{halberdTotal}/27";
+                weaponSkillsLevelTexts[2].text = $"{staffTotal}/27";
             }
         }
 
-        // Axe Weapon
+        // Daggers Weapon
         if (weaponSkillsLevelTexts.Length > 3)
         {
-            int axeTotal = Singleton<SkillsManager>.Instance.VampiricCurse.SkillUpgradeLevel +
+            int daggersTotal = Singleton<SkillsManager>.Instance.VampiricCurse.SkillUpgradeLevel +
                            Singleton<SkillsManager>.Instance.BloodMist.SkillUpgradeLevel +
                            Singleton<SkillsManager>.Instance.ChainDash.SkillUpgradeLevel;
             if (weaponSkillsLevelTexts[3] != null)
             {
-                weaponSkillsLevelTexts[3].text = $"{axeTotal}/27";
+                weaponSkillsLevelTexts[3].text = $"{daggersTotal}/27";
             }
         }
     }
@@ -122,17 +122,17 @@ public class SkillUIManager : Singleton<SkillUIManager>
                     case 1: individualSkillLevelTexts[i].text = $"{Singleton<SkillsManager>.Instance.OrangeExplosion.SkillUpgradeLevel}/9"; break;
                     case 2: individualSkillLevelTexts[i].text = $"{Singleton<SkillsManager>.Instance.FlameDash.SkillUpgradeLevel}/9"; break;
 
-                    // Gun Skills
+                    // Bow Skills
                     case 3: individualSkillLevelTexts[i].text = $"{Singleton<SkillsManager>.Instance.Salvo.SkillUpgradeLevel}/9"; break;
                     case 4: individualSkillLevelTexts[i].text = $"{Singleton<SkillsManager>.Instance.Snipe.SkillUpgradeLevel}/9"; break;
                     case 5: individualSkillLevelTexts[i].text = $"{Singleton<SkillsManager>.Instance.Trap.SkillUpgradeLevel}/9"; break;
 
-                    // Halberd Skills
+                    // Staff Skills
                     case 6: individualSkillLevelTexts[i].text = $"{Singleton<SkillsManager>.Instance.Vortex.SkillUpgradeLevel}/9"; break;
                     case 7: individualSkillLevelTexts[i].text = $"{Singleton<SkillsManager>.Instance.Storm.SkillUpgradeLevel}/9"; break;
                     case 8: individualSkillLevelTexts[i].text = $"{Singleton<SkillsManager>.Instance.StormStep.SkillUpgradeLevel}/9"; break;
 
-                    // Axe Skills
+                    // Daggers Skills
                     case 9: individualSkillLevelTexts[i].text = $"{Singleton<SkillsManager>.Instance.VampiricCurse.SkillUpgradeLevel}/9"; break;
                     case 10: individualSkillLevelTexts[i].text = $"{Singleton<SkillsManager>.Instance.BloodMist.SkillUpgradeLevel}/9"; break;
                     case 11: individualSkillLevelTexts[i].text = $"{Singleton<SkillsManager>.Instance.ChainDash.SkillUpgradeLevel}/9"; break;

@@ -85,12 +85,12 @@ public class Snipe : Skill
             Vector3 aimDirection = (Camera.main.ScreenToWorldPoint(Input.mousePosition) - PlayerController.Instance.transform.position).normalized;
             // This point lies one unit toward the cursor, so the knockback pushes the player away
             // from the aim, as recoil.
-            Vector3 oppositeDirection = PlayerController.Instance.transform.position + aimDirection;
+            Vector3 recoilSourcePosition = PlayerController.Instance.transform.position + aimDirection;
 
             // GetKnockedBack takes a Transform, so a throwaway object carries the point and is
             // destroyed right after.
             GameObject tempKnockBackPosition = new GameObject("TempKnockBackPosition");
-            tempKnockBackPosition.transform.position = oppositeDirection;
+            tempKnockBackPosition.transform.position = recoilSourcePosition;
             playerKnockback.GetKnockedBack(tempKnockBackPosition.transform, knockBackThrust);
             Destroy(tempKnockBackPosition);
         }

@@ -17,7 +17,7 @@ public class Storm : Skill
     [SerializeField] private float colliderActiveDuration = 0.09f;
     private int numberOfLightnings;
     private float stunDuration;
-    private float statisElDamage;
+    private float staticElectricityDamage;
 
     protected override void Update()
     {
@@ -78,7 +78,7 @@ public class Storm : Skill
                 GameObject newLightning = Instantiate(lightningPrefab, randomPosition, Quaternion.identity);
                 if (overchangeLevel > 0)
                 {
-                    newLightning.GetComponent<StaticElectricityStatusEffectSource>().SetDamage(statisElDamage);
+                    newLightning.GetComponent<StaticElectricityStatusEffectSource>().SetDamage(staticElectricityDamage);
                 }
                 // At stun level 0 the duration is set to 0 rather than skipped.
                 newLightning.GetComponent<StunnedStatusEffectSource>().SetDuration(stunDuration);
@@ -160,19 +160,19 @@ public class Storm : Skill
         switch (overchangeLevel)
         {
             case 0:
-                statisElDamage = 0f;
+                staticElectricityDamage = 0f;
                 break;
             case 1:
-                statisElDamage = 20f;
+                staticElectricityDamage = 20f;
                 break;
             case 2:
-                statisElDamage = 30f;
+                staticElectricityDamage = 30f;
                 break;
             case 3:
-                statisElDamage = 40f;
+                staticElectricityDamage = 40f;
                 break;
             default:
-                statisElDamage = 0f;
+                staticElectricityDamage = 0f;
                 break;
         }
     }

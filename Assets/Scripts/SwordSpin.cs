@@ -66,10 +66,10 @@ public class SwordSpin : Skill
         }
 
         // Find and destroy slash attack animation that plays when player attacks after skill
-        GameObject obj = GameObject.Find(SLASH_ANIM_CLONE);
-        if (obj)
+        GameObject slashAnimClone = GameObject.Find(SLASH_ANIM_CLONE);
+        if (slashAnimClone)
         {
-            Destroy(obj);
+            Destroy(slashAnimClone);
         }
 
         // The current attack is cancelled so a regular swing does not overlap the spin.
