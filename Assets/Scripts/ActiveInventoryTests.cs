@@ -29,12 +29,12 @@ public static class ActiveInventoryTests
 
     private static bool Test_HighlightFunctionality()
     {
-        GameObject mainMenu = null;
+        GameObject activeInventoryObj = null;
 
         try
         {
-            mainMenu = TestUtils.CreateActiveInventoryGameObject();
-            if (mainMenu == null)
+            activeInventoryObj = TestUtils.CreateActiveInventoryGameObject();
+            if (activeInventoryObj == null)
             {
                 return false;
             }
@@ -43,7 +43,7 @@ public static class ActiveInventoryTests
             // GetChild throw and the test fail.
             for (int i = 0; i < 4; i++)
             {
-                if (mainMenu.transform.GetChild(i).GetChild(0).gameObject.activeSelf)
+                if (activeInventoryObj.transform.GetChild(i).GetChild(0).gameObject.activeSelf)
                 {
                     initiallyAllOff = false;
                     break;
@@ -55,12 +55,12 @@ public static class ActiveInventoryTests
                 return false;
             }
             // Turning on the first highlight must not affect the others.
-            mainMenu.transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
-            bool firstHighlightActive = mainMenu.transform.GetChild(0).GetChild(0).gameObject.activeSelf;
+            activeInventoryObj.transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
+            bool firstHighlightActive = activeInventoryObj.transform.GetChild(0).GetChild(0).gameObject.activeSelf;
             bool otherHighlightsInactive = true;
             for (int i = 1; i < 4; i++)
             {
-                if (mainMenu.transform.GetChild(i).GetChild(0).gameObject.activeSelf)
+                if (activeInventoryObj.transform.GetChild(i).GetChild(0).gameObject.activeSelf)
                 {
                     otherHighlightsInactive = false;
                     break;
@@ -77,21 +77,21 @@ public static class ActiveInventoryTests
         {
             // Destroyed in finally so a failing or throwing test never leaves the object in the
             // scene.
-            if (mainMenu != null)
+            if (activeInventoryObj != null)
             {
-                Object.DestroyImmediate(mainMenu);
+                Object.DestroyImmediate(activeInventoryObj);
             }
         }
     }
 
     private static bool Test_DisableHighlightFunctionality()
     {
-        GameObject mainMenu = null;
+        GameObject activeInventoryObj = null;
 
         try
         {
-            mainMenu = TestUtils.CreateActiveInventoryGameObject();
-            if (mainMenu == null)
+            activeInventoryObj = TestUtils.CreateActiveInventoryGameObject();
+            if (activeInventoryObj == null)
             {
                 return false;
             }
@@ -99,12 +99,12 @@ public static class ActiveInventoryTests
             // inactive.
             for (int i = 0; i < 4; i++)
             {
-                mainMenu.transform.GetChild(i).GetChild(0).gameObject.SetActive(true);
+                activeInventoryObj.transform.GetChild(i).GetChild(0).gameObject.SetActive(true);
             }
             bool allOn = true;
             for (int i = 0; i < 4; i++)
             {
-                if (!mainMenu.transform.GetChild(i).GetChild(0).gameObject.activeSelf)
+                if (!activeInventoryObj.transform.GetChild(i).GetChild(0).gameObject.activeSelf)
                 {
                     allOn = false;
                     break;
@@ -117,12 +117,12 @@ public static class ActiveInventoryTests
             }
             for (int i = 0; i < 4; i++)
             {
-                mainMenu.transform.GetChild(i).GetChild(0).gameObject.SetActive(false);
+                activeInventoryObj.transform.GetChild(i).GetChild(0).gameObject.SetActive(false);
             }
             bool allOff = true;
             for (int i = 0; i < 4; i++)
             {
-                if (mainMenu.transform.GetChild(i).GetChild(0).gameObject.activeSelf)
+                if (activeInventoryObj.transform.GetChild(i).GetChild(0).gameObject.activeSelf)
                 {
                     allOff = false;
                     break;
@@ -137,9 +137,9 @@ public static class ActiveInventoryTests
         }
         finally
         {
-            if (mainMenu != null)
+            if (activeInventoryObj != null)
             {
-                Object.DestroyImmediate(mainMenu);
+                Object.DestroyImmediate(activeInventoryObj);
             }
         }
     }

@@ -103,8 +103,8 @@ public static class PlayerControllerTests
             playerObject.AddComponent<KnockBack>();
             TrailRenderer trailRenderer = playerObject.AddComponent<TrailRenderer>();
 
-            GameObject colliderObject = new GameObject("WeaponCollider");
-            colliderObject.transform.SetParent(playerObject.transform);
+            GameObject weaponColliderObject = new GameObject("WeaponCollider");
+            weaponColliderObject.transform.SetParent(playerObject.transform);
             
             GameObject daggersColliderObject = new GameObject("DaggersCollider");
             daggersColliderObject.transform.SetParent(playerObject.transform);
@@ -120,7 +120,7 @@ public static class PlayerControllerTests
             PlayerController playerController = playerObject.AddComponent<PlayerController>();
             
             // Set remaining fields
-            SetFieldValue(playerController, "weaponCollider", colliderObject.transform);
+            SetFieldValue(playerController, "weaponCollider", weaponColliderObject.transform);
             SetFieldValue(playerController, "daggersCollider", daggersColliderObject.transform);
             SetFieldValue(playerController, "slashAnimSpawnPoint", spawnPointObject.transform);
             SetFieldValue(playerController, "myTrailRenderer", trailRenderer);

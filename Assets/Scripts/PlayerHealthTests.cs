@@ -311,10 +311,10 @@ public static class PlayerHealthTests
             Debug.Log($"Initial health before life leech: {halfHealth}");
             
             // Calculate heal amount - simulate leeching 10% of 100 damage
-            float damageDealt = 10f;
+            float leechPercent = 10f;
             // (100 * 10) / 100 gives 10, so the heal amount is 10 points of health.
-            float leechPercentage = (100 * damageDealt) / 100f;
-            playerHealth.HealPlayer(leechPercentage);
+            float leechHealAmount = (100 * leechPercent) / 100f;
+            playerHealth.HealPlayer(leechHealAmount);
             
             healedHealth = (float)currentHealthField.GetValue(playerHealth);
             Debug.Log($"Health after simulated life leech: {healedHealth}");
@@ -556,10 +556,10 @@ public static class PlayerHealthTests
             TestHelpers.SetFieldValue(playerHealth, "clothingInfo", absorbInfo);
             
             // 20 * 0.5 = 10, so the expected health is 100 - 10 = 90.
-            float expectedDamageAfterReduction = maxHealth - (damageToTest * 0.5f);
+            float expectedHealthAfterReduction = maxHealth - (damageToTest * 0.5f);
             playerHealth.TakeDamage(damageToTest, false, null);
             bool damageReductionApplied = Mathf.Approximately((float)currentHealthField.GetValue(playerHealth), 
-                expectedDamageAfterReduction);
+                expectedHealthAfterReduction);
             
             // TEST 4: DamageReduction with Enemy Armor
             // ------------------------------------
@@ -570,12 +570,12 @@ public static class PlayerHealthTests
             float enemyMaxHealth = 100f;
             // With armorDeflect at 0.5, half of the 20, that is 10, is expected on the enemy,
             // leaving it at 90.
-            float expectedEnemyDamage = enemyMaxHealth - (damageToTest * 0.5f);
+            float expectedEnemyHealth = enemyMaxHealth - (damageToTest * 0.5f);
             
             // Deflect the hit onto the enemy
             playerHealth.DeflectDamage(enemyHealth, damageToTest);
             bool damageDeflectApplied = Mathf.Approximately((float)enemyHealthField.GetValue(enemyHealth), 
-                expectedEnemyDamage);
+                expectedEnemyHealth);
             
             // Validate all damage modifiers worked correctly
             testPassed = fullArmorBlocked && bootsDodged && damageReductionApplied && damageDeflectApplied;
@@ -628,7 +628,7 @@ public static class PlayerHealthTests
             // player currently has.
             float godModeHealth = (float)maxHealthField.GetValue(playerHealth);
             
-            bool healthInceasedInGodMode = godModeHealth > 100f;
+            bool healthIncreasedInGodMode = godModeHealth > 100f;
             
             // Test disabling god mode
             playerHealth.GodMode(false);
@@ -639,7 +639,7 @@ public static class PlayerHealthTests
             
             // Overall test verification
             testPassed = godModeOn && 
-                        healthInceasedInGodMode && 
+                        healthIncreasedInGodMode && 
                         godModeOff && 
                         healthRestoredToNormal;
         }

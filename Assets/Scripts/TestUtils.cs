@@ -86,11 +86,11 @@ public static class TestUtils
             }
             
             // Use reflection to manually set the instance field instead of letting Awake do it
-            FieldInfo instanceField2 = typeof(InfoText).GetField("instance", 
+            FieldInfo infoTextInstanceField = typeof(InfoText).GetField("instance", 
                 BindingFlags.NonPublic | BindingFlags.Static);
             
-            if (instanceField2 != null) {
-                instanceField2.SetValue(null, infoText);
+            if (infoTextInstanceField != null) {
+                infoTextInstanceField.SetValue(null, infoText);
             }
             
             // Create gold amount text
@@ -193,16 +193,16 @@ public static class TestUtils
     {
         try
         {
-            GameObject obj = new GameObject("UpgradeWeapon");
+            GameObject upgradeWeaponObj = new GameObject("UpgradeWeapon");
             
             // Create upgrade level text object
             GameObject levelObj = new GameObject("UpgradeLevel");
-            levelObj.transform.SetParent(obj.transform);
+            levelObj.transform.SetParent(upgradeWeaponObj.transform);
             levelObj.AddComponent<TextMeshProUGUI>();
             
             // Create upgrade cost text object
             GameObject costObj = new GameObject("UpgradeCost");
-            costObj.transform.SetParent(obj.transform);
+            costObj.transform.SetParent(upgradeWeaponObj.transform);
             costObj.AddComponent<TextMeshProUGUI>();
             
             // Add a GoldAmountText for testing
@@ -211,9 +211,9 @@ public static class TestUtils
             
             // Create and add UpgradeCanvas
             GameObject canvasObj = new GameObject("Canvas", typeof(Canvas), typeof(UnityEngine.UI.CanvasScaler), typeof(UnityEngine.UI.GraphicRaycaster));
-            canvasObj.transform.SetParent(obj.transform);
+            canvasObj.transform.SetParent(upgradeWeaponObj.transform);
             
-            return obj;
+            return upgradeWeaponObj;
         }
         catch (System.Exception ex)
         {
@@ -230,16 +230,16 @@ public static class TestUtils
     {
         try
         {
-            GameObject obj = new GameObject("UpgradeClothing");
+            GameObject upgradeClothingObj = new GameObject("UpgradeClothing");
             
             // Create upgrade level text object
             GameObject levelObj = new GameObject("UpgradeLevel");
-            levelObj.transform.SetParent(obj.transform);
+            levelObj.transform.SetParent(upgradeClothingObj.transform);
             levelObj.AddComponent<TextMeshProUGUI>();
             
             // Create upgrade cost text object
             GameObject costObj = new GameObject("UpgradeCost");
-            costObj.transform.SetParent(obj.transform);
+            costObj.transform.SetParent(upgradeClothingObj.transform);
             costObj.AddComponent<TextMeshProUGUI>();
             
             // Add a ClothingLevelText for testing
@@ -248,9 +248,9 @@ public static class TestUtils
             
             // Create and add UpgradeCanvas
             GameObject canvasObj = new GameObject("Canvas", typeof(Canvas), typeof(UnityEngine.UI.CanvasScaler), typeof(UnityEngine.UI.GraphicRaycaster));
-            canvasObj.transform.SetParent(obj.transform);
+            canvasObj.transform.SetParent(upgradeClothingObj.transform);
             
-            return obj;
+            return upgradeClothingObj;
         }
         catch (System.Exception ex)
         {

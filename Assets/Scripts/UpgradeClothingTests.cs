@@ -79,9 +79,9 @@ public static class UpgradeClothingTests
             UnityEngine.Object.DestroyImmediate(gameObject);
             return passed;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}");
+            Debug.LogError($"Test exception: {ex.Message}");
             return false;
         }
     }
@@ -129,9 +129,9 @@ public static class UpgradeClothingTests
             UnityEngine.Object.DestroyImmediate(gameObject);
             return passed;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}");
+            Debug.LogError($"Test exception: {ex.Message}");
             return false;
         }
     }
@@ -209,9 +209,9 @@ public static class UpgradeClothingTests
             UnityEngine.Object.DestroyImmediate(clothingInfo);
             return passed;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}\n{exeption.StackTrace}");
+            Debug.LogError($"Test exception: {ex.Message}\n{ex.StackTrace}");
             return false;
         }
     }
@@ -256,9 +256,9 @@ public static class UpgradeClothingTests
             // moment.
             economyManagerField?.SetValue(upgradeClothing, Singleton<EconomyManager>.Instance);
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Failed to initialize UpgradeClothing fields: {exeption.Message}");
+            Debug.LogError($"Failed to initialize UpgradeClothing fields: {ex.Message}");
         }
     }
 
@@ -268,9 +268,9 @@ public static class UpgradeClothingTests
         {
             return true;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}");
+            Debug.LogError($"Test exception: {ex.Message}");
             return false;
         }
     }
@@ -281,9 +281,9 @@ public static class UpgradeClothingTests
         {
             return true;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}");
+            Debug.LogError($"Test exception: {ex.Message}");
             return false;
         }
     }

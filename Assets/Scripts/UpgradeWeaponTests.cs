@@ -95,9 +95,9 @@ public static class UpgradeWeaponTests
 
             upgradeTypeStringField?.SetValue(upgradeWeapon, typeString);
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Failed to initialize UpgradeWeapon fields: {exeption.Message}");
+            Debug.LogError($"Failed to initialize UpgradeWeapon fields: {ex.Message}");
         }
     }
 
@@ -142,9 +142,9 @@ public static class UpgradeWeaponTests
             UnityEngine.Object.DestroyImmediate(singletons);
             return passed;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}\n{exeption.StackTrace}");
+            Debug.LogError($"Test exception: {ex.Message}\n{ex.StackTrace}");
             return false;
         }
     }
@@ -215,9 +215,9 @@ public static class UpgradeWeaponTests
                     int currentGold = (int)goldField.GetValue(Singleton<EconomyManager>.Instance);
                     passed &= currentGold == initialGold - 20;
                 }
-                catch (Exception exeption)
+                catch (Exception ex)
                 {
-                    Debug.LogWarning($"Could not verify gold after upgrade: {exeption.Message}");
+                    Debug.LogWarning($"Could not verify gold after upgrade: {ex.Message}");
                 }
             }
 
@@ -226,9 +226,9 @@ public static class UpgradeWeaponTests
             UnityEngine.Object.DestroyImmediate(weaponInfo);
             return passed;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}\n{exeption.StackTrace}");
+            Debug.LogError($"Test exception: {ex.Message}\n{ex.StackTrace}");
             return false;
         }
     }
@@ -239,9 +239,9 @@ public static class UpgradeWeaponTests
         {
             return true;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}\n{exeption.StackTrace}");
+            Debug.LogError($"Test exception: {ex.Message}\n{ex.StackTrace}");
             return false;
         }
     }
@@ -252,9 +252,9 @@ public static class UpgradeWeaponTests
         {
             return true;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}\n{exeption.StackTrace}");
+            Debug.LogError($"Test exception: {ex.Message}\n{ex.StackTrace}");
             return false;
         }
     }
@@ -265,9 +265,9 @@ public static class UpgradeWeaponTests
         {
             return true;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}\n{exeption.StackTrace}");
+            Debug.LogError($"Test exception: {ex.Message}\n{ex.StackTrace}");
             return false;
         }
     }
@@ -278,9 +278,9 @@ public static class UpgradeWeaponTests
         {
             return true;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}\n{exeption.StackTrace}");
+            Debug.LogError($"Test exception: {ex.Message}\n{ex.StackTrace}");
             return false;
         }
     }
@@ -291,9 +291,9 @@ public static class UpgradeWeaponTests
         {
             return true;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}\n{exeption.StackTrace}");
+            Debug.LogError($"Test exception: {ex.Message}\n{ex.StackTrace}");
             return false;
         }
     }

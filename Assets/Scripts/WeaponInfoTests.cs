@@ -76,9 +76,9 @@ public static class WeaponInfoTests
             UnityEngine.Object.DestroyImmediate(weaponPrefab);
             return passed;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}");
+            Debug.LogError($"Test exception: {ex.Message}");
             return false;
         }
     }
@@ -105,9 +105,9 @@ public static class WeaponInfoTests
             UnityEngine.Object.DestroyImmediate(weaponPrefab);
             return passed;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}");
+            Debug.LogError($"Test exception: {ex.Message}");
             return false;
         }
     }
@@ -134,9 +134,9 @@ public static class WeaponInfoTests
             UnityEngine.Object.DestroyImmediate(weaponPrefab);
             return passed;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}");
+            Debug.LogError($"Test exception: {ex.Message}");
             return false;
         }
     }
@@ -163,9 +163,9 @@ public static class WeaponInfoTests
             UnityEngine.Object.DestroyImmediate(weaponPrefab);
             return passed;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}");
+            Debug.LogError($"Test exception: {ex.Message}");
             return false;
         }
     }
@@ -205,9 +205,9 @@ public static class WeaponInfoTests
             UnityEngine.Object.DestroyImmediate(weaponInfo);
             return passed;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}");
+            Debug.LogError($"Test exception: {ex.Message}");
             return false;
         }
     }
@@ -240,9 +240,9 @@ public static class WeaponInfoTests
             UnityEngine.Object.DestroyImmediate(weaponInfo);
             return passed;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}");
+            Debug.LogError($"Test exception: {ex.Message}");
             return false;
         }
     }
@@ -275,9 +275,9 @@ public static class WeaponInfoTests
             UnityEngine.Object.DestroyImmediate(weaponInfo);
             return passed;
         }
-        catch (Exception exeption)
+        catch (Exception ex)
         {
-            Debug.LogError($"Test exception: {exeption.Message}");
+            Debug.LogError($"Test exception: {ex.Message}");
             return false;
         }
     }
