@@ -12,7 +12,6 @@ public class Bow : MonoBehaviour, IWeapon
 
     public WeaponInfo GetWeaponInfo()
     {
-        WeaponInfo weaponInfo = new WeaponInfo { };
-        return weaponInfo;
+        return new WeaponInfo();
     }
 }

@@ -7,9 +7,7 @@ public class Daggers : MonoBehaviour, IWeapon
 {
     public WeaponInfo GetWeaponInfo()
     {
-        WeaponInfo weaponInfo = new WeaponInfo { };
-
-        return weaponInfo;
+        return new WeaponInfo();
     }
 
     public void Attack()

@@ -134,8 +134,7 @@ public partial class SwordSpin : Skill
 
                 // Paired swords sit 2 units apart on X, 0.5 units higher for each step.
                 Vector3 offset = Vector3.up * (2f + i * 0.5f);
-                Vector3 launchPosition = transform.position + offset;
-                startPosition = launchPosition;
+                startPosition = transform.position + offset;
 
                 // The paired swords are never disabled or destroyed here, so they last as long as
                 // SwordSpinController allows.

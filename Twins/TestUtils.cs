@@ -362,9 +362,9 @@ public static class TestUtils
         pauseControlField.SetValue(null, null);
 
         uiFadeObj.SetActive(true);
-        MethodInfo awake1Method =
+        MethodInfo uiFadeAwakeMethod =
             typeof(Singleton<UIFade>).GetMethod("Awake", BindingFlags.NonPublic | BindingFlags.Instance);
-        awake1Method.Invoke(uiFadeObj.GetComponent<UIFade>(), null);
+        uiFadeAwakeMethod.Invoke(uiFadeObj.GetComponent<UIFade>(), null);
 
         // Create PlayerHealth instance
         PlayerHealth playerHealth = PlayerHealth.Instance;
@@ -386,9 +386,9 @@ public static class TestUtils
         typeof(Singleton<PlayerHealth>).GetField("_instance",
             BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         playerHealthObj.SetActive(true);
-        MethodInfo awake2Method =
+        MethodInfo playerHealthAwakeMethod =
             typeof(Singleton<PlayerHealth>).GetMethod("Awake", BindingFlags.NonPublic | BindingFlags.Instance);
-        awake2Method.Invoke(playerHealthComponent, null);
+        playerHealthAwakeMethod.Invoke(playerHealthComponent, null);
 
         // Create Player instance and attach PlayerHealth
         Player player = Player.Instance;
@@ -400,9 +400,9 @@ public static class TestUtils
         typeof(Singleton<Player>).GetField("_instance",
             BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         playerObj.SetActive(true);
-        MethodInfo awake3Method =
+        MethodInfo playerAwakeMethod =
             typeof(Singleton<Player>).GetMethod("Awake", BindingFlags.NonPublic | BindingFlags.Instance);
-        awake3Method.Invoke(player, null);
+        playerAwakeMethod.Invoke(player, null);
 
         return new GameObject[] { uiFadeObj, playerObj };
     }

@@ -15,7 +15,6 @@ public class TorchEquippable : MonoBehaviour, IWeapon
 
     public WeaponInfo GetWeaponInfo()
     {
-        WeaponInfo weaponInfo = new WeaponInfo { };
-        return weaponInfo;
+        return new WeaponInfo();
     }
 }

@@ -18,8 +18,8 @@ public static class UpgradeClothingTests
         yield return TestUtils.SetupRequiredSingletons();
 
         // Create Active Inventory game object
-        var UIObj = TestUtils.CreateActiveInventoryGameObject();
-        var UI = UIObj.GetComponent<InventorySlot>();
+        var inventorySlotObj = TestUtils.CreateActiveInventoryGameObject();
+        var inventorySlot = inventorySlotObj.GetComponent<InventorySlot>();
 
         // Create Upgrade Clothing game Object
         var upgradeArmorTestObj = TestUtils.CreateUpgradeClothingGameObject();

@@ -74,7 +74,7 @@ public static class WeaponInfoTests
 
         // Reflection picks the private GetId(WeaponInfo) overload explicitly, because a typed call
         // would bind to a different overload.
-        var getId0 = typeof(IdCheck).GetMethod("GetId",
+        var getIdForWeaponInfo = typeof(IdCheck).GetMethod("GetId",
             BindingFlags.NonPublic | BindingFlags.Instance,
             null,
             new System.Type[] { typeof(WeaponInfo) },
@@ -82,7 +82,7 @@ public static class WeaponInfoTests
 
         runner.expect("WeaponInfo: the natural GetId overload throws on a null weapon (cast steals the overload, NRE on .Length)",
             true,
-            getId0.Invoke(weaponIdCheck, new object[] { nullWi }) == null);
+            getIdForWeaponInfo.Invoke(weaponIdCheck, new object[] { nullWi }) == null);
 
         runner.expect("WeaponInfo: the object-valued GetId check accepts a null WeaponInfo when no Nulls are allowed",
             weaponIdCheck.valueToCheck,
