@@ -128,9 +128,9 @@ public class SwordSpin : Skill
         // per second; zero spins divides 0 by 0 and the loop never runs.
         float anglePerSetTime = totalAngle / totalSpinTime;
 
-        float rotationAmmount = 0f;
+        float rotationAmount = 0f;
         // Perform the spin animation
-        while (rotationAmmount < totalAngle && !Singleton<PlayerHealth>.Instance.IsDead)
+        while (rotationAmount < totalAngle && !Singleton<PlayerHealth>.Instance.IsDead)
         {
             // Calculate the amount to rotate this frame
             float rotationThisFrame = anglePerSetTime * Time.deltaTime;
@@ -144,7 +144,7 @@ public class SwordSpin : Skill
                 sword.transform.Rotate(Vector3.forward, rotationThisFrame);
             }
 
-            rotationAmmount += rotationThisFrame;
+            rotationAmount += rotationThisFrame;
             yield return null;
         }
 

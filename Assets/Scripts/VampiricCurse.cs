@@ -11,7 +11,7 @@ public class VampiricCurse : Skill
     [SerializeField]
     private int energyLeechLevel, systemChutdownLevel, bloodThirstLevel;
 
-    private float cooldownDecrese;
+    private float cooldownDecrease;
     private float cursedDamagePercentage;
     private float cursedLifeLeechPercentage;
 
@@ -32,7 +32,7 @@ public class VampiricCurse : Skill
         GameObject skill = Instantiate(skillPrefab, PlayerController.Instance.transform.position, Quaternion.identity);
         // Each path adds a fixed step per level; level 3 of each gives 1 cooldown decrease, 15
         // percent damage and 15 percent leech.
-        skill.GetComponent<DecreaseCooldownPerEnemy>().SetCooldownDecreaseAmount(cooldownDecrese);
+        skill.GetComponent<DecreaseCooldownPerEnemy>().SetCooldownDecreaseAmount(cooldownDecrease);
         skill.GetComponent<VampiricCurseSource>().SetCursedDamagePercentage(cursedDamagePercentage);
         skill.GetComponent<VampiricCurseSource>().SetCursedLifeLeechPercentage(cursedLifeLeechPercentage);
     }
@@ -40,19 +40,19 @@ public class VampiricCurse : Skill
     private void CheckForUpgradeLevels() {
         switch (energyLeechLevel) {
             case 0:
-                cooldownDecrese = 0f;
+                cooldownDecrease = 0f;
                 break;
             case 1:
-                cooldownDecrese = 0.33f;
+                cooldownDecrease = 0.33f;
                 break;
             case 2: 
-                cooldownDecrese = 0.66f;
+                cooldownDecrease = 0.66f;
                 break;
             case 3:
-                cooldownDecrese = 1f;
+                cooldownDecrease = 1f;
                 break;
             default:
-                cooldownDecrese = 0f;
+                cooldownDecrease = 0f;
                 break;
         }
 
