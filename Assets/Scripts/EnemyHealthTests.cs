@@ -456,7 +456,7 @@ public static class EnemyHealthTests
             {
                 // Add a test adapter that implements the PlayerLifeLeech method
                 lifeLeechListener = PlayerHealth.Instance.gameObject.AddComponent<TestLifeLeechListener>();
-                PlayerHealth.Instance.gameObject.GetComponent<TestLifeLeechListener>().onLifeLeech = (amount) => {
+                lifeLeechListener.onLifeLeech = (amount) => {
                     healingAmount = amount;
                 };
             }
